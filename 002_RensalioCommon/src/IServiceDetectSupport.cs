@@ -1,0 +1,7 @@
+namespace Rensalio.Common
+{
+    public interface IServiceDetectSupport
+    {
+        bool IsService { get; set; }
+    }
+}

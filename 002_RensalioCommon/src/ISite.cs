@@ -1,0 +1,9 @@
+using System;
+
+namespace Rensalio.Common
+{
+    public interface ISite
+    {
+        IServiceProvider Provider { get; }
+    }
+}

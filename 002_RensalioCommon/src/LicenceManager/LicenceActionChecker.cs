@@ -1,0 +1,18 @@
+namespace Rensalio.Common.LicenceManager
+{
+    public static class LicenceActionChecker
+    {
+        public static bool IsRedirectAvailable(ILicenceService licenceService)
+        {
+            return ((licenceService.GetRegisterType() == RegisterType.RegisteredEvaluation)
+                    || (licenceService.GetRegisterMailerType() != RegisterMailerType.M4Free));
+        }
+
+        public static bool IsScriptingAvailable(ILicenceService licenceService)
+        {
+            return ((licenceService.GetRegisterType() == RegisterType.RegisteredEvaluation)
+                    || (licenceService.GetRegisterMailerType() == RegisterMailerType.M4Gold));
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rensalio.Common.Log.HelperTypes
+{
+    public enum ReportActionType
+    {
+        Insert,
+        Update,
+        Delete
+    }
+   
+}

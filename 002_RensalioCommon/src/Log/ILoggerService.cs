@@ -1,0 +1,7 @@
+namespace Rensalio.Common.Log
+{
+    public interface ILoggerService
+    {
+        ILogger GetLogger();
+    }
+}

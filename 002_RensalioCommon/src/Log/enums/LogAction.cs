@@ -1,0 +1,8 @@
+namespace Rensalio.Common.Log.enums
+{
+    public enum LogAction
+    {
+        Insert,
+        Update
+    }
+}

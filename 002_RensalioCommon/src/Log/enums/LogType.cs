@@ -1,0 +1,10 @@
+using Rensalio.Common.Log.enums;
+
+namespace Rensalio.Common.Log.enums
+{
+    public enum LogType
+    {
+        Log,
+        LogReport
+    }
+}

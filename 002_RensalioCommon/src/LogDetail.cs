@@ -1,0 +1,8 @@
+namespace Rensalio.Common
+{
+    public enum LogDetail
+    {
+        Fundamental,
+        Detailed
+    }
+}

@@ -1,0 +1,7 @@
+namespace Rensalio.PopMonger.Commands
+{
+    public interface ICommand
+    {
+        void Run();
+    }
+}

@@ -1,0 +1,10 @@
+using Rensalio.Common.Log.enums;
+
+namespace Rensalio.Common
+{
+    public enum ScheduleEventType
+    {
+        State, //< State change.
+        Time  // < Due time.
+    }
+}

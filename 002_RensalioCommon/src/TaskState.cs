@@ -1,0 +1,14 @@
+namespace Rensalio.Common
+{
+    public enum TaskState
+    {
+        Starting,
+        Started,
+
+        Stopping,
+        Stopped,
+
+        Pausing,
+        Paused
+    }
+}

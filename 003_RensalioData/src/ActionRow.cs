@@ -1,0 +1,7 @@
+namespace Rensalio.Data
+{
+    public sealed class ActionRow
+    {
+        private string _dataBaseColumnName = "";
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rensalio.Data
+{
+    public class SpecialFieldsCollection
+    {
+    }
+}

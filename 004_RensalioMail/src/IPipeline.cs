@@ -1,0 +1,10 @@
+namespace Rensalio.Mail
+{
+    public interface IPipeline
+    {
+        void AddCommand(IMailCommand command);
+
+        void Flush();
+
+    }
+}

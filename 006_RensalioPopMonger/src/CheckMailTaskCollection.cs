@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Rensalio.PopMonger
+{
+	public class CheckMailTaskCollection : List<CheckMailTask>
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Rensalio.PopMonger.Filters.Enum
+{
+    public enum BlockType
+    {
+        Simple,
+        Composite
+    }
+}

@@ -1,0 +1,11 @@
+namespace Rensalio.PopMonger.Filters
+{
+    public enum SearchOperation
+    {
+        None,
+        AND,
+        OR,
+        NOT,
+        XOR
+    }
+}

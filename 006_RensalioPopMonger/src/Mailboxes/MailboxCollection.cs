@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Rensalio.PopMonger.Mailboxes
+{
+	public class MailboxCollection : List<Mailbox>
+	{
+	}
+}

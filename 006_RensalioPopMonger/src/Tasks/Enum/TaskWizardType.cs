@@ -1,0 +1,12 @@
+namespace Rensalio.PopMonger.Tasks.Enum
+{
+    public enum TaskWizardType
+    {
+        Custom,
+        ManageMessageFailures,
+        ProcessUnsibscribe,
+        ProcessSubscribe,
+        ProcessSubscribeConfimationInitialRequest,
+        ProcessSubscribeConfimation
+    }
+}

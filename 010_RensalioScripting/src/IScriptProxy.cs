@@ -1,0 +1,8 @@
+using System;
+namespace Rensalio.Scripting
+{
+    public interface IScriptProxy
+    {
+        void Run(Object[] parameters);
+    }
+}

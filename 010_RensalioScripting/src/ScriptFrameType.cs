@@ -1,0 +1,8 @@
+namespace Rensalio.Scripting
+{
+    public enum ScriptFrameType
+    {
+        Text,
+        Script,
+    }
+}

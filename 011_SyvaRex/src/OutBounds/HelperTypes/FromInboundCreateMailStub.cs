@@ -1,0 +1,9 @@
+namespace SyvaRex.OutBounds.HelperTypes
+{
+    class FromInboundCreateMailStub
+    {
+        public FromInboundCreateMailStub()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Divelements.SandRibbon;
+
+namespace SyvaRex.PopMonger.HelpersTypes
+{
+  public class AboutStub
+  {
+    public AboutStub()
+    {
+    }
+  }
+}

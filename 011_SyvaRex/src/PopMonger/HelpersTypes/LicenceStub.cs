@@ -1,0 +1,9 @@
+namespace SyvaRex.PopMonger.HelpersTypes
+{
+  class LicenceStub
+  {
+    public LicenceStub()
+    {
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace SyvaRex.PopMonger.HelpersTypes
+{
+    class RegisterStub
+    {
+        public RegisterStub() { }
+    }
+}

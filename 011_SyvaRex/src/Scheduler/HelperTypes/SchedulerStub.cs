@@ -1,0 +1,12 @@
+namespace SyvaRex.Scheduler.HelperTypes
+{
+  class SchedulerStub
+  {
+    #region Constructors
+    public SchedulerStub()
+    {
+      
+    }
+    #endregion Constructors
+  }
+}

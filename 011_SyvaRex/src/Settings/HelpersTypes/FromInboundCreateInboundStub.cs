@@ -1,0 +1,8 @@
+namespace SyvaRex.Settings.HelpersTypes
+{
+    class FromInboundCreateInboundStub
+    {
+        public FromInboundCreateInboundStub() { }
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace SyvaRex.Settings.HelpersTypes
+{
+    internal class FromInboundCreateOuboundStub
+    {
+    }
+}

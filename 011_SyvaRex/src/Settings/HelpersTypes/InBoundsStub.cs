@@ -1,0 +1,9 @@
+namespace SyvaRex.Settings.HelpersTypes
+{
+    class InBoundsStub
+    {
+        public InBoundsStub()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SyvaRex.Settings.HelpersTypes
+{
+
+  class ProxyStub
+  {
+  }
+
+  class MongerSettingsStub
+  {
+  }
+}
