@@ -23,7 +23,7 @@ namespace Rensalio.Data
                 throw new M5DataException("Unknown type of data adapter: " + setting.Type);
             }
             
-            return _adapters[setting.Type].Create(setting.ConectionData);
+            return ((IM5DataMaperCreator)Activator.CreateInstance(_adapters[setting.Type].GetType())).Create(setting.ConectionData);
             
         }
         public string[] AvailiableAdapters

@@ -66,6 +66,7 @@ namespace Rensalio.Data
                 _sqlConnection.Open();
                 SqlCommand cmd = new SqlCommand(_conectionData.Select, _sqlConnection);
                 _dataAdapter = new SqlDataAdapter(cmd);
+                _dataTable.Reset();
                 _dataAdapter.Fill(_dataTable);
                 SqlCommandBuilder cmdBuilder = new SqlCommandBuilder(_dataAdapter);
             }

@@ -606,7 +606,7 @@ namespace Rensalio.Mail
 		/// <summary>
 		/// Converts string to ByteString object.
 		/// </summary>		
-		public static explicit operator ByteString(string str)
+		public static implicit operator ByteString(string str)
 		{
 			return new ByteString(str);
 		}
@@ -614,7 +614,7 @@ namespace Rensalio.Mail
 		/// <summary>
 		/// Converts ByteString object to string.
 		/// </summary>
-		public static explicit operator string(ByteString bstr)
+		public static implicit operator string(ByteString bstr)
 		{
 			if(bstr == null){
 				return "";
@@ -634,10 +634,10 @@ namespace Rensalio.Mail
 				return new ByteString("");
 			}
 			if(bstr1 == null){
-				return new ByteString(bstr2);
+				return new ByteString((byte[])bstr2);
 			}
 			if(bstr2 == null){
-				return new ByteString(bstr1);
+				return new ByteString((byte[])bstr1);
 			}
 
 			byte[] buf = new byte[bstr1._string.Length + bstr2._string.Length];

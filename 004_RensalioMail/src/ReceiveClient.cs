@@ -120,14 +120,14 @@ namespace Rensalio.Mail
         {
             this._logger.Write(
                 new LogMes(
-                   LogMessageType.Message,
-                   LogDetail.Full,
+                   LogMessageType.Info,
+                   Rensalio.Common.LogDetail.Detailed,
                    "Mail successfully parsed.")
                );
 
             LogMes lm = new LogMes();
             lm.TableName = "Mails";
-            lm.LogAction = Rensalio.Common.Log.enums.LogAction.Send;
+            lm.LogAction = Rensalio.Common.Log.enums.LogAction.Insert;
             lm.Subject = message.Subject;;
             if (message.From != null && message.From.Count > 0)
             {

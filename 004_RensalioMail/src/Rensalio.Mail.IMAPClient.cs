@@ -179,8 +179,8 @@ namespace Rensalio.Mail
                 }
 
                 _logger.Write(new LogMes(
-                             LogMessageType.Normal,
-                             LogDetail.Low,
+                             LogMessageType.Info,
+                             LogDetail.Fundamental,
                              "Receive " + (info.Key + 1) + " message"));
 
                 using (var stream = new MemoryStream())
@@ -204,7 +204,7 @@ namespace Rensalio.Mail
                     }
                     catch (ParsingException)
                     {
-                        _logger.Write(new LogMes(LogMessageType.Error, LogDetail.Low, "Parsing error."));
+                        _logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "Parsing error."));
                     }
 
                     mes.ActionInfo.NumberInMailBox = (info.Key + 1).ToString();
@@ -252,8 +252,8 @@ namespace Rensalio.Mail
             {
                 _logger.Write(
                 new LogMes(
-                    LogMessageType.Normal,
-                    LogDetail.Low,
+                    LogMessageType.Info,
+                    LogDetail.Fundamental,
                     "Delete " + (info.Key + 1) + " messages."));
             }
         }

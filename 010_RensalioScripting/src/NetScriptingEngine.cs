@@ -147,6 +147,8 @@ namespace Rensalio.Scripting
             {
                 myCodeProvider.GenerateCodeFromNamespace(codeNamespace, outputWriter, codeGeneratorOptions);
             }
+            //the user code starts on the line after the "User code" region line
+            errorOffset = assembly.ToString().Substring(0, assembly.ToString().IndexOf("User code", StringComparison.Ordinal)).Split('\n').Length;
 
             //compile code to assembly
             CompilerParameters compilerParameters = new CompilerParameters(netAssemblies.ToArray());

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Text;
 using System.Collections.Generic;
 using Rensalio.Common.Helpers;
+using Rensalio.Common.Log.enums;
 
 namespace Rensalio.Common.Log
 {
@@ -26,6 +27,7 @@ namespace Rensalio.Common.Log
                 try
                 {
                     string path = PathHelper.PathToBaseDirectory();
+                    System.IO.Directory.CreateDirectory(path);
                     var tmppath = System.IO.Path.Combine(path, "log.db");
                     var connectstring = "Data Source=" + tmppath + ";Version=3;";
                     
@@ -177,7 +179,7 @@ namespace Rensalio.Common.Log
                                                            );";
             cmd.ExecuteNonQuery();
             cmd = _connection.CreateCommand();
-            cmd.CommandText = @"CREATE TABLE IF NOT EXISTS Tasks
+            cmd.CommandText = @"CREATE TABLE IF NOT EXISTS Actions
                                                            (
                                                                 sessionId uniqueidentifier,                                                                
                                                                 mailId uniqueidentifier,
@@ -397,7 +399,7 @@ namespace Rensalio.Common.Log
         {
             var sb = new StringBuilder();
             SQLiteParameter[] param;
-            if (info.LogAction == LogAction.Create)
+            if (info.LogAction == LogAction.Insert)
             {
                 param = new SQLiteParameter[5];
                 param[0] = new SQLiteParameter(CreateParam("sessionId"), DbType.AnsiString);

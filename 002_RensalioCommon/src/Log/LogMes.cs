@@ -142,6 +142,11 @@ namespace Rensalio.Common.Log
             _detail = detail;
         }
 
+        public LogMes(LogMessageType type, string mes):this(mes)
+        {
+            _logMessageType = type;
+        }
+
         public LogMes(LogMessageType type,LogDetail detail,string mes):this(detail,mes)
         {
             _logMessageType = type;

@@ -1,6 +1,5 @@
 using System;
 using Rensalio.Common.Log.Interfaces;
-using Rensalio.PopMonger.Mailboxes;
 
 namespace Rensalio.Common.Log
 {

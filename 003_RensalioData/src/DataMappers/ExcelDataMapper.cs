@@ -181,7 +181,7 @@ namespace Rensalio.Data.DataMappers
             {
                 if (_connectionData.UseFirstRowAsHeader)
                 {
-                    for (int i = 0; i < _dataTable.Columns.Count - 1; i++)
+                    for (int i = 0; i < _dataTable.Columns.Count; i++)
                     {
                         if (_nameExisting.Contains(_dataTable.Columns[i].ColumnName))
                         {

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Security;
 
-using Rensalio.Security;
 using Rensalio.Mail.Common;
 
 namespace Rensalio.Mail.Auth

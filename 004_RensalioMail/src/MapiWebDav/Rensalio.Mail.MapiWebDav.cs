@@ -157,8 +157,8 @@ namespace Rensalio.Mail.MapiWebDav
                 }
 
                 _logger.Write(new LogMes(
-                                     LogMessageType.Normal,
-                                     LogDetail.Low,
+                                     LogMessageType.Info,
+                                     LogDetail.Fundamental,
                                      "Receive " + (info.Key + 1) + " message"));
 
                 if (_uidlPathCollections.ContainsKey(info.Value.Uidl))
@@ -189,7 +189,7 @@ namespace Rensalio.Mail.MapiWebDav
                     }
                     catch (ParsingException)
                     {
-                        _logger.Write(new LogMes(LogMessageType.Error, LogDetail.Low, "Parsing error."));
+                        _logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "Parsing error."));
                     }
                 }
             }

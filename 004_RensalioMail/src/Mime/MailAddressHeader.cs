@@ -1,7 +1,6 @@
 /*
  * Declares an empty header class with only a default constructor.
  */
-using LumiSoft.Net.Mime;
 
 namespace Rensalio.Mail.Mime
 {

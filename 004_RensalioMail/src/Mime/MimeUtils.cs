@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Security.Cryptography;
-using Rensalio.Mail.IO;
 
 namespace Rensalio.Mail.Mime
 {

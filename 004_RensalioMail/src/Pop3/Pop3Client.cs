@@ -257,7 +257,7 @@ namespace Rensalio.Mail.Pop3
 		/// <exception cref="System.ArgumentOutOfRangeException">User name and password must be non null strings with length > 0.</exception>
 		public void Authenticate()
 		{
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Starting authenticate."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Starting authenticate."));
 
             if (_authType == AuthType.None) return;
 
@@ -301,7 +301,7 @@ namespace Rensalio.Mail.Pop3
                 _pipeline.Flush();
             }
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Authenticate successfully ended"));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Authenticate successfully ended"));
 		}
 
 		/// <summary>
@@ -312,7 +312,7 @@ namespace Rensalio.Mail.Pop3
 			if(_connection == null)
 				throw new NullReferenceException();
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send CAPA command."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send CAPA command."));
 
 			// Send CAPA command to server.
 			try
@@ -321,7 +321,7 @@ namespace Rensalio.Mail.Pop3
 			}
 			catch(MailException)
 			{
-				_logger.Write(new LogMes(LogMessageType.Warning, LogDetail.Debug, "CAPA command not implement on this server."));
+				_logger.Write(new LogMes(LogMessageType.Warning, LogDetail.Detailed, "CAPA command not implement on this server."));
 			}
 		}
 
@@ -378,7 +378,7 @@ namespace Rensalio.Mail.Pop3
 			if(_connection == null)
 				throw new NullReferenceException();
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send LIST command."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send LIST command."));
 
 			// 1. Get messages sizes.
 			return ListCommand.Send(_connection);
@@ -458,7 +458,7 @@ namespace Rensalio.Mail.Pop3
 
 			List<MailMessage> list = new List<MailMessage>();
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Start TOP command."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Start TOP command."));
 			
 			// Create TOP pipeline.
 			// Because we get ordered responses from server, we can add all commands at once.
@@ -505,7 +505,7 @@ namespace Rensalio.Mail.Pop3
 
 			List<MailMessage> list = new List<MailMessage>();
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send TOP command."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send TOP command."));
 			
 			_stopEvent.Reset();
 			// Loop all messages.
@@ -546,7 +546,7 @@ namespace Rensalio.Mail.Pop3
 
 			List<MailMessage> list = new List<MailMessage>();
 
-            _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send RETR command."));
+            _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send RETR command."));
 			
 			// Create RETR pipeline.
 			// Because we get ordered responses from server, we can add all commands at once.
@@ -605,7 +605,7 @@ namespace Rensalio.Mail.Pop3
 				msg.ActionInfo.UidlInMailBox = item.Value.Uidl;
 				list.Add(msg);
 				// Create RETR command.
-                _logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send RETR command for " + item.Key.ToString() + " message."));
+                _logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send RETR command for " + item.Key.ToString() + " message."));
 				_pipeline.AddCommand(new RetrCommand(_connection,item.Key,msg, new RetrCommand.NewMailParsedDelegate(OnMessageReceived),this));
 			}
 
@@ -631,7 +631,7 @@ namespace Rensalio.Mail.Pop3
 			if(_connection == null)
 				throw new NullReferenceException();
 			
-			_logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send DELE command."));
+			_logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send DELE command."));
 			
 			DeleCommand cmd = new DeleCommand(_connection,message);
 			_pipeline.AddCommand(cmd);
@@ -655,7 +655,7 @@ namespace Rensalio.Mail.Pop3
 			// Add commands.
 			for(int i=0;i<messages.Length;i++)
 			{
-				_logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Delete " + (i+1).ToString() + " message."));
+				_logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Delete " + (i+1).ToString() + " message."));
 				_pipeline.AddCommand(new DeleCommand(_connection,messages[i]));
 			}
 			_pipeline.Flush();
@@ -675,11 +675,11 @@ namespace Rensalio.Mail.Pop3
 			if(_connection == null)
 				throw new NullReferenceException();
 
-			_logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Send DELE command."));
+			_logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Send DELE command."));
 
 			foreach(KeyValuePair<int,MessageInfo> item in infos)
 			{
-				_logger.Write(new LogMes(LogMessageType.Information, LogDetail.Debug, "Delete " + item.Key.ToString() + " messages."));
+				_logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Delete " + item.Key.ToString() + " messages."));
 				_pipeline.AddCommand(new DeleCommand(_connection,item.Key));
 			}
 			_pipeline.Flush();

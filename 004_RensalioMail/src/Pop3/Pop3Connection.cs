@@ -156,8 +156,8 @@ namespace Rensalio.Mail.Pop3
 			{
 				this._connectionLog.Write(
 					new LogMes(
-					LogMessageType.Message,
-					LogDetail.Full,
+					LogMessageType.Info,
+					LogDetail.Detailed,
 					"Send CAPA command.")
 					);
 				CapaCommand.Send(this, this._serverInfo);
@@ -167,7 +167,7 @@ namespace Rensalio.Mail.Pop3
                 this._connectionLog.Write(
 					new LogMes(
 					LogMessageType.Error,
-					LogDetail.Full,
+					LogDetail.Detailed,
 					"Capa command not implement on this Server")
 					);
 		    }

@@ -84,7 +84,7 @@ namespace Rensalio.Mail.Pop3
             // spaces are at 3 and 8, so Substring(4, 4) yields 1200 and the builder is
             // preallocated with that capacity.
             int indexSecondSpace = result.IndexOf(POP3Helper.Space,indexFirstSpace+1);
-            Common.ByteStringBuilder builder;
+            ByteStringBuilder builder;
             if (indexFirstSpace != indexSecondSpace)
             {
                 int size;
@@ -92,16 +92,16 @@ namespace Rensalio.Mail.Pop3
                 // The size only affects allocation, not how much is read.
                 if (!int.TryParse(result.Substring(indexFirstSpace + 1, indexSecondSpace - indexFirstSpace - 1),out size) || size < 0)
                 {
-                    builder = new Common.ByteStringBuilder();
+                    builder = new ByteStringBuilder();
                 }
                 else 
                 {
-                    builder = new Common.ByteStringBuilder(size);
+                    builder = new ByteStringBuilder(size);
                 }
             }
             else
             {
-                builder = new Common.ByteStringBuilder();
+                builder = new ByteStringBuilder();
             }
             // Read while we reach "." what means end of message.
             while (true)

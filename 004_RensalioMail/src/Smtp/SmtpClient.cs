@@ -149,7 +149,7 @@ namespace Rensalio.Mail.Smtp
             {
                 throw new Rensalio.Mail.Common.MailException(ex.Message, ex);
             }
-            this._logger.Write(new LogMes(Rensalio.Common.LogDetail.Full, "Connected to SMTP server successfully"));
+            this._logger.Write(new LogMes(Rensalio.Common.LogDetail.Detailed, "Connected to SMTP server successfully"));
         }
 
         public bool IsConnected
@@ -194,7 +194,7 @@ namespace Rensalio.Mail.Smtp
             catch (Rensalio.Mail.Common.MailException exception)
             {
                 flag = false;
-                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Error, Rensalio.Common.LogDetail.Basic, exception.Message));
+                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Error, Rensalio.Common.LogDetail.Fundamental, exception.Message));
             }
             return flag;
         }
@@ -218,7 +218,7 @@ namespace Rensalio.Mail.Smtp
         {
             if (this._authType != AuthType.None)
             {
-                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Info, Rensalio.Common.LogDetail.Full, "Starting authenticate."));
+                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Info, Rensalio.Common.LogDetail.Detailed, "Starting authenticate."));
                 if (this._credential == null)
                 {
                     throw new NullReferenceException();
@@ -252,7 +252,7 @@ namespace Rensalio.Mail.Smtp
                     }
                     this.Authenticate(this._authType);
                 }
-                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Info, Rensalio.Common.LogDetail.Full, "Authenticate successfully ended"));
+                this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Info, Rensalio.Common.LogDetail.Detailed, "Authenticate successfully ended"));
             }
         }
 

@@ -58,10 +58,10 @@ namespace Rensalio.Scripting.PhpScripting
             for (int i = 0; i < popmonger.FieldsCount; i++)
             {
                 result.Append("$popmonger->rst[\"");
-                result.Append(popmonger.FieldsCount.ToString());
+                result.Append(i.ToString());
                 result.Append("\"] = ");
                 result.Append("\"");
-                result.Append(i.ToString());
+                result.Append(Uri.EscapeDataString(popmonger.Field(i)));
                 result.AppendLine("\";");
             }
 

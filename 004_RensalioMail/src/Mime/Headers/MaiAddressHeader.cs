@@ -7,7 +7,6 @@ namespace Rensalio.Mail.Mime.Headers
 	using System.Text;
     using Rensalio.Common;
     using Rensalio.Mail.Mime;
-	using Rensalio.Mail.Mime.Parsers;
 	/// <summary>
 	/// Base class for headers that hold mail addresses.
 	/// </summary>

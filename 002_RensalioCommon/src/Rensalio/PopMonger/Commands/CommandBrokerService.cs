@@ -72,7 +72,16 @@ namespace Rensalio.PopMonger.Commands
         /// </summary>
         public void Start()
         {
-            _workerThread.Start();
+            // A stopped (aborted) worker can't be started again: a new one takes the queue over.
+            if ((_workerThread.ThreadState & (ThreadState.Stopped | ThreadState.Aborted | ThreadState.AbortRequested)) != 0)
+            {
+                _workerThread = new Thread(new ThreadStart(WorkerMethod));
+                _workerThread.IsBackground = true;
+            }
+            if ((_workerThread.ThreadState & ThreadState.Unstarted) != 0)
+            {
+                _workerThread.Start();
+            }
         }
         /// <summary>
         /// Останавливает службу, прекращает выполнение текущей команды.
@@ -146,7 +155,19 @@ namespace Rensalio.PopMonger.Commands
                     }
                 }
 
-                command.Run();
+                try
+                {
+                    command.Run();
+                }
+                catch (ThreadAbortException)
+                {
+                    throw;
+                }
+                catch (Exception ex)
+                {
+                    // A failing command must not end the worker: the queue goes on with the next one.
+                    Rensalio.Common.Log.SystemLog.WriteToLog(ex);
+                }
                 lock (_syncRoot)
                 {
                     if (_commands.Count == 0)
