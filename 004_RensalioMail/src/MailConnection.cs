@@ -180,7 +180,7 @@ namespace Rensalio.Mail
 				secureStream.AuthenticateAsClient(
 					domain,
 					_securitySettings.ClientSertificates,
-					_securitySettings.SslProtocols,
+					System.Security.Authentication.SslProtocols.Tls | System.Security.Authentication.SslProtocols.Tls11 | System.Security.Authentication.SslProtocols.Tls12,
 					_securitySettings.CheckCertificateRevocation
 					);
 			}
@@ -374,7 +374,12 @@ namespace Rensalio.Mail
 					{
 						if (_socket != null && _socket.Connected && _stream != null && _stream.CanRead)
 						{
-							_count += _stream.Read(_serverBuffer, diff, BufSize - diff);
+							int read = _stream.Read(_serverBuffer, diff, BufSize - diff);
+							if (read <= 0)
+							{
+								throw new AbortException("Underline connection was closed");
+							}
+							_count += read;
 						}
 						else
 						{

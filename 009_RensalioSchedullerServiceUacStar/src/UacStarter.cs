@@ -1,5 +1,6 @@
 using System;
 using System.ServiceProcess;
+using ServiceController = ServiceManager.ServiceController;
 using Rensalio.Common.Helpers;
 
 // ReSharper disable once CheckNamespace
@@ -104,6 +105,8 @@ namespace Rensalio.SchedullerServiceUacStarter
                     case UacStarterHelper.Restart:
                         RestartService();
                         break;
+                    default:
+                        return -1;
                 }
             }
             catch (UacStarterException)

@@ -157,9 +157,15 @@ namespace Rensalio.Scripting.Interop
             {
                 script = Engine.PrepareScript(code ?? "");
             }
-            catch (ParseErrorException ex)
+            catch (ScriptPreparationException prep)
             {
-                // Acornima lines are 1-based, columns 0-based
+                // Jint hands on the parser's error; Acornima lines are 1-based, columns 0-based
+                ParseErrorException ex = prep.InnerException as ParseErrorException;
+                if (ex == null)
+                {
+                    ReportError(CompilationError, prep.Message, startingLineNumber, 0, null, out info);
+                    return;
+                }
                 uint line = startingLineNumber + (uint)Math.Max(ex.LineNumber - 1, 0);
                 ReportError(CompilationError, ex.Description, line, ex.Column, LineText(code, ex.LineNumber), out info);
                 return;

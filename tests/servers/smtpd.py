@@ -48,8 +48,9 @@ def deliver(local, data):
     _make_dir(maildir, uid, gid)
     for sub in ("cur", "new", "tmp"):
         _make_dir(os.path.join(maildir, sub), uid, gid)
-    name = "%d.M%dP%dQ%d.%s" % (time.time(), time.time_ns() % 1000000, os.getpid(),
-                                 next(_counter), socket.gethostname())
+    now = time.time_ns()
+    name = "%d.M%06dP%dQ%d.%s" % (now // 1000000000, (now // 1000) % 1000000, os.getpid(),
+                                   next(_counter), socket.gethostname())
     tmp = os.path.join(maildir, "tmp", name)
     with open(tmp, "wb") as f:
         f.write(data)

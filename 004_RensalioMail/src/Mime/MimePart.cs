@@ -435,7 +435,7 @@ namespace Rensalio.Mail.Mime
                         break;
 
                     case TransferEncoding.QuotedPrintable:
-                        _data = MimeUtils.Base64EncodeData(value);
+                        _data = MimeUtils.QuotedPrintableEncodeData(value);
                         break;
 
                     default:

@@ -352,18 +352,13 @@ namespace Rensalio.Mail.Mime
 			// The text becomes bytes through enc, and the Base64 output, which is ASCII, is read
 			// back with the same encoding.
 			byte[] data = enc.GetBytes(mes);
-			if(data.Length % 3 != 0){
-				int nBytesNeeded = 3 - (data.Length % 3);
-				
-				Array.Resize(ref data,data.Length + nBytesNeeded);
-			}
 
 			MemoryStream retVal = new MemoryStream();
 			System.Security.Cryptography.ToBase64Transform encoder = new ToBase64Transform();
 
 			using(CryptoStream encodeStream = new CryptoStream(retVal,encoder,CryptoStreamMode.Write)){
 				encodeStream.Write(data,0,data.Length);
-				encodeStream.Flush();
+				encodeStream.FlushFinalBlock();
 				retVal.Position = 0;
 				encodeStream.Close();
 
@@ -441,18 +436,13 @@ namespace Rensalio.Mail.Mime
 			if(data == null){
 				throw new ArgumentNullException();
 			}
-			if(data.Length % 3 != 0){
-				int nBytesNeeded = 3 - (data.Length % 3);
-				
-				Array.Resize(ref data,data.Length + nBytesNeeded);
-			}
 
 			MemoryStream retVal = new MemoryStream();
 			System.Security.Cryptography.ToBase64Transform encoder = new ToBase64Transform();
 
 			using(CryptoStream encodeStream = new CryptoStream(retVal,encoder,CryptoStreamMode.Write)){
 				encodeStream.Write(data,0,data.Length);
-				encodeStream.Flush();
+				encodeStream.FlushFinalBlock();
 				// Rewinds retVal so the reading loop below starts at the first encoded byte.
 				retVal.Position = 0;
 

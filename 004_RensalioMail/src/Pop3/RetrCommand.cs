@@ -115,10 +115,15 @@ namespace Rensalio.Mail.Pop3
 
                 result = connection.ReadLine();
                 // Only a three-byte line starting with the point, meaning the point plus CRLF,
-                // ends the message. Longer lines that begin with a point are kept as they are.
+                // ends the message. Longer lines that begin with a point were stuffed by the
+                // server, which doubled that point: it is removed.
                 if (result.StartWith(POP3Helper.Point) && (result.Length == 3))
                 {
                     break;
+                }
+                if (result.StartWith(POP3Helper.Point))
+                {
+                    result = result.Substring(1);
                 }
                 builder.Append(result);
             }

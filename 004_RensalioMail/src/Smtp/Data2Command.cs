@@ -8,7 +8,7 @@ namespace Rensalio.Mail.Smtp
 	{
 		public void Send( SmtpConnection conn, ByteString data )
 		{
-			conn.Append( data );
+			conn.Append( DotStuff( data ) );
 			// The marker begins with its own CRLF.
 			conn.Append( END );
 		}
@@ -23,6 +23,24 @@ namespace Rensalio.Mail.Smtp
 			ByteString line = response.ReadLine();
 			if( !line.StartWith( SmtpResponseCode._250 )  )
 				throw new Common.MailException( "Server return error response.", line );
+		}
+
+		/// <summary>
+		/// Doubles the point at the start of each line (RFC 5321 4.5.2), so that no line of the
+		/// message reads as the end-of-data marker.
+		/// </summary>
+		private static ByteString DotStuff( ByteString data )
+		{
+			ByteStringBuilder builder = new ByteStringBuilder( data.Length );
+			bool lineStart = true;
+			for( int i = 0; i < data.Length; i++ )
+			{
+				if( lineStart && data[i] == (byte)'.' )
+					builder.Append( (byte)'.' );
+				builder.Append( data[i] );
+				lineStart = data[i] == (byte)'\n';
+			}
+			return builder.ToByteString();
 		}
 
 		//<CRLF>.<CRLF>

@@ -26,7 +26,7 @@ namespace Rensalio.Mail.Smtp
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private AuthType _authType = AuthType.Auto;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private SecuritySettings _securitySettings;
+        private SecuritySettings _securitySettings = new SecuritySettings();
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int _timeOut = 0x2710;
 
@@ -115,6 +115,7 @@ namespace Rensalio.Mail.Smtp
         public void SendNoop()
         {
             NoopCommand command = new NoopCommand();
+            command.Send(this._connection);
             this._pipeline.AddCommand(command);
             this._pipeline.Flush();
         }

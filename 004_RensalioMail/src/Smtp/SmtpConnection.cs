@@ -94,13 +94,13 @@ namespace Rensalio.Mail.Smtp
             
             GetResponse();
             
-            EhloCommand.Send(this, (ByteString)host, _serverInfo);
+            EhloCommand.Send(this, (ByteString)Dns.GetHostName(), _serverInfo);
 
             if (_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Tls) { 
                
                 StartTlsCommand.Send(this);
                 StartSsl(host);
-                EhloCommand.Send(this, (ByteString)host, _serverInfo);
+                EhloCommand.Send(this, (ByteString)Dns.GetHostName(), _serverInfo);
                 _isEncryptConnection = true;
                 
             }

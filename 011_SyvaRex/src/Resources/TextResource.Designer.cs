@@ -263,5 +263,23 @@ namespace SyvaRex.Resources {
                 return ResourceManager.GetString("useWizard", resourceCulture);
             }
         }
+        
+        internal static string NotSaveExText {
+            get {
+                return ResourceManager.GetString("NotSaveExText", resourceCulture);
+            }
+        }
+        
+        internal static string SaveAsProjectCaption {
+            get {
+                return ResourceManager.GetString("SaveAsProjectCaption", resourceCulture);
+            }
+        }
+        
+        internal static string SaveNewProjectCaption {
+            get {
+                return ResourceManager.GetString("SaveNewProjectCaption", resourceCulture);
+            }
+        }
     }
 }

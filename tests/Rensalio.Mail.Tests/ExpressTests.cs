@@ -1,0 +1,68 @@
+using System;
+using System.Net;
+using System.Text;
+using ExpressServer;
+using Rensalio.Mail.Express;
+using Rensalio.Mail.Mime;
+using Xunit;
+
+namespace Rensalio.Mail.Tests
+{
+    /// <summary>
+    /// ExpressSender against the Express service stand-in (stubs/ExpressServer), whose fixed host is reached
+    /// through the standard proxy setting pointed at 127.0.0.1.
+    /// </summary>
+    public class ExpressTests : IDisposable
+    {
+        private readonly ExpressMailServer _server = new ExpressMailServer("secret");
+        private readonly IWebProxy _oldProxy = WebRequest.DefaultWebProxy;
+
+        public ExpressTests()
+        {
+            _server.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + _server.Port + "/", true);
+        }
+
+        public void Dispose()
+        {
+            WebRequest.DefaultWebProxy = _oldProxy;
+            _server.Stop();
+        }
+
+        private static MailMessage Message()
+        {
+            MailMessage message = new MailMessage();
+            message.Parse(new ByteString("From: sender@localhost\r\nTo: reader@localhost\r\nSubject: Express test\r\n\r\nHello over Express.\r\n"));
+            return message;
+        }
+
+        [Fact]
+        public void SendPostsToFromHeadersAndBody()
+        {
+            ExpressSender sender = new ExpressSender();
+            sender.Login = "sender@localhost";
+            sender.Password = "secret";
+
+            Assert.True(sender.Send(Message()));
+
+            Assert.Equal(1, _server.Messages.Count);
+            ExpressMessage got = _server.Messages[0];
+            Assert.Equal("sender@localhost", got.Account);
+            Assert.Equal("reader@localhost", got.To);
+            Assert.Equal("sender@localhost", got.From);
+            Assert.Contains("Subject: Express test", got.Headers);
+            Assert.Contains("Hello over Express.", got.Body);
+        }
+
+        [Fact]
+        public void RefusedLoginSendsNothing()
+        {
+            ExpressSender sender = new ExpressSender();
+            sender.Login = "sender@localhost";
+            sender.Password = "wrong";
+
+            Assert.False(sender.Send(Message()));
+            Assert.Equal(0, _server.Messages.Count);
+        }
+    }
+}
