@@ -10,6 +10,7 @@ using System.Security.Cryptography;
 
 using Rensalio.Install;
 using System.ServiceProcess;
+using ServiceController = ServiceManager.ServiceController;
 
 namespace Rensalio.Mailer.Install
 {

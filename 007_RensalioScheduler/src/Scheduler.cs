@@ -120,7 +120,7 @@ namespace Rensalio.Scheduler
       {
         if ((taskList[i].State == TaskState.Stopped) && IsInTime(taskList[i]))
         {
-          taskList[i].State = TaskState.Queued;
+          taskList[i].State = TaskState.Starting;
           ThreadPool.QueueUserWorkItem(new WaitCallback(RunTask), taskList[i]);
         }
       }
@@ -135,7 +135,7 @@ namespace Rensalio.Scheduler
     {
       ILoggerService loggerService = _serviceProvider.GetService(typeof(ILoggerService)) as ILoggerService;
       if (loggerService != null)
-        loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Minimum, ex.Message));
+        loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message));
     }
 
     private void RunTask(object state)
@@ -146,9 +146,9 @@ namespace Rensalio.Scheduler
         _threads.Add(Thread.CurrentThread);
       try
       {
-        task.State = TaskState.Running;
+        task.State = TaskState.Started;
         task.Run();
-        task.State = TaskState.Completed;
+        task.State = TaskState.Stopped;
       }
       catch (MailException e)
       {

@@ -7,10 +7,8 @@ using Rensalio.Common.Helpers;
 using Rensalio.Common.Log;
 using Rensalio.Common.LicenceManager;
 using Rensalio.Common.Scheduler;
-using Rensalio.Common.Serializers;
 using Rensalio.Mail.Common;
 using Rensalio.Scheduler.HelperTypes;
-using Rensalio.Common.ProjectSetting;
 using Rensalio.ProjectSettings;
 
 namespace Rensalio.Scheduler

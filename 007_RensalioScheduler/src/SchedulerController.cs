@@ -1,5 +1,6 @@
 using System;
 using System.ServiceProcess;
+using ServiceController = ServiceManager.ServiceController;
 using Rensalio.Common.Helpers;
 using Rensalio.Scheduler.HelperTypes;
 
@@ -18,6 +19,7 @@ namespace Rensalio.Scheduler
 
         public SchedulerController()
         {
+            _schedulerPoint = new SchedulerControlPoint();
             try
             {
                 _serviceController = new ServiceController(ServiceHelper.ServiceName());

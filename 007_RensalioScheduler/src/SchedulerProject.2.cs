@@ -125,7 +125,7 @@ namespace Rensalio.Scheduler
                    task.PopMonger = _popMonger;
                    task.TaskID = savedTaskStateList[i].TaskID;
                    task.Name = mailbox.MailboxInfo.Name;
-                   task.State = TaskState.Stop;
+                   task.State = TaskState.Stopped;
                    task.CheckMode = mailbox.MailboxInfo.CheckMode;
                    CalculateTime(mailbox, ref task);
                    if (savedTaskStateList[i].Check(task.Interval, GetParametr(task.TaskID)))
@@ -247,7 +247,7 @@ namespace Rensalio.Scheduler
                     task.PopMonger = _popMonger;
                     task.TaskID = guidList[i];
                     task.Name = mailbox.MailboxInfo.Name;
-                    task.State = TaskState.Stop;
+                    task.State = TaskState.Stopped;
                     task.CheckMode = mailbox.MailboxInfo.CheckMode;
                     CalculateTime(mailbox, ref task);
                    

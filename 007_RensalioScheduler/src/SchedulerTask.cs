@@ -89,11 +89,11 @@ namespace Rensalio.Scheduler
       DateTime lastTime = _lastTime ?? DateTime.Now;
       switch (CheckMode)
       {
-        case CheckMode.Interval:
+        case CheckMode.Period:
           _nextTime = lastTime + Interval;
           break;
         case CheckMode.Daily:
-          _nextTime = _lastTime.Value + new TimeSpan(1, 0, 0, 0);
+          _nextTime = lastTime + new TimeSpan(1, 0, 0, 0);
           break;
 
         case CheckMode.Single:
@@ -108,7 +108,7 @@ namespace Rensalio.Scheduler
     public void SetInterval(TimeSpan interval)
     {
       Interval = interval;
-      CheckMode = CheckMode.Interval;
+      CheckMode = CheckMode.Period;
       CalcNextTime();      
     }
 

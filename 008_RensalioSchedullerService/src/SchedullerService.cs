@@ -58,10 +58,6 @@ namespace Rensalio.SchedullerService
         {
             try
             {
-                string configPath =
-                        AppDomain.CurrentDomain.BaseDirectory + "Rensalio.SchedullerService.exe.config";
-                RemotingConfiguration.Configure(configPath, false);
-                RemotingServices.Marshal(_controlPoint, "SchedulerControlPoint.rem");
                 _loggerService = new LoggerService();
                 _logkeper = new LogKeper();
                 _logkeper.Init();
@@ -72,6 +68,10 @@ namespace Rensalio.SchedullerService
                 _appSettings = _appSettingService.GetUserSettings();
                 _scheduler = _controlPoint.Scheduler;
                 _licenceService = new LicenceService(true);
+                string configPath =
+                        Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rensalio.SchedullerService.exe.config");
+                RemotingConfiguration.Configure(configPath, false);
+                RemotingServices.Marshal(_controlPoint, "SchedulerControlPoint.rem");
                 LoadConfigFile();
                 _scheduler.Start();
                 SetDefaultSavePath();

@@ -14,7 +14,29 @@ namespace SyvaRex
         [DllImport("user32")]
         public static extern int RegisterWindowMessage(string message);
 
-        public static readonly int WM_SHOWMONGER = RegisterWindowMessage("WM_SHOWMONGER");
+        public static readonly int WM_SHOWMONGER = RegisterMessage("WM_SHOWMONGER");
+
+        private const int WM_APP = 0x8000;
+
+        /// <summary>
+        /// RegisterWindowMessage where user32 exists (Windows); elsewhere (Mono on Linux) a number
+        /// of the application's message range stands for the message.
+        /// </summary>
+        public static int RegisterMessage(string message)
+        {
+            try
+            {
+                return RegisterWindowMessage(message);
+            }
+            catch (DllNotFoundException)
+            {
+                return WM_APP + (message.GetHashCode() & 0x3FFF);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                return WM_APP + (message.GetHashCode() & 0x3FFF);
+            }
+        }
       
     }
 

@@ -115,6 +115,8 @@ TEXT = {
     'NotSaveExText': ' Changes on this page will not be saved.',
     'UnappliedChangesExitText': 'You have unapplied changes on this page. Do you want to exit and lose them?',
     'SaveNewProjectCaption': 'Save new project', 'SaveAsProjectCaption': 'Save project as',
+    'useWizard': 'Do you want to use the wizard to create the new mailbox?',
+    'checkBoxText': "Don't show this message again",
     'PopMongerSite': 'about:blank', 'MailerSite': 'about:blank', 'MercurySite': 'about:blank', 'Php_Site': 'about:blank',
 }
 entries = []

@@ -12,11 +12,6 @@ namespace Rensalio.ProjectSettings
     {
         private Guid _proxyId = Guid.Empty;
 
-        public Inbound()
-            : this(false)
-        {
-        }
-
         public Inbound(bool isProject)
             : base(isProject)
         {

@@ -20,7 +20,11 @@ import time
 import itertools
 
 from aiosmtpd.controller import Controller
-from aiosmtpd.smtp import AuthResult, LoginPassword
+from aiosmtpd.smtp import SMTP, AuthResult, LoginPassword
+
+# The usual AUTH LOGIN prompts (as most servers send them).
+SMTP.AuthLoginUsernameChallenge = "Username:"
+SMTP.AuthLoginPasswordChallenge = "Password:"
 
 MAIL_ROOT = "/tmp/pm-mail"
 PASSWORD = b"secret"

@@ -91,7 +91,7 @@ namespace Rensalio.Mail.MapiWebDav
                 _request.Credentials = _cache;
                 _request.Timeout = TimeOut;
 
-                _request.GetResponse();
+                _request.GetResponse().Close();
 
                 _isConnected = true;
             }
@@ -228,6 +228,7 @@ namespace Rensalio.Mail.MapiWebDav
             XmlDocument xdoc = new XmlDocument();
             xdoc.XmlResolver = null;
             xdoc.Load(_response.GetResponseStream());
+            _response.Close();
 
             XmlElement root = xdoc.DocumentElement;
 

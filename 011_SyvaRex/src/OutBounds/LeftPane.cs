@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Rensalio.PopMonger.MailBodys.HelperClass;
-using Rensalio.Scheduler.Managers.HelpersClass;
+using Rensalio.ProjectSettings.Bounds;
 using SyvaRex.Components;
 using SyvaRex.Resources;
 using SyvaRex.State;
@@ -12,7 +12,7 @@ using SyvaRex.OutBounds.HelperTypes;
 
 namespace SyvaRex.OutBounds
 {
-    [StateItem(Place = StateItemPlace.LeftPane, State = States.OutBounds)]
+    [StateItem(Place = StateItemPlace.LeftPane, State = "OutBounds")]
     public partial class LeftPane : BaseLeftPane, IStateObject
     {
         const string MAILMESSAGES = "Mail messages";

@@ -4,7 +4,6 @@ using SyvaRex.Components;
 using SyvaRex.State;
 using SyvaRex.OutBounds.HelperTypes;
 using MailerUI.Pages;
-using Rensalio.ProjectSettings.MailBodys;
 using Rensalio.PopMonger.MailBodys;
 using SyvaRex.Retanslator.Events;
 

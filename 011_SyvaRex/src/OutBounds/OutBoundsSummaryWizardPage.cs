@@ -14,7 +14,6 @@ using SyvaRex.Resources;
 using SyvaRex.Retanslator;
 using SyvaRex.Retanslator.Events;
 using SyvaRex.Settings.HelpersTypes;
-using SyvaRex.Win32;
 using Rensalio.Mail;
 using Rensalio.Mail.Auth;
 using Rensalio.Common.LicenceManager;
@@ -185,7 +184,7 @@ namespace SyvaRex.OutBounds
                     }
                     else if (rbESMTP.Checked)
                     {
-                        _outBound.AuthType = AuthType.ESMTP;
+                        _outBound.AuthType = AuthType.Login;
                     }
                     else if (rbCramMd5.Checked)
                     {
@@ -194,7 +193,7 @@ namespace SyvaRex.OutBounds
                 }
                 else
                 {
-                    _outBound.AuthType = AuthType.Auth;
+                    _outBound.AuthType = AuthType.Auto;
                 } 
             }
             else
@@ -273,7 +272,7 @@ namespace SyvaRex.OutBounds
         private bool IsGoldenFeatureEnable()
         {
             ILicenceService iLicenceService = _serviceProvider.GetService(typeof(ILicenceService)) as ILicenceService;
-            if(iLicenceService.GetRegisterMailerType() == RegisterMailerType.GoldPro)
+            if(iLicenceService.GetRegisterMailerType() == RegisterMailerType.M4Gold)
                 return true;
             else
                 return false;
@@ -342,7 +341,7 @@ namespace SyvaRex.OutBounds
                 else
                 {
                     checkBoxShowAuth.Checked = true;
-                    if (outbound.AuthType == AuthType.ESMTP
+                    if (outbound.AuthType == AuthType.Login
                     || outbound.AuthType == AuthType.CramMd5
                     || outbound.AuthType == AuthType.PopBeforeSMTP)
                     {
@@ -352,7 +351,7 @@ namespace SyvaRex.OutBounds
                             case AuthType.CramMd5:
                                 rbCramMd5.Checked = true;
                                 break;
-                            case AuthType.ESMTP:
+                            case AuthType.Login:
                                 rbESMTP.Checked = true;
                                 break;
                             case AuthType.PopBeforeSMTP:
@@ -483,7 +482,7 @@ namespace SyvaRex.OutBounds
                         }
                         else if (rbESMTP.Checked)
                         {
-                            authtype = AuthType.ESMTP;
+                            authtype = AuthType.Login;
                         }
                         else if (rbCramMd5.Checked)
                         {
@@ -492,7 +491,7 @@ namespace SyvaRex.OutBounds
                     }
                     else
                     {
-                        authtype = AuthType.Auth;
+                        authtype = AuthType.Auto;
                     }
                 }
                 buttonTest.Enabled = false;

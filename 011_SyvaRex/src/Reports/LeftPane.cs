@@ -19,7 +19,7 @@ using SyvaRex.State;
 
 namespace SyvaRex.Reports
 {
-    [StateItem(Place = StateItemPlace.LeftPane, State = States.Reports)]
+    [StateItem(Place = StateItemPlace.LeftPane, State = "Reports")]
     public partial class LeftPane : BaseLeftPane, IStateObject
     {
         /// <summary>

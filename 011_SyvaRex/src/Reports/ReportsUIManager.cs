@@ -1,7 +1,5 @@
 using System;
 using Rensalio.ProjectSettings;
-using SyvaRex.Common.UI;
-using SyvaRex.Interfaces;
 using SyvaRex.State;
 
 namespace SyvaRex.Reports

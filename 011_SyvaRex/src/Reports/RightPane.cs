@@ -11,7 +11,7 @@ namespace SyvaRex.Reports
   /// <summary>
   /// Правая панель в которой отображается Wizard настройки
   /// </summary>
-  [StateItemAttribute(Place = StateItemPlace.RightPane, State = States.Reports)]
+  [StateItemAttribute(Place = StateItemPlace.RightPane, State = "Reports")]
   public partial class RightPane : UserControl, IStateObject, IWizardItemContainer
   {
     #region Members

@@ -3,14 +3,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Rensalio;
 using Rensalio.ProjectSettings;
-using SyvaRex.Common.UI;
 using SyvaRex.Components;
-using SyvaRex.PmSettings.Common;
 using SyvaRex.Scheduler.HelperTypes;
 using SyvaRex.State;
-using SyvaRex.App;
 using SyvaRex.PopMonger.FilterControl.HelperTypes;
-using SyvaRex.Scheduler.Report;
 using Rensalio.Common;
 using SyvaRex.PopMongerUI;
 

@@ -202,7 +202,7 @@ namespace SyvaRex.Scheduler
     private void AddStringToLogView(LogMes mes)
     {
       // Не показываем сообщения типа TimeStamp.
-      if (mes.Detail == Rensalio.Common.LogDetail.TimeStamp)
+      if (mes.Detail == Rensalio.Common.LogDetail.Detailed)
       {
         return;
       }
@@ -234,7 +234,7 @@ namespace SyvaRex.Scheduler
         case Rensalio.Common.Log.LogMessageType.Warning:
           values[0] = "Warning";
           break;
-        case Rensalio.Common.Log.LogMessageType.Infomation:
+        case Rensalio.Common.Log.LogMessageType.Info:
         default:
           values[0] = "Infomation";
           break;

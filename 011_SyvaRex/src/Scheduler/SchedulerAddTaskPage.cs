@@ -547,7 +547,7 @@ namespace SyvaRex.Scheduler
             try
             {
                 SchedulerControlPoint controlPoint = new SchedulerControlPoint();
-                SchedulerProjectInfo info=controlPoint.GetProject(guid);
+                SchedulerProject info=controlPoint.GetProject(guid);
                 return info.ProjectFilePath;
             }
             catch (SocketException)
@@ -601,7 +601,7 @@ namespace SyvaRex.Scheduler
 
         private bool FindMailBoxInLoadedProject(Guid guid)
         {
-             ReadOnlyCollection<Mailbox> mailBoxes = ((SyvaRexApplication)_serviceProvider).PopmongerUIManager.PopMonger.MailboxService.Mailboxes;
+             ReadOnlyCollection<Mailbox> mailBoxes = ((SyvaRexApplication)_serviceProvider).PopMongerUIManager.PopMonger.MailboxService.Mailboxes;
              for (int i = 0; i < mailBoxes.Count; ++i)
              {
                     if (mailBoxes[i].MailboxInfo.MailboxId == guid)

@@ -648,7 +648,7 @@ namespace SyvaRex.Scheduler
 			{
 				if ((dataGridViewTasks.Rows[i].Tag as SchedulerTask).TaskID == e.TaskID)
 				{
-					if (e.EventType == ScheduleEventType.StateChanged)
+					if (e.EventType == ScheduleEventType.State)
 						dataGridViewTasks.Rows[i].Cells[5].Value = e.TaskState;
 					else
 					{
@@ -1553,7 +1553,7 @@ namespace SyvaRex.Scheduler
 			ILogger logger = srv.GetLogger();
 			if (logger == null)
 				return;
-			logger.Write(new LogMes(LogMessageType.Error, LogDetail.Absolute, ex.Message));
+			logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message));
 		}
 
 		/// <summary>

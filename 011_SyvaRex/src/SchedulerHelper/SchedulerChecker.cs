@@ -5,6 +5,7 @@ using Rensalio.Scheduler.HelperTypes;
 using SyvaRex.PopMongerUI;
 using SyvaRex.App;
 using System.ServiceProcess;
+using ServiceController = ServiceManager.ServiceController;
 using System.Net.Sockets;
 
 namespace SyvaRex.SchedulerHelper

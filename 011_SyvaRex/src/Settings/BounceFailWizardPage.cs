@@ -11,7 +11,6 @@ using System.Windows.Forms;
 
 using SyvaRex.Components;
 using SyvaRex.Helpers;
-using SyvaRex.Logging;
 using SyvaRex.Resources;
 using SyvaRex.Settings.HelpersTypes;
 using SyvaRex.State;

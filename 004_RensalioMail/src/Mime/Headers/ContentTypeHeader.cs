@@ -218,9 +218,9 @@ namespace Rensalio.Mail.Mime.Headers
             }
             else
             {
-                if (_charSet.Length > 0)
+                if (ContentCharSet.Length > 0)
                 {
-                    typeStr = typeStr + "charset=\"" + _charSet + "\"";
+                    typeStr = typeStr + "charset=\"" + ContentCharSet + "\"";
                 }
             }
             ByteString brStr = new ByteString(_name + ": " + MimeUtils.EncodeHeaderField(typeStr, _enc) + "\r\n", _enc);

@@ -25,7 +25,7 @@ namespace SyvaRex.Settings.HelpersTypes
     {
       // Only the exception text is written as an error marked for the log file; the status helpers
       // below pass just a message.
-      logger.Write(new LogMes(LogMessageType.Error, LogDetail.ToLogFile, ex.Message));
+      logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message));
     }
 
     protected void ConnectionFailed(ILogger logger)

@@ -41,7 +41,7 @@ namespace SyvaRex.Settings.HelpersTypes
         {
             loggerService.GetLogger().Write(new LogMes(
                 LogMessageType.Error,
-                Rensalio.Common.LogDetail.None,
+                Rensalio.Common.LogDetail.Fundamental,
                 ex.Message
                 ));
         }

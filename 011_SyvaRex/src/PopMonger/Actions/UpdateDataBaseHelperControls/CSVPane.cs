@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Rensalio.PopMonger.Actions;
-using ParentActionControl = SyvaRex.PopMonger.Actions.ActionsHelperControl.ParentActionControl;
+using ParentActionControl = SyvaRex.PopMonger.Actions.ParentActionControl;
 
 namespace SyvaRex.PopMonger.Actions.UpdateDataBaseHelperControls
 {

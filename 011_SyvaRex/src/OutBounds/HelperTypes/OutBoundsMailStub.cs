@@ -1,0 +1,9 @@
+namespace SyvaRex.OutBounds.HelperTypes
+{
+    class OutBoundsMailStub
+    {
+        public OutBoundsMailStub()
+        {
+        }
+    }
+}
