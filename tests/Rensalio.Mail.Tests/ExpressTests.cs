@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using System.Text;
 using ExpressServer;
 using Rensalio.Mail.Express;
 using Rensalio.Mail.Mime;
@@ -31,9 +30,7 @@ namespace Rensalio.Mail.Tests
 
         private static MailMessage Message()
         {
-            MailMessage message = new MailMessage();
-            message.Parse(new ByteString("From: sender@localhost\r\nTo: reader@localhost\r\nSubject: Express test\r\n\r\nHello over Express.\r\n"));
-            return message;
+            return MailTestHelper.Parse("From: sender@localhost\r\nTo: reader@localhost\r\nSubject: Express test\r\n\r\nHello over Express.\r\n");
         }
 
         [Fact]
@@ -45,8 +42,7 @@ namespace Rensalio.Mail.Tests
 
             Assert.True(sender.Send(Message()));
 
-            Assert.Equal(1, _server.Messages.Count);
-            ExpressMessage got = _server.Messages[0];
+            ExpressMessage got = Assert.Single(_server.Messages);
             Assert.Equal("sender@localhost", got.Account);
             Assert.Equal("reader@localhost", got.To);
             Assert.Equal("sender@localhost", got.From);
@@ -62,7 +58,7 @@ namespace Rensalio.Mail.Tests
             sender.Password = "wrong";
 
             Assert.False(sender.Send(Message()));
-            Assert.Equal(0, _server.Messages.Count);
+            Assert.Empty(_server.Messages);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Net;
 using System.Security.Authentication;
-using Rensalio.Common.Log;
 using Rensalio.Mail;
 using Rensalio.Mail.Common;
 using Rensalio.Mail.Mime;
@@ -19,7 +18,7 @@ namespace Rensalio.Mail.Tests
         private static IMAPClient NewClient(string user, string password, int port)
         {
             IMAPClient client = new IMAPClient();
-            client.ReceiveLogger = new Logger();
+            client.ReceiveLogger = MailTestHelper.Logger();
             client.Host = TestMailServer.Host;
             client.Port = port;
             client.Credential = new NetworkCredential(user, password);

@@ -16,7 +16,10 @@ namespace Rensalio.Mail.Tests
     /// </summary>
     public class SmtpTests
     {
-        private const string Body = "Grüße aus Köln\r\n.line that starts with a point\r\nend";
+        // Sent as 7bit: the point line must be stuffed on the wire.
+        private const string AsciiBody = "first line\r\n.line that starts with a point\r\n.\r\nend";
+        // Sent as base64 with a charset.
+        private const string NonAsciiBody = "Grüße aus Köln, 10 €";
 
         private static SmtpClient NewClient(string user, int port, SslProtocols protocols, AuthType auth)
         {
@@ -26,11 +29,12 @@ namespace Rensalio.Mail.Tests
             client.Port = port;
             client.Credential = MailTestHelper.Credential(user);
             client.AuthType = auth;
-            client.SecuritySettings = MailTestHelper.Security(protocols);
+            if (protocols != SslProtocols.None)
+                client.SecuritySettings = MailTestHelper.Security(protocols);
             return client;
         }
 
-        private static MailMessage NewMessage(string subject)
+        private static MailMessage NewMessage(string subject, string body)
         {
             MailMessage msg = new MailMessage();
             msg.BodyEncoding = Encoding.UTF8;
@@ -38,13 +42,13 @@ namespace Rensalio.Mail.Tests
             msg.Subject = subject;
             msg.From.Clear();
             msg.From.Add(new MailAddress("sender@localhost", "Sender"));
-            msg.BodyText = Body;
+            msg.BodyText = body;
             return msg;
         }
 
-        private static void SendAndCheck(SmtpClient client, params string[] users)
+        private static void SendAndCheck(SmtpClient client, string body, params string[] users)
         {
-            MailMessage msg = NewMessage("Hello " + users[0]);
+            MailMessage msg = NewMessage("Hello " + users[0], body);
             msg.TO.Clear();
             List<string> recipients = new List<string>();
             foreach (string user in users)
@@ -66,7 +70,7 @@ namespace Rensalio.Mail.Tests
                 Assert.Equal("sender@localhost", got.From[0].Address);
                 Assert.Equal("Sender", got.From[0].ScreenName);
                 Assert.Equal(users.Length, got.TO.Count);
-                Assert.Equal(Body, got.BodyText.TrimEnd('\r', '\n'));
+                Assert.Equal(body, got.BodyText.TrimEnd('\r', '\n'));
             }
         }
 
@@ -79,7 +83,7 @@ namespace Rensalio.Mail.Tests
         {
             string a = TestMailServer.NewMailbox("smtpa");
             string b = TestMailServer.NewMailbox("smtpb");
-            SendAndCheck(NewClient(a, TestMailServer.SmtpPort, SslProtocols.None, auth), a, b);
+            SendAndCheck(NewClient(a, TestMailServer.SmtpPort, SslProtocols.None, auth), AsciiBody, a, b);
         }
 
         [Theory]
@@ -89,7 +93,7 @@ namespace Rensalio.Mail.Tests
         {
             string a = TestMailServer.NewMailbox("smtptls");
             int port = protocols == SslProtocols.Tls ? TestMailServer.SmtpPort : TestMailServer.SmtpSslPort;
-            SendAndCheck(NewClient(a, port, protocols, AuthType.Auto), a);
+            SendAndCheck(NewClient(a, port, protocols, AuthType.Auto), NonAsciiBody, a);
         }
 
         [Fact]

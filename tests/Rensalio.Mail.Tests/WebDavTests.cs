@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Rensalio.Common.Log;
 using Rensalio.Mail.Common;
 using Rensalio.Mail.MapiWebDav;
 using Rensalio.Mail.Mime;
@@ -37,7 +36,7 @@ namespace Rensalio.Mail.Tests
             client.Server = _server.Server;
             client.MailBox = "bob";
             client.Password = password;
-            client.ReceiveLogger = new Logger();
+            client.ReceiveLogger = MailTestHelper.Logger();
             return client;
         }
 

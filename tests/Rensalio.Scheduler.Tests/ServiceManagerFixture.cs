@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Runtime.Remoting;
+using System.ServiceProcess;
+using System.Threading;
 using ServiceManager;
 using Xunit;
 
@@ -10,19 +14,25 @@ using Xunit;
 namespace Rensalio.Scheduler.Tests
 {
     /// <summary>
-    /// Points the service manager stand-in (and the processes started from here) at a folder of this test run.
+    /// Points the service manager stand-in (and the processes started from here) at a folder of this
+    /// test run, registers the built scheduler service and reaches it as the program does.
     /// </summary>
     public static class ServiceManagerFixture
     {
-        public const string Name = "service manager";
         public const string ServiceName = "Rensalio Mailer Scheduler";
         private static readonly string _directory;
+        private static bool _remotingConfigured;
 
         static ServiceManagerFixture()
         {
             _directory = Path.Combine(Path.GetTempPath(), "pm-services-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_directory);
             Environment.SetEnvironmentVariable("SERVICE_MANAGER_DIR", _directory);
+        }
+
+        public static string OutputDirectory
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(ServiceManagerFixture).Assembly.CodeBase).LocalPath); }
         }
 
         public static void Unregister()
@@ -43,6 +53,71 @@ namespace Rensalio.Scheduler.Tests
         public static string RegisteredExe()
         {
             return File.ReadAllLines(Path.Combine(_directory, "rensalio_mailer_scheduler.service"))[2];
+        }
+
+        /// <summary>Registers the service built beside the tests.</summary>
+        public static void RegisterService()
+        {
+            Unregister();
+            ServiceDatabase.CreateService(ServiceName, ServiceName, Path.Combine(OutputDirectory, "Rensalio.SchedullerService.exe"));
+        }
+
+        public static void StopServiceIfRunning()
+        {
+            ServiceController controller = new ServiceController(ServiceName);
+            if (controller.Status == ServiceControllerStatus.Running)
+            {
+                controller.Stop();
+                controller.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
+            }
+        }
+
+        /// <summary>Runs the service starter as the program does; returns its exit code.</summary>
+        public static int RunStarter(string action)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(OutputDirectory, "Rensalio.SchedullerServiceUACStarter.exe") + "\" " + action);
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
+            using (Process process = Process.Start(info))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
+        /// <summary>The service's control point, reached through the program's remoting client settings.</summary>
+        public static SchedulerControlPoint RemoteControlPoint()
+        {
+            if (!_remotingConfigured)
+            {
+                RemotingConfiguration.Configure(Path.Combine(OutputDirectory, "PopMonger.exe.config"), false);
+                _remotingConfigured = true;
+            }
+            return new SchedulerControlPoint();
+        }
+
+        /// <summary>
+        /// The service answers test() once its OnStart has published the control point; the service
+        /// manager reports Running from the moment the process holds its lock file.
+        /// </summary>
+        public static string WaitForAnswer(SchedulerControlPoint controlPoint)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    return controlPoint.test();
+                }
+                catch (Exception)
+                {
+                    if (i == 80)
+                        throw;
+                    Thread.Sleep(250);
+                }
+            }
         }
     }
 }

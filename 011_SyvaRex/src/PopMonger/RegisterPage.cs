@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using SyvaRex.Components;
 using Rensalio.Common.LicenceManager;
 using SyvaRex.Settings;
-using SyvaRex.DBAccess;
 using SyvaRex.State;
 
 namespace SyvaRex.PopMonger

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using Rensalio.Common.ExceptionManager;
 using Rensalio.Common.LicenceManager;
 using Rensalio.PopMonger;
 using Rensalio.PopMonger.Actions;
@@ -12,15 +11,13 @@ using Rensalio.PopMonger.Tasks.Enum;
 using SyvaRex.Attributes;
 using SyvaRex.Components;
 using SyvaRex.Components.Interfaces;
-using SyvaRex.Components.Projects;
 using SyvaRex.PopMonger.Actions;
 using SyvaRex.PopMonger.Wizards;
 using SyvaRex.PopMonger.Wizards.WizardsControls;
-using SyvaRex.Report;
 using SyvaRex.Resources;
 using SyvaRex.Retanslator.Events;
 using SyvaRex.State;
-using SyvaRex.PopMonger.PopMongerFake.Controls;
+using PopMongerFake.Controls;
 using SyvaRex.PopMonger.HelpersTypes;
 
 namespace SyvaRex.PopMonger

@@ -10,7 +10,6 @@ using SyvaRex.PopMonger;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.State;
 using SyvaRex.Helpers;
-using SyvaRex.Components.MessageBoxes;
 using SyvaRex.Components.HelperTypes;
 using Rensalio.ProjectSettings;
 using Rensalio.Common.LicenceManager;

@@ -7,18 +7,14 @@ using System.Windows.Forms;
 using Rensalio.Common;
 using Rensalio.Common.LicenceManager;
 using Rensalio.PopMonger;
-using Rensalio.PopMonger.Argument;
 using Rensalio.PopMonger.Events;
 using Rensalio.PopMonger.Mailboxes;
-using Rensalio.PopMonger.Script;
 using Rensalio.ProjectSettings;
 using SyvaRex.Components;
 using SyvaRex.Components.HelperTypes;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.Resources;
 using SyvaRex.State;
-using SyvaRex.State.StandartPages;
-using SyvaRex.UIApp;
 
 #endregion
 

@@ -21,7 +21,6 @@ using SyvaRex.PopMonger.Controllers;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.Retanslator.Events;
 using SyvaRex.State;
-using SyvaRex.TaskWizard;
 
 namespace SyvaRex.PopMongerUI
 {

@@ -16,7 +16,6 @@ using SyvaRex.Resources;
 using SyvaRex.State;
 using Rensalio.Common;
 using Rensalio.PopMonger;
-using Rensalio.PopMonger.FilterControl.HelperTypes;
 using Rensalio.Common.LicenceManager;
 
 namespace SyvaRex.PopMongerUI

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 
 using SyvaRex.State;
 using SyvaRex.Components;
-using SyvaRex.Mail.Helpers;
-using SyvaRex.Mail.Eventtypes;
 using SyvaRex.PopMonger;
-using SyvaRex.PopMonger.Helpers;
-using SyvaRex.Statistic.Helpers;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.Attributes;
 
@@ -21,8 +17,6 @@ using Rensalio.Scheduler;
 using Rensalio.Common;
 using Rensalio.Common.LicenceManager;
 
-using SyvaRex.TaskWizard;
-using SyvaRex.TaskWizard.Helpers;
 using SyvaRex.Components.Interfaces;
 
 namespace SyvaRex.PopMongerUI

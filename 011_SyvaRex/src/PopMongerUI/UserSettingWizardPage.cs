@@ -9,8 +9,6 @@ using SyvaRex.Components;
 using SyvaRex.Components.HelperTypes;
 using SyvaRex.PopMonger;
 using SyvaRex.PopMonger.HelpersTypes;
-using SyvaRex.PopMonger.Interface;
-using SyvaRex.PopMonger.PopMongerHelper;
 using SyvaRex.Resources;
 using SyvaRex.State;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SyvaRex.Components;
-using SyvaRex.Components.Collections;
 using SyvaRex.Helpers;
 using SyvaRex.Reports.HelperTypes;
 using SyvaRex.Resources;

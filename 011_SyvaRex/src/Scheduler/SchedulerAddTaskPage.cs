@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ServiceProcess;
 using System.Net.Sockets;
+using System.Runtime.Remoting;
 using System.Collections.ObjectModel;
 
 using SyvaRex.Components;
@@ -428,6 +429,12 @@ namespace SyvaRex.Scheduler
                 MessageBox.Show("Can't restart servise", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information); 
                 return;
             }
+            catch (RemotingException)
+            {
+                SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, null);
+                MessageBox.Show("Can't restart servise", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information); 
+                return;
+            }
 
             SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, controlPoint.Projects);
         }
@@ -551,6 +558,9 @@ namespace SyvaRex.Scheduler
                 return info.ProjectFilePath;
             }
             catch (SocketException)
+            {
+            }
+            catch (RemotingException)
             {
             }
             return "";

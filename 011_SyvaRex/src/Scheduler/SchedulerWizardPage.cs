@@ -53,6 +53,7 @@ namespace SyvaRex.Scheduler
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool _isEventsActive = false;
 		private delegate void ProjectDeletedDelegate(object obj, SchedulerProjectEventArgs arg);
+		private delegate void TaskStateChangeDelegate(object obj, SchedulerEventArgs arg);
 
 		protected override void Dispose(bool disposing)
 		{
@@ -644,6 +645,11 @@ namespace SyvaRex.Scheduler
 
 		private void TaskStateChange(object sender, SchedulerEventArgs e)
 		{
+			if (dataGridViewTasks.InvokeRequired)
+			{
+				this.dataGridViewTasks.Invoke(new TaskStateChangeDelegate(TaskStateChange), new object[] { sender, e });
+				return;
+			}
 			for (int i = 0; i < dataGridViewTasks.Rows.Count; i++)
 			{
 				if ((dataGridViewTasks.Rows[i].Tag as SchedulerTask).TaskID == e.TaskID)
@@ -665,8 +671,8 @@ namespace SyvaRex.Scheduler
 		/// </summary>
 		private static void ConfugurateRemoting()
 		{
-			string pathToConfig = AppDomain.CurrentDomain.BaseDirectory + "PopMonger.exe.config";
-		    RemotingConfiguration.Configure(pathToConfig, false);
+			// configured once for the process at start (Program); a second Configure would throw
+			Program.ConfigureRemoting();
 		}
 
 		#endregion
@@ -980,6 +986,10 @@ namespace SyvaRex.Scheduler
 				ReactivateNextButton();
 			}
 			catch (SocketException ex)
+			{
+				LogException(ex);
+			}
+			catch (RemotingException ex)
 			{
 				LogException(ex);
 			}
@@ -1419,6 +1429,11 @@ namespace SyvaRex.Scheduler
 						ReactivateNextButton();
 					}
 					catch (SocketException)
+					{
+						SetVisibleButtons(false);
+						return;
+					}
+					catch (RemotingException)
 					{
 						SetVisibleButtons(false);
 						return;

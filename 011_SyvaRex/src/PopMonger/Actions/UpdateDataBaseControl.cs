@@ -6,7 +6,6 @@ using System.IO;
 using Rensalio.Data;
 using Rensalio;
 using SyvaRex.PopMonger.Actions;
-using SyvaRex.IterationRenderer;
 using SyvaRex.Components;
 using Rensalio.PopMonger.Actions;
 using SyvaRex.PopMonger.Actions.UpdateDataBaseHelperControls;

@@ -8,7 +8,6 @@ using System;
 using Rensalio.PopMonger.MailBodys.HelperClass;
 using SyvaRex.Components;
 using SyvaRex.State;
-using SyvaRex.TaskWizard;
 
 namespace SyvaRex.PopMonger.HelpersTypes
 {

@@ -51,13 +51,14 @@ namespace LumiSoft.Net.IMAP.Client
         }
 
         /// <summary>
-        /// Logs in with the user name and password.
+        /// Logs in with the user name and password (the LOGIN command, as the old library did).
         /// </summary>
         public void Authenticate(string userName, string password)
         {
             CheckConnected();
             try
             {
+                _client.AuthenticationMechanisms.Clear();
                 _client.Authenticate(userName, password);
             }
             catch (Exception x)
