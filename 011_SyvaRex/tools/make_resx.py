@@ -57,6 +57,54 @@ def ico(size=16):
     return struct.pack('<HHH', 0, 1, 1) + struct.pack('<BBBBHHII', size, size, 0, 0, 1, 32, len(image), 22) + image
 
 
+def bmp24(w, h, color):
+    """A 24-bit BMP as an image list stores it: bfSize counts the headers, biSizeImage the pixels."""
+    row = bytes(color[::-1]) * w
+    row += b'\0' * ((4 - len(row) % 4) % 4)
+    pix = row * h
+    return b'BM' + struct.pack('<IHHI', 54, 0, 0, 54) + struct.pack('<IiiHHIIiiII', 40, w, h, 1, 24, 0, len(pix), 0, 0, 0, 0) + pix
+
+
+def image_list_stream(count, cx, cy):
+    """The BinaryFormatter form of an ImageListStreamer holding count blank cx*cy images: member
+    "Data" is 'MSFt' and the run-length coded image list (header, image strip, mask strip)."""
+    columns = 4
+    rows = (count + columns - 1) // columns
+    header = struct.pack('<HHHHHHHIH', 0x4c49, 0x101, count, count, 4, cx, cy, 0xFFFFFFFF, 0x00FF) + struct.pack('<hhhh', -1, -1, -1, -1)
+    data = header + bmp24(cx * columns, cy * rows, (255, 255, 255)) + bmp24(cx * columns, cy * rows, (0, 0, 0))
+    coded = b'MSFt'
+    i = 0
+    while i < len(data):
+        run = 1
+        while i + run < len(data) and run < 255 and data[i + run] == data[i]:
+            run += 1
+        coded += bytes((run, data[i]))
+        i += run
+
+    def lps(value):
+        raw = value.encode('utf-8')
+        n = len(raw)
+        out = b''
+        while True:
+            c = n & 0x7f
+            n >>= 7
+            out += bytes([c | (0x80 if n else 0)])
+            if not n:
+                return out + raw
+    return (b'\x00' + struct.pack('<iiii', 1, -1, 1, 0)
+            + b'\x0c' + struct.pack('<i', 2) + lps('System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089')
+            + b'\x05' + struct.pack('<i', 1) + lps('System.Windows.Forms.ImageListStreamer') + struct.pack('<i', 1) + lps('Data')
+            + bytes([7, 2]) + struct.pack('<i', 2)
+            + b'\x09' + struct.pack('<i', 3)
+            + b'\x0f' + struct.pack('<ii', 3, len(coded)) + bytes([2]) + coded
+            + b'\x0b')
+
+
+def streamer(name, count):
+    return ('  <data name="%s" mimetype="application/x-microsoft.net.object.binary.base64">\n'
+            '    <value>%s</value>\n  </data>\n' % (name, base64.b64encode(image_list_stream(count, 16, 16)).decode()))
+
+
 def bitmap(name, w, h):
     return ('  <data name="%s" type="System.Drawing.Bitmap, System.Drawing" mimetype="application/x-microsoft.net.object.bytearray.base64">\n'
             '    <value>%s</value>\n  </data>\n' % (name, base64.b64encode(png(w, h)).decode()))
@@ -143,3 +191,4 @@ write('PopMonger/FilterControl/FilterControl.resx', [bitmap('tlSearchArea.Image'
 write('PopMonger/FilterControl/HelperTypes/CombineFilterControl.resx', [bitmap('tlDelete.Image', 16, 16), bitmap('tlOperation.Image', 16, 16)])
 write('PopMonger/Actions/UpdateDataBaseControl.resx', [bitmap('tlValue.Image', 16, 16)])
 write('PopMonger/Wizards/WizardsControls/WizardExcelControlUpdate.resx', [bitmap('tlValue.Image', 16, 16)])
+write('MailerUI/Pages/EditMailWizardPage.resx', [streamer('toolboxImgList.ImageStream', 5)])

@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Net;
-using System.Net.Security;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Rensalio.Common.Log;
 using Rensalio.Mail.Mime;
@@ -11,8 +7,8 @@ using Rensalio.Tests.Shared;
 namespace Rensalio.Mail.Tests
 {
     /// <summary>
-    /// Settings shared by the mail tests: credentials of a test user, and the security settings
-    /// that accept the test servers' own self-signed certificate (and no other).
+    /// Settings shared by the mail tests. The test servers' certificate is trusted for Mono by
+    /// tests/servers/start.sh, so the library's own certificate check is used as it is.
     /// </summary>
     internal static class MailTestHelper
     {
@@ -25,14 +21,7 @@ namespace Rensalio.Mail.Tests
         {
             SecuritySettings settings = new SecuritySettings();
             settings.SslProtocols = protocols;
-            settings.CertificateValidationCallback = AcceptTestCertificate;
             return settings;
-        }
-
-        private static bool AcceptTestCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
-        {
-            X509Certificate2 own = new X509Certificate2(File.ReadAllBytes(TestMailServer.CertificateFile));
-            return certificate != null && certificate.GetCertHashString() == own.GetCertHashString();
         }
 
         public static MailMessage Parse(string eml)

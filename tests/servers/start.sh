@@ -31,15 +31,22 @@ chmod 0755 "$RUN"
 chown vmail:vmail "$MAIL"
 chmod 0755 "$MAIL"
 
-# --- self-signed certificate (CN localhost, SAN localhost and 127.0.0.1) ---
+# --- self-signed certificate (CN localhost; SAN localhost and 127.0.0.1, the latter also as a
+#     DNS name because Mono's host name check does not read IP entries) ---
 if [ ! -s "$RUN/cert.pem" ] || [ ! -s "$RUN/key.pem" ]; then
     openssl req -x509 -newkey rsa:2048 -nodes -days 3650 \
         -keyout "$RUN/key.pem" -out "$RUN/cert.pem" \
-        -subj "/CN=localhost" \
-        -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" >/dev/null 2>&1
+        -subj "/CN=pm-test localhost" \
+        -addext "subjectAltName=DNS:localhost,DNS:127.0.0.1,IP:127.0.0.1" >/dev/null 2>&1
     chmod 0600 "$RUN/key.pem"
     chmod 0644 "$RUN/cert.pem"
 fi
+# Trust it for Mono programs of this user (the program's default certificate check), in Mono's
+# per-user store (hashed directory, one file named by the subject hash; a new certificate
+# replaces the old one).
+MONO_TRUST="${HOME:-/root}/.config/.mono/new-certs/Trust"
+mkdir -p "$MONO_TRUST"
+cp "$RUN/cert.pem" "$MONO_TRUST/$(openssl x509 -in "$RUN/cert.pem" -noout -subject_hash).0"
 
 # --- dovecot ---
 mkdir -p "$RUN/dovecot-run" "$RUN/dovecot-state"

@@ -278,7 +278,7 @@ namespace SyvaRex.PopMonger
                 return;
             }
 
-            if(arg.LogMes.Detail == LogDetail.Common)
+            if(arg.LogMes.Detail == LogDetail.Fundamental)
             {
                 WriteToLogAfterDetail(row, arg);
             }
@@ -332,12 +332,12 @@ namespace SyvaRex.PopMonger
 
         private void PaintLogMes(LogMes mes)
         {
-            if (mes.Detail == LogDetail.Detail && rbCommon.Checked)
+            if (mes.Detail == LogDetail.Detailed && rbCommon.Checked)
             {
                 return;
             }
 
-            LogMessageType select = LogMessageType.None;
+            LogMessageType select = LogMessageType.Info;
 
             if (rbErrors.Checked)
             {
@@ -348,7 +348,7 @@ namespace SyvaRex.PopMonger
                 select = LogMessageType.Warning;
             }
 
-            if(select != LogMessageType.None)
+            if(select != LogMessageType.Info)
             {
                 if(select != mes.LogMessageType)
                 {
@@ -572,7 +572,7 @@ namespace SyvaRex.PopMonger
 
         private bool CheckMessage(LogMes mes, LogMessageType type, LogDetail detail)
         {
-            if(mes.Detail == LogDetail.Detail && detail == LogDetail.Common)
+            if(mes.Detail == LogDetail.Detailed && detail == LogDetail.Fundamental)
             {
                 return false;
             }
@@ -594,10 +594,10 @@ namespace SyvaRex.PopMonger
         {
             if(rbCommon.Checked)
             {
-                return LogDetail.Common;
+                return LogDetail.Fundamental;
             }
 
-            return LogDetail.Detail;
+            return LogDetail.Detailed;
         }
 
         private LogMessageType DetectMessageType()
@@ -612,7 +612,7 @@ namespace SyvaRex.PopMonger
                 return LogMessageType.Warning;
             }
 
-            return LogMessageType.None;
+            return LogMessageType.Info;
         }
 
         #region Component Designer generated code

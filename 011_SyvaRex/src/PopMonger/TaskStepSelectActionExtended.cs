@@ -505,8 +505,8 @@ namespace SyvaRex.PopMonger
             if (IsConfirmationStep())
             {
                 CreateTaskNames();
-                _taskWizardWrapper.Task.TaskType = TaskWizardType.RequestForSubscription;
-                _taskWizardWrapper.ConfirmationTask.TaskType = TaskWizardType.SubscribeRequestConfirmation;
+                _taskWizardWrapper.Task.TaskType = TaskWizardType.ProcessSubscribeConfimationInitialRequest;
+                _taskWizardWrapper.ConfirmationTask.TaskType = TaskWizardType.ProcessSubscribeConfimation;
 
                 if (_taskWizardWrapper.IsForEdit)
                 {
@@ -523,7 +523,7 @@ namespace SyvaRex.PopMonger
             }
             else
             {
-                _taskWizardWrapper.Task.TaskType = Rensalio.PopMonger.Tasks.Enum.TaskWizardType.NewSubscription;
+                _taskWizardWrapper.Task.TaskType = Rensalio.PopMonger.Tasks.Enum.TaskWizardType.ProcessSubscribe;
 
                 if (_taskWizardWrapper.IsForEdit)
                 {

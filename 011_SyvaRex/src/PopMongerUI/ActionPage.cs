@@ -744,11 +744,11 @@ namespace SyvaRex.PopMongerUI
             }
             switch (popmongerAction.Type)
             {
-                case PopMongerActionType.AddSender:
+                case PopMongerActionType.AddToList:
                     DefaultAction_AddSender();
                     UpdateContent_AddSender();
                     break;
-                case PopMongerActionType.M5Subcriber:
+                case PopMongerActionType.ManageSubscriber:
                     DefaultAction_ManageWithSubscriber();
                     UpdateContent_ManageWithSubscriber();
                     break;
@@ -764,7 +764,7 @@ namespace SyvaRex.PopMongerUI
                     DefaultAction_Redirect();
                     UpdateContent_Redirect();
                     break;
-                case PopMongerActionType.Delete:
+                case PopMongerActionType.DeleteWhenDone:
                     DefaultAction_Delete();
                     UpdateContent_Delete();
                     break;

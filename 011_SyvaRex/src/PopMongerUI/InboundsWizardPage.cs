@@ -806,7 +806,7 @@ namespace SyvaRex.PopMongerUI
     {
       // check licence
       ILicenceService licenceService = _serviceProvider.GetService(typeof(ILicenceService)) as ILicenceService;
-      if ((licenceService.GetRegisterType() != RegisterType.NONE) && (licenceService.GetRegisterMailerType() == RegisterMailerType.None))
+      if ((licenceService.GetRegisterType() != RegisterType.PM4Gold) && (licenceService.GetRegisterMailerType() == RegisterMailerType.M4Free))
       {
         SyvaRexApplication application = _serviceProvider as SyvaRexApplication;
         if (application.PopMongerUIManager.PopMonger.MailboxService.Mailboxes.Count >= 1)
@@ -894,7 +894,7 @@ namespace SyvaRex.PopMongerUI
     {
       // check licence
       ILicenceService licenceService = _serviceProvider.GetService(typeof(ILicenceService)) as ILicenceService;
-      if ((licenceService.GetRegisterType() != RegisterType.NONE) && (licenceService.GetRegisterMailerType() == RegisterMailerType.None))
+      if ((licenceService.GetRegisterType() != RegisterType.PM4Gold) && (licenceService.GetRegisterMailerType() == RegisterMailerType.M4Free))
       {
         SyvaRexApplication application = _serviceProvider as SyvaRexApplication;
         if (application.PopMongerUIManager.PopMonger.MailboxService.Mailboxes.Count >= 1)

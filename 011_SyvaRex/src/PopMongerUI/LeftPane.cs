@@ -146,7 +146,7 @@ namespace SyvaRex.PopMongerUI
             }
             TreeNode node = FindNode(e.Mailbox);
             if (node != null)
-                if (e.Mailbox.State != TaskState.Init)
+                if (e.Mailbox.State != TaskState.Stopped)
                 {
                     node.ImageKey = "reload";
                     node.SelectedImageKey = "reload";
@@ -844,7 +844,7 @@ namespace SyvaRex.PopMongerUI
         {
 
             var licenceService = _serviceProvider.GetService(typeof(ILicenceService)) as ILicenceService;
-            if (licenceService.GetRegisterType() != RegisterType.Defult && licenceService.GetRegisterMailerType() != RegisterMailerType.ProfessionalMailer &&
+            if (licenceService.GetRegisterType() != RegisterType.PM4Gold && licenceService.GetRegisterMailerType() == RegisterMailerType.M4Free &&
                 GetMailboxService().Mailboxes.Count >= 1)
             {
                 MessageBox.Show("Multiple accounts is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4", "Limited version", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -1257,7 +1257,7 @@ namespace SyvaRex.PopMongerUI
             if (!IsUserApproveNextAction()) return;
 
             var licenceService = _serviceProvider.GetService(typeof(ILicenceService)) as ILicenceService;
-            if (licenceService.GetRegisterType() != RegisterType.Defult && licenceService.GetRegisterMailerType() != RegisterMailerType.ProfessionalMailer &&
+            if (licenceService.GetRegisterType() != RegisterType.PM4Gold && licenceService.GetRegisterMailerType() == RegisterMailerType.M4Free &&
                 GetMailboxService().Mailboxes.Count >= 1)
             {
                 MessageBox.Show("Multiple accounts is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4", "Limited version", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

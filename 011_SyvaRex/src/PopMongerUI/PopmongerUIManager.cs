@@ -262,7 +262,7 @@ namespace SyvaRex.PopMongerUI
             lg.ItemSelected += new EventHandler<SyvaRex.Components.HelperTypes.ItemEventArgs>(_leftPane.ItemSelected);
             // Fetched with an as-cast; if the provider lacks this service, serv is null and the
             // next subscription throws a NullReferenceException.
-            IWizardCallRetranslatorService serv = _serviceProvider.GetService(typeof(SyvaRex.Retanslator.Events.IWizardCallRetranslatorService)) as IWizardCallRetranslatorService;
+            IWizardCallRetranslatorService serv = _serviceProvider.GetService(typeof(SyvaRex.IWizardCallRetranslatorService)) as IWizardCallRetranslatorService;
 
            
             // Each request is broadcast to every subscribed page in the order added here, so the
@@ -273,8 +273,7 @@ namespace SyvaRex.PopMongerUI
             serv.WizardCallCreateOutboundServerEvent    += new WizardCallCreateOutboundServerEventHandler(trwt.OnWizardCallCreateOutboundServerEventCatch);
             serv.WizardCallCreateMailEvent              += new WizardCallCreateMailEventHandler(twl.OnWizardCallCreateMailEventCatch);
             serv.WizardCallCreateOutboundServerEvent    += new WizardCallCreateOutboundServerEventHandler(twl.OnWizardCallCreateOutboundServerEventCatch);
-            // TaskStepSelectActionExtended subscribes only to the outbound server request, not to
-            // the create-mail one.
+            serv.WizardCallCreateMailEvent              += new WizardCallCreateMailEventHandler(saex.OnWizardCallCreateMailEventCatch);
             serv.WizardCallCreateOutboundServerEvent    += new WizardCallCreateOutboundServerEventHandler(saex.OnWizardCallCreateOutboundServerEventCatch);
 
 
@@ -294,7 +293,7 @@ namespace SyvaRex.PopMongerUI
             // The summary page raises its start request with MailboxInfoEventArgs rather than
             // MailboxEventArgs, so it binds to a different OnStartMailbox overload of the
             // controller.
-            mbg.StartMailBox += new EventHandler<SyvaRex.Components.HelperTypes.MailboxInfoEventArgs>(mailBoxController.OnStartMailbox);
+            mbg.StartMailBox += new EventHandler<MailboxInfoEventArgs>(mailBoxController.OnStartMailbox);
 
 
 

@@ -310,7 +310,7 @@ namespace SyvaRex.PopMongerUI
             
             switch (_taskWizardWrapper.GuiWizardTaskType)
             {
-                case GuiWizardTaskType.MessageFailure:
+                case GuiWizardTaskType.ManageFailures:
                     info.DisplayName = "Step 2";
                     labelHeader.Text = "Message failure - Actions";
                     info.OnlineHelp = UrlHelp.TasksMessageFailures;
@@ -451,7 +451,7 @@ namespace SyvaRex.PopMongerUI
             if (checkBoxUpdateSpreadSheet.Checked)
                 AddAction(wizardExcelControlUpdate1.GetAction());
 
-            if (_taskWizardWrapper.GuiWizardTaskType == GuiWizardTaskType.MessageFailure)
+            if (_taskWizardWrapper.GuiWizardTaskType == GuiWizardTaskType.ManageFailures)
             {
                 ClearFilters();
 
@@ -495,9 +495,9 @@ namespace SyvaRex.PopMongerUI
 
         private void SetTaskType()
         {
-            _taskWizardWrapper.Task.TaskType = _taskWizardWrapper.GuiWizardTaskType == GuiWizardTaskType.MessageFailure
-                ? TaskWizardType.MessageFailure
-                : TaskWizardType.Unsubscribe;
+            _taskWizardWrapper.Task.TaskType = _taskWizardWrapper.GuiWizardTaskType == GuiWizardTaskType.ManageFailures
+                ? TaskWizardType.ManageMessageFailures
+                : TaskWizardType.ProcessUnsibscribe;
         }
 
         private void GoToTasks()

@@ -385,35 +385,35 @@ using System.ComponentModel;
       // and body boxes.
       var composReq = new BlockCompositeElem(new SearchBlock()
       {
-        SearchArea = SearchArea.DeliveredTo,
-        SearchType = (SearchType.ExactMatch),
+        SearchArea = SearchArea.To,
+        SearchType = (SearchType.Matches),
         SearchStrings = {
                    tbBlock1.Text
                 }
       });
       // The address block is joined with Or, while the subject and body blocks use And.
-      composReq.SearchOperation = SearchOperation.Or;
+      composReq.SearchOperation = SearchOperation.OR;
       headerBlock.SearchBlocks.Add(composReq);
       {
         var subjectBlock = new SearchBlock
           {
-            SearchArea = SearchArea.SubjectOnly,
-            SearchType = (SearchType.ContainingWord)
+            SearchArea = SearchArea.Subject,
+            SearchType = (SearchType.Contains)
           };
         subjectBlock.SearchStrings.AddRange(FilterStringCombiner.Split(tbBlock2.Text));
         BlockCompositeElem compos = new BlockCompositeElem(subjectBlock);
 
-        compos.SearchOperation = (SearchOperation.And);
+        compos.SearchOperation = (SearchOperation.AND);
         headerBlock.SearchBlocks.Add(compos);
         {
           var messageBlock = new SearchBlock
             {
-              SearchArea = SearchArea.MessageTextOnly,
-              SearchType = (SearchType.ContainingPhrase)
+              SearchArea = SearchArea.Body,
+              SearchType = (SearchType.Contains)
             };
           messageBlock.SearchStrings.AddRange(FilterStringCombiner.Split(tbBlock3.Text));
           BlockCompositeElem contBlock = new BlockCompositeElem(messageBlock);
-          contBlock.SearchOperation = (SearchOperation.And);
+          contBlock.SearchOperation = (SearchOperation.AND);
           headerBlock.SearchBlocks.Add(contBlock);
           // Matching ignores letter case, and BounceFailure is turned off.
           headerBlock.CaseInsensitive = true;

@@ -84,7 +84,7 @@ namespace SyvaRex.PopMongerUI
 
             switch (innerTask.TaskType)
             {
-                case TaskWizardType.EditManagedFailedSubscribes:
+                case TaskWizardType.ProcessSubscribeConfimationInitialRequest:
                     CheckMailTask subscribeTask =
                         FindSubtask(innerTask.SubTaskID, innerTask.Mailbox.Tasks);
                     if (subscribeTask == null)
@@ -106,7 +106,7 @@ namespace SyvaRex.PopMongerUI
                         wraper.ConfirmationTask = (CheckMailTask)subscribeTask.Clone();
                     }
                     break;
-                case TaskWizardType.EditManagedFailedSubscribeConfirnations:
+                case TaskWizardType.ProcessSubscribeConfimation:
                     CheckMailTask confirmationTask =
                         FindSubtask(innerTask.SubTaskID, innerTask.Mailbox.Tasks);
 
@@ -262,21 +262,21 @@ namespace SyvaRex.PopMongerUI
 
             switch (task.TaskType)
             {
-                case TaskWizardType.ManageFailedSubscribes:
+                case TaskWizardType.ManageMessageFailures:
                     radioButtonManageFailures.Enabled = true;
                     radioButtonManageFailures.Checked = true;
                     break;
-                case TaskWizardType.UnSubscribe:
+                case TaskWizardType.ProcessUnsibscribe:
                     radioButtonUnSubscribe.Enabled = true;
                     radioButtonUnSubscribe.Checked = true;
                     break;
-                case TaskWizardType.Subscribe:
+                case TaskWizardType.ProcessSubscribe:
                     radioButtonSubscribe.Enabled = true;
                     radioButtonSubscribe.Checked = true;
                     checkBoxAddConfirmation.Checked = false;
                     break;
-                case TaskWizardType.EditManagedFailedSubscribes:
-                case TaskWizardType.EditManagedFailedSubscribeConfirnations:
+                case TaskWizardType.ProcessSubscribeConfimationInitialRequest:
+                case TaskWizardType.ProcessSubscribeConfimation:
                     radioButtonSubscribe.Enabled = true;
                     radioButtonSubscribe.Checked = true;
                     checkBoxAddConfirmation.Checked = true;

@@ -311,7 +311,7 @@ namespace SyvaRex.PopMonger.Actions
                 #region SQL
                 case "SQL Server":
                     {
-                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Sql;
+                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.SQL;
                         action.ConnectionString = _SQLServerPane.tbConnectionString.Text.Trim();
                         action.TableName = _SQLServerPane.tbTable.Text.Trim();
                         break;
@@ -320,7 +320,7 @@ namespace SyvaRex.PopMonger.Actions
                 #region CSV
                 case "Text":
                     {
-                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Csv;
+                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.CSV;
                         action.ConnectionString = _CSVPane.tbCSV.Text.Trim();
                         break;
                     }
@@ -446,12 +446,12 @@ namespace SyvaRex.PopMonger.Actions
         {
             switch (action.ProviderType)
             {
-                case Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Sql:
+                case Rensalio.PopMonger.Actions.HelperTypes.ProviderType.SQL:
                     {
                         UpdateSqlPanel(action);
                         break;
                     }
-                case Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Csv:
+                case Rensalio.PopMonger.Actions.HelperTypes.ProviderType.CSV:
                     {
                         UpdateCsvPanel(action);
                         break;
@@ -465,7 +465,7 @@ namespace SyvaRex.PopMonger.Actions
                     break;
             }
 
-            if (action.ActionType == HelperTypes.ActionTypeDatabase.AddSenderToList)
+            if (action.ActionType == HelperTypes.ActionTypeDatabase.Add)
             {
                 this.rbAdd.Checked = true;
             }
@@ -911,7 +911,7 @@ namespace SyvaRex.PopMonger.Actions
                 #region SQL
                 case "SQL Server":
                     {
-                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Sql;
+                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.SQL;
                         action.ConnectionString = _SQLServerPane.tbConnectionString.Text.Trim();
                         action.TableName = _SQLServerPane.tbTable.Text.Trim();
                         break;
@@ -920,7 +920,7 @@ namespace SyvaRex.PopMonger.Actions
                 #region CSV
                 case "Text":
                     {
-                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Csv;
+                        action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.CSV;
                         action.ConnectionString = _CSVPane.tbCSV.Text.Trim();
                         break;
                     }
@@ -931,7 +931,7 @@ namespace SyvaRex.PopMonger.Actions
             //ADD or Update ActionDataBaseType?
             if (rbAdd.Checked)
             {
-                action.ActionType = Rensalio.PopMonger.Actions.HelperTypes.ActionTypeDatabase.AddSenderToList;
+                action.ActionType = Rensalio.PopMonger.Actions.HelperTypes.ActionTypeDatabase.Add;
                 action.AddPart.AllowDublicate = cBAllowDublicate.Checked;
                 action.AddPart.SenderField = cbAddSenderToFieldList.SelectedItem.ToString();
                 action.AddPart.AddDate = cbAddDate.Checked;
@@ -962,7 +962,7 @@ namespace SyvaRex.PopMonger.Actions
                         else
                         {
 
-                            action.UpdatePart.FieldType = Rensalio.PopMonger.Actions.HelperTypes.FieldType.Item;
+                            action.UpdatePart.FieldType = Rensalio.PopMonger.Actions.HelperTypes.FieldType.Field;
                             action.UpdatePart.SettingValue = tlValue.Text.Trim();
                         }
                     }

@@ -63,8 +63,8 @@ namespace SyvaRex.PopMonger.FilterControl
                                 CustomHeader = tlCustomHeader.Text.Trim()
                             };
             block.SearchStrings.Clear();
-            if (block.SearchType == Rensalio.PopMonger.SearchType.MatchedWith ||
-                block.SearchType == Rensalio.PopMonger.SearchType.MatchedWithWild || block.SearchType == Rensalio.PopMonger.SearchType.NotMatchedWithWild)
+            if (block.SearchType == Rensalio.PopMonger.SearchType.Matches ||
+                block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesOneOf || block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesNoneOneOf)
                 block.SearchStrings.AddRange(FilterStringCombiner.Split(tlSearch.Text.Trim()));
 
             else
@@ -80,8 +80,8 @@ namespace SyvaRex.PopMonger.FilterControl
             SetCustomHeaderVisibility();
             tlCustomHeader.Text = block.CustomHeader;
             var tmp = new StringBuilder();
-            if (block.SearchType == Rensalio.PopMonger.SearchType.MatchedWithWild || block.SearchType == Rensalio.PopMonger.SearchType.NotMatchedWithWild ||
-                block.SearchType == Rensalio.PopMonger.SearchType.MatchedWith)
+            if (block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesOneOf || block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesNoneOneOf ||
+                block.SearchType == Rensalio.PopMonger.SearchType.Matches)
                 tlSearch.Text = FilterStringCombiner.Restore(block.SearchStrings.ToArray());
             else
             {

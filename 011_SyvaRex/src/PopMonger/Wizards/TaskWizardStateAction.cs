@@ -27,7 +27,7 @@ namespace SyvaRex.PopMonger.Wizards
         {
             get
             {
-                return _wraper.GuiWizardTaskType != GuiWizardTaskType.Regular? States.TaskStepSelectFilter : States.TaskStepSelectType;
+                return _wraper.GuiWizardTaskType != GuiWizardTaskType.ManageFailures? States.TaskStepSelectFilter : States.TaskStepSelectType;
             }
         }
 

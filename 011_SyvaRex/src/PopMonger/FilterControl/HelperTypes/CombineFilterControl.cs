@@ -64,7 +64,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
                 result = new BlockCompositeElem( contant );
             }
             result.SearchOperation = _isFirstElement ?
-                SearchOperation.Nothing : Pop3MongerHelper.DetectSearchOperation( tlOperation.Text.Trim() );
+                SearchOperation.None : Pop3MongerHelper.DetectSearchOperation( tlOperation.Text.Trim() );
             return result;
         }
 
@@ -73,7 +73,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
                 tlOperation.Text = Pop3MongerHelper.DetectSearchOperation( elem.SearchOperation );
             }
             switch( elem.BlockType ) {
-                case BlockType.Block:
+                case BlockType.Simple:
                     _content.SetSearchBlock( elem.Block );
                     break;
                 case BlockType.Composite:

@@ -51,10 +51,10 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
       UpdateDataBaseAction action = new UpdateDataBaseAction();
 
       action.Name = "Update database";
-      action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.EXCEL;
+      action.ProviderType = Rensalio.PopMonger.Actions.HelperTypes.ProviderType.Excel;
       action.ConnectionString = tbBookPath.Text.Trim();
       action.TableName = tableName;
-      action.ActionType = Rensalio.PopMonger.Actions.HelperTypes.ActionTypeDatabase.OPEN;
+      action.ActionType = Rensalio.PopMonger.Actions.HelperTypes.ActionTypeDatabase.Add;
       action.AddPart.AllowDublicate = cBAllowDublicate.Checked;
       action.AddPart.SenderField = cbAddSenderToFieldList.SelectedItem.ToString();
       action.AddPart.AddDate = cbAddDate.Checked;

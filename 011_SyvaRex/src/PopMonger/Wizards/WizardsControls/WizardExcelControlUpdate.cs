@@ -402,7 +402,7 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
                 }
                 else
                 {
-                    action.UpdatePart.FieldType = FieldType.MsgSourceValue;
+                    action.UpdatePart.FieldType = FieldType.Field;
                     action.UpdatePart.SettingValue = tlValue.Text.Trim();
                 }
             }

@@ -1,0 +1,196 @@
+/*
+ * Runs test code on its own STA thread, as the program's UI runs, and answers the modal dialogs the
+ * code opens there: a timer of that thread fills a file dialog's name and presses its button, and
+ * presses a message box's button, so the handlers go on as after a user's answer.
+ */
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace PopMonger.Tests
+{
+    internal sealed class UiRunner
+    {
+        private readonly Queue<string> _fileNames = new Queue<string>();
+        private readonly List<string> _messages = new List<string>();
+        private DialogResult _messageAnswer = DialogResult.OK;
+
+        /// <summary>
+        /// Texts of the message boxes answered so far.
+        /// </summary>
+        public List<string> Messages
+        {
+            get { return _messages; }
+        }
+
+        /// <summary>
+        /// The button pressed in the next message boxes (OK where the box has no such button).
+        /// </summary>
+        public DialogResult MessageAnswer
+        {
+            get { return _messageAnswer; }
+            set { _messageAnswer = value; }
+        }
+
+        /// <summary>
+        /// The name typed into the next file dialog.
+        /// </summary>
+        public void EnqueueFileName(string path)
+        {
+            _fileNames.Enqueue(path);
+        }
+
+        public static void Run(Action<UiRunner> body)
+        {
+            UiRunner runner = new UiRunner();
+            Exception error = null;
+            Thread thread = new Thread(delegate()
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 200;
+                timer.Tick += delegate { runner.AnswerDialogs(); };
+                timer.Start();
+                try
+                {
+                    body(runner);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                timer.Dispose();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            if (!thread.Join(TimeSpan.FromMinutes(4)))
+            {
+                throw new TimeoutException("The UI thread did not finish.");
+            }
+            if (error != null)
+            {
+                throw new Exception("UI thread failed: " + error.Message, error);
+            }
+        }
+
+        /// <summary>
+        /// Lets the UI thread handle its messages for a while.
+        /// </summary>
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            while (DateTime.Now < end);
+        }
+
+        private void AnswerDialogs()
+        {
+            foreach (Form form in new List<Form>(EnumerateForms()))
+            {
+                if (!form.Visible || !form.Modal)
+                {
+                    continue;
+                }
+                if (form.GetType().FullName.Contains("MessageBox"))
+                {
+                    _messages.Add(form.Text + ": " + MessageText(form));
+                    PressButton(form, _messageAnswer);
+                }
+            }
+            foreach (FileDialog dialog in OpenFileDialogs())
+            {
+                ComboBox name = GetField(dialog, "fileNameComboBox") as ComboBox;
+                Button ok = GetField(dialog, "openSaveButton") as Button;
+                if (name != null && ok != null && ok.Visible && _fileNames.Count > 0)
+                {
+                    name.Text = _fileNames.Dequeue();
+                    ok.PerformClick();
+                }
+            }
+        }
+
+        private static IEnumerable<Form> EnumerateForms()
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                yield return form;
+            }
+        }
+
+        /// <summary>
+        /// File dialogs held by the open forms' fields (the dialog's own window is not a Form of
+        /// OpenForms).
+        /// </summary>
+        private static IEnumerable<FileDialog> OpenFileDialogs()
+        {
+            foreach (Form form in new List<Form>(EnumerateForms()))
+            {
+                foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                {
+                    if (typeof(FileDialog).IsAssignableFrom(field.FieldType))
+                    {
+                        FileDialog dialog = field.GetValue(form) as FileDialog;
+                        if (dialog != null)
+                        {
+                            yield return dialog;
+                        }
+                    }
+                }
+            }
+        }
+
+        private static string MessageText(Form form)
+        {
+            object text = GetField(form, "msgbox_text");
+            return text == null ? "" : text.ToString();
+        }
+
+        private static void PressButton(Form form, DialogResult answer)
+        {
+            Button fallback = null;
+            foreach (Control control in form.Controls)
+            {
+                Button button = control as Button;
+                if (button == null)
+                {
+                    continue;
+                }
+                if (button.DialogResult == answer)
+                {
+                    button.PerformClick();
+                    return;
+                }
+                if (button.DialogResult == DialogResult.OK || fallback == null)
+                {
+                    fallback = button;
+                }
+            }
+            if (fallback != null)
+            {
+                fallback.PerformClick();
+            }
+            else
+            {
+                form.DialogResult = answer;
+            }
+        }
+
+        internal static object GetField(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return field.GetValue(target);
+                }
+            }
+            return null;
+        }
+    }
+}
