@@ -79,7 +79,7 @@ namespace Rensalio.PopMonger
         /// <summary>
         /// Task state
         /// </summary>
-        private TaskState _state = TaskState.Invalid;
+        private TaskState _state = TaskState.Stopped;
         /// <summary>
         /// Full information about task
         /// </summary>
@@ -389,7 +389,7 @@ namespace Rensalio.PopMonger
         private XmlElement SaveFilterPolicy()
         {
             XmlElement xmlElement = _xmlDocument.CreateElement(SettingsHelper.l5_filter_policy);
-            xmlElement.InnerText = (_filtersPolicy == FiltersPolicy.match)
+            xmlElement.InnerText = (_filtersPolicy == FiltersPolicy.All)
                                        ? true.ToString()
                                        : false.ToString();
             return xmlElement;

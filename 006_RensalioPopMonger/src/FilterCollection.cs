@@ -7,7 +7,7 @@ namespace Rensalio.PopMonger
     {
         public bool Pass(MailMessage message, FiltersPolicy policy)
         {
-			if (policy == FiltersPolicy.Or)
+			if (policy == FiltersPolicy.Any)
 			{
 				foreach (IFilter filter in this)
 				{

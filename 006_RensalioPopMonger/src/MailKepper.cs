@@ -179,6 +179,7 @@ namespace Rensalio.PopMonger
     {
       XmlElement element = GenerateMailBox(_mbInfo.MailboxId,_messageCollection);
       SetSection(_mbInfo.MailboxId,element);
+      Directory.CreateDirectory(System.IO.Path.GetDirectoryName(GetFullPath()));
       _xmlDoc.Save(GetFullPath());
     }
 

@@ -157,7 +157,7 @@ namespace Rensalio.PopMonger
 			{
 				return;
 			}
-			if (_state != TaskState.Idle)
+			if (_state != TaskState.Stopped)
 			{
 				throw new Mail.Common.MailException("Mail box is busy.");
 			}
@@ -165,7 +165,7 @@ namespace Rensalio.PopMonger
 			_connectedInit = false;
 			_inCompleteCallback = false;
 			_retryCount = 0;
-			OnMailBoxStatusChanged(this, TaskState.Active);
+			OnMailBoxStatusChanged(this, TaskState.Started);
 			try
 			{
 				(_loggerService as MailBoxLoggerService).SessionID = System.Guid.NewGuid();
@@ -179,7 +179,7 @@ namespace Rensalio.PopMonger
 			}
 			catch (Exception exp)
 			{
-				OnMailBoxStatusChanged(this, TaskState.Idle);
+				OnMailBoxStatusChanged(this, TaskState.Stopped);
 				throw new MailException(exp.Message, exp);
 			}
         }
@@ -188,10 +188,10 @@ namespace Rensalio.PopMonger
 		{
 			if (_connectedInit == false)
 			{
-				OnMailBoxStatusChanged(this, TaskState.Idle);
+				OnMailBoxStatusChanged(this, TaskState.Stopped);
 				return ;
 			}
-			OnMailBoxStatusChanged(this, TaskState.Waiting);
+			OnMailBoxStatusChanged(this, TaskState.Started);
 			Mail.Pop3.MessageInfoCollection messages = new Mail.Pop3.MessageInfoCollection();
 			_pop3Client.GetMessagesSize(messages);
 			_pop3Client.GetMessagesUidl(messages);
@@ -220,7 +220,7 @@ namespace Rensalio.PopMonger
 
 				lock(_commandBroker.SyncStop)
 				{
-					if (_commandBroker.State != TaskState.Idle)
+					if (_commandBroker.State != TaskState.Stopped)
 					{
 						Monitor.Wait(_commandBroker.SyncStop);
 					}
@@ -252,13 +252,13 @@ namespace Rensalio.PopMonger
 			}
 			catch (Exception exp)
 			{
-				_loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.MessageBody, exp.Message));
+				_loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Detailed, exp.Message));
 			}
 			finally
 			{
 				_mailboxInfo.LastCheckTime = DateTime.Now;
 				_pop3Client.Close();
-				OnMailBoxStatusChanged(this, TaskState.Idle);
+				OnMailBoxStatusChanged(this, TaskState.Stopped);
 			}
 
 			

@@ -8,12 +8,8 @@ using Rensalio.Common;
 using Rensalio.Common.Log;
 using Rensalio.ProjectSettings;
 using Rensalio.PopMonger.Mailboxes;
-using Rensalio.PopMonger.Mailboxes.Pop3Mailbox;
-using Pop3Mailbox = Rensalio.PopMonger.Mailboxes.Pop3Mailbox.Pop3Mailbox;
 using Rensalio.PopMonger.Actions;
 using Rensalio.PopMonger.Filters;
-using Rensalio.PopMonger.Mailboxes.MAPIMailbox;
-using Rensalio.PopMonger.Mailboxes.IMAPMailbox;
 
 using Rensalio.PopMonger.ProjectSettings;
 using Rensalio.PopMonger.MailBodys;
@@ -119,12 +115,12 @@ namespace Rensalio.PopMonger
 
         private void RegisterMailboxType()
         {
-            MailboxService.RegisterMailboxType("Pop3", new Pop3MailboxCreator());
-            MailboxService.RegisterMailboxType("IMAP", new IMAPMailboxCreator());
+            MailboxService.RegisterMailboxType("Pop3", new Pop3Mailbox.Pop3MailboxCreator());
+            MailboxService.RegisterMailboxType("IMAP", new IMAPMailbox.IMAPMailboxCreator());
 
             //windows only :)
 #if !PLATFORM_LINUX
-            MailboxService.RegisterMailboxType("MAPI", new MAPIMailboxCreator());
+            MailboxService.RegisterMailboxType("MAPI", new MAPIMailbox.MAPIMailboxCreator());
 #endif
         }
 
@@ -506,7 +502,7 @@ namespace Rensalio.PopMonger
             if (log == null)
                 return;
 
-            log.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Normal, str));
+            log.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, str));
         }
 
         private void WriteToLog(Exception ex)
@@ -519,8 +515,8 @@ namespace Rensalio.PopMonger
         {
             ILicenceService licenceService =
                 _provider.GetService(typeof(ILicenceService)) as ILicenceService;
-            if (licenceService.GetRegisterType() != RegisterType.Registration && 
-                licenceService.GetRegisterMailerType() == RegisterMailerType.Normal)
+            if (licenceService.GetRegisterType() != RegisterType.PM4Gold && 
+                licenceService.GetRegisterMailerType() == RegisterMailerType.M4Free)
                 return true;
             return false;
         }

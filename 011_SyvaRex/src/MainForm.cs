@@ -268,13 +268,13 @@ namespace SyvaRex
 
         private void LogExeptionAndGoTOLogPanel(Exception ex)
         {
-            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Normal, ex.Message));
+            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message));
             GoToLogPanel();
         }
 
         private void LogStringAndGoTOLogPanel(string str)
         {
-            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Normal, str));
+            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, str));
             GoToLogPanel();
         }
 

@@ -3,6 +3,8 @@ using System.IO;
 using System.Runtime.Remoting;
 using System.Windows.Forms;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("PopMonger.Tests")]
+
 namespace SyvaRex
 {
     static class Program

@@ -96,6 +96,8 @@ namespace Divelements.SandRibbon
     {
         private string _text = "";
         private bool _furtherOptions;
+        private bool _visible = true;
+        private bool _enabled = true;
         private WidgetCollection _items = new WidgetCollection();
 
         internal event EventHandler Changed;
@@ -119,6 +121,32 @@ namespace Divelements.SandRibbon
         {
             get { return _furtherOptions; }
             set { _furtherOptions = value; }
+        }
+
+        /// <summary>
+        /// A hidden chunk is not drawn on its tab.
+        /// </summary>
+        public bool Visible
+        {
+            get { return _visible; }
+            set
+            {
+                _visible = value;
+                OnItemsChanged(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// The buttons of a disabled chunk cannot be clicked.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                _enabled = value;
+                OnItemsChanged(this, EventArgs.Empty);
+            }
         }
 
         public WidgetCollection Items
@@ -193,6 +221,7 @@ namespace Divelements.SandRibbon
         private FlowLayoutPanel _panel = new FlowLayoutPanel();
         private List<RibbonChunk> _shownChunks = new List<RibbonChunk>();
         private Dictionary<WidgetBase, ToolStripItem> _shownWidgets = new Dictionary<WidgetBase, ToolStripItem>();
+        private Dictionary<WidgetBase, RibbonChunk> _widgetChunks = new Dictionary<WidgetBase, RibbonChunk>();
 
         public RibbonTab()
         {
@@ -231,7 +260,7 @@ namespace Divelements.SandRibbon
             ToolStripItem item;
             if (widget != null && _shownWidgets.TryGetValue(widget, out item))
             {
-                ShowWidget(widget, item);
+                ShowWidget(widget, _widgetChunks[widget], item);
             }
         }
 
@@ -250,6 +279,7 @@ namespace Divelements.SandRibbon
             }
             _shownChunks.Clear();
             _shownWidgets.Clear();
+            _widgetChunks.Clear();
 
             _panel.SuspendLayout();
             while (_panel.Controls.Count > 0)
@@ -263,7 +293,10 @@ namespace Divelements.SandRibbon
             {
                 chunk.Changed += new EventHandler(OnChunkChanged);
                 _shownChunks.Add(chunk);
-                _panel.Controls.Add(CreateChunkView(chunk));
+                if (chunk.Visible)
+                {
+                    _panel.Controls.Add(CreateChunkView(chunk));
+                }
             }
             _panel.ResumeLayout(true);
         }
@@ -283,14 +316,16 @@ namespace Divelements.SandRibbon
             {
                 ToolStripButton button = new ToolStripButton();
                 button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-                button.TextImageRelation = TextImageRelation.ImageAboveText;
+                Button ribbonButton = widget as Button;
+                button.TextImageRelation = ribbonButton == null || ribbonButton.TextUnderneath ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
                 button.ImageScaling = ToolStripItemImageScaling.None;
                 button.AutoToolTip = false;
                 button.Tag = widget;
                 button.Click += new EventHandler(OnButtonClick);
-                ShowWidget(widget, button);
+                ShowWidget(widget, chunk, button);
                 widget.Changed += new EventHandler(OnWidgetChanged);
                 _shownWidgets[widget] = button;
+                _widgetChunks[widget] = chunk;
                 strip.Items.Add(button);
             }
 
@@ -308,15 +343,14 @@ namespace Divelements.SandRibbon
             group.Controls.Add(caption);
             int width = Math.Max(strip.PreferredSize.Width, TextRenderer.MeasureText(chunk.Text, caption.Font).Width) + 6;
             group.Size = new Size(width, Math.Max(60, Height - 10));
-            group.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             return group;
         }
 
-        private static void ShowWidget(WidgetBase widget, ToolStripItem item)
+        private static void ShowWidget(WidgetBase widget, RibbonChunk chunk, ToolStripItem item)
         {
             item.Text = widget.PlainText;
             item.Image = widget.Image;
-            item.Enabled = widget.Enabled;
+            item.Enabled = widget.Enabled && chunk.Enabled;
             item.ToolTipText = widget.ToolTip == null ? widget.PlainText : widget.ToolTip.ToolTipText;
         }
 

@@ -10,10 +10,15 @@ using System.Drawing;
 
 namespace Divelements.SandRibbon
 {
+    /// <summary>
+    /// Where a button's text goes: under its image (Underneath, ImageAbove) or beside it.
+    /// </summary>
     public enum TextContentRelation
     {
         Underneath,
-        ImageAbove
+        ImageAbove,
+        ElementBeforeContent,
+        SmallIconOverflowsToText
     }
 
     public class SuperToolTip
@@ -176,6 +181,14 @@ namespace Divelements.SandRibbon
         {
             get { return _textContentRelation; }
             set { _textContentRelation = value; }
+        }
+
+        /// <summary>
+        /// True when the text goes under the image.
+        /// </summary>
+        internal bool TextUnderneath
+        {
+            get { return _textContentRelation == TextContentRelation.Underneath || _textContentRelation == TextContentRelation.ImageAbove; }
         }
     }
 

@@ -176,7 +176,7 @@ namespace Rensalio.PopMonger.Actions
                 if (msg.From == null)
                 {
                     strToSearch = "Header from not found";
-                    logger.Write(new LogMes(LogMessageType.Error, LogDetail.LogLev0, "\"From\" header not found."));
+                    logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "\"From\" header not found."));
                 }
                 else if (String.IsNullOrEmpty(msg.FailedAddress))
                 {
@@ -201,7 +201,7 @@ namespace Rensalio.PopMonger.Actions
                     List<string> strs = LoadFile();
                     if (strs.FindIndex(strf => strToSearch == strf) > -1)
                     {
-                        logger.Write(new LogMes(LogDetail.LogLev1, @"Address " + strToSearch + @" already contains in list."));
+                        logger.Write(new LogMes(LogDetail.Detailed, @"Address " + strToSearch + @" already contains in list."));
                         return true;
                     }
                 }

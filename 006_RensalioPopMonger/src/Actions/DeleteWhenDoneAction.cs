@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 
-using Rensalio.Configuration;
 using Rensalio.PopMonger.ProjectSettings;
 using Rensalio.Common.Log;
 

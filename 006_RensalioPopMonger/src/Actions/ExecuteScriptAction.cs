@@ -264,10 +264,10 @@ namespace Rensalio.PopMonger.Actions
             var licenceService = _site.Provider.GetService(typeof (ILicenceService)) as ILicenceService;
             var logger = LoggerService.GetLogger();
             var scriptBody = "";
-            if (licenceService.GetRegisterType() != RegisterType.Unregistered &&
-                licenceService.GetRegisterMailerType() != RegisterMailerType.Professional)
+            if (licenceService.GetRegisterType() != RegisterType.PM4Gold &&
+                licenceService.GetRegisterMailerType() != RegisterMailerType.M4Gold)
             {
-                logger.Write(new LogMes(LogMessageType.Error, LogDetail.LogLev0, @"Scripting is available in PopMonger Gold version or registered Gold version of Rensalio Mailer v.4"));
+                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, @"Scripting is available in PopMonger Gold version or registered Gold version of Rensalio Mailer v.4"));
                 return false;
             }
             if (String.IsNullOrEmpty(_script_file))
@@ -325,7 +325,7 @@ namespace Rensalio.PopMonger.Actions
             OutBound currentoutbound = FindOutBound(_outBoundId);
             if (currentoutbound == null)
             {
-                logger.Write(new LogMes(LogMessageType.Error, LogDetail.LogLev0, @"Mail server not found"));
+                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, @"Mail server not found"));
                 return false;
             }
 
@@ -347,12 +347,12 @@ namespace Rensalio.PopMonger.Actions
                 parsedFeedBack = ParseFeedBack(msg);
                 if (parsedFeedBack.Count != _expecting_fields)
                 {
-                    logger.Write(new LogMes(LogMessageType.Error, LogDetail.LogLev0, @"Unexpected number of fields"));
+                    logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, @"Unexpected number of fields"));
                     if (_forward_badformat)
                     {
                         if (String.IsNullOrEmpty(_bad_format_address))
                         {
-                            logger.Write(new LogMes(LogMessageType.Error, LogDetail.LogLev0, @"Forward failed"));
+                            logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, @"Forward failed"));
                         }
                         else
                         {
@@ -363,7 +363,7 @@ namespace Rensalio.PopMonger.Actions
 
                             lock (sendMailService.CommandBrokerService.SyncStop)
                             {
-                                if (sendMailService.CommandBrokerService.State != TaskState.Stoped)
+                                if (sendMailService.CommandBrokerService.State != TaskState.Stopped)
                                     System.Threading.Monitor.Wait(sendMailService.CommandBrokerService.SyncStop);
                             }
                         }

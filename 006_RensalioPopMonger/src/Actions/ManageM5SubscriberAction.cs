@@ -267,7 +267,7 @@ namespace Rensalio.PopMonger.Actions
                     content = CreateRequest(msg.From[0].Address);
                 }
                 byte[] buffer = System.Text.Encoding.Default.GetBytes(content);
-                logger.Write(new LogMes(LogMessageType.TaskExecution, LogDetail.Medium, "Start Request"));
+                logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Start Request"));
                 HttpWebRequest rs = (HttpWebRequest)WebRequest.Create(uri);
                 rs.Method = "POST";
                 rs.ContentType = "multipart/form-data; boundary=----------M5Expressbdry";
@@ -279,7 +279,7 @@ namespace Rensalio.PopMonger.Actions
                 }
                 {
                     HttpWebResponse response = (HttpWebResponse)rs.GetResponse();
-                    logger.Write(new LogMes(LogMessageType.TaskExecution, LogDetail.Medium, "Get Response"));
+                    logger.Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Get Response"));
                     using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                     {
                         string str = sr.ReadToEnd();
@@ -303,7 +303,7 @@ namespace Rensalio.PopMonger.Actions
             {
                 throw new ActionException(ufex.Message, ufex);
             }
-            logger.Write(new LogMes(LogMessageType.TaskExecution, LogDetail.Error, "Subscriber action successfully done."));
+            logger.Write(new LogMes(LogMessageType.Info, LogDetail.Fundamental, "Subscriber action successfully done."));
             return true;
         }
         #endregion

@@ -201,10 +201,10 @@ namespace Rensalio.PopMonger.Actions
             msg.Uid.IMAP.Folders[0] = _to;
             if (String.Compare(_to, msg.Uid.IMAP.OriginalFolder) == 0)
             {
-                LoggerService.GetLogger().Write(new LogMes(LogMessageType.TaskExecution, LogDetail.Medium, "Map Message've got original folder = destination folder."));
+                LoggerService.GetLogger().Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Map Message've got original folder = destination folder."));
                 msg.Uid.IMAP.OriginalFolder = temp;
             }
-            LoggerService.GetLogger().Write(new LogMes(LogMessageType.TaskExecution, LogDetail.Medium, "Mapping from " + temp + " To " + _to));
+            LoggerService.GetLogger().Write(new LogMes(LogMessageType.Info, LogDetail.Detailed, "Mapping from " + temp + " To " + _to));
             return true;
         }
         #endregion

@@ -14,5 +14,6 @@ namespace Rensalio.PopMonger.Actions
         SkipRemaining,
         RunMailer,
         UpdateDataBase,
+        Map,
     }
 }

@@ -162,16 +162,16 @@ namespace Rensalio.PopMonger.Actions
       ILicenceService licServ = _site.Provider.GetService(typeof(ILicenceService)) as ILicenceService;
       IAdvanceMailService ams = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
       ILogger log = LoggerService.GetLogger();
-      if ((licServ.GetRegisterType() != RegisterType.None) && (licServ.GetRegisterMailerType() == RegisterMailerType.None))
+      if ((licServ.GetRegisterType() != RegisterType.PM4Gold) && (licServ.GetRegisterMailerType() == RegisterMailerType.M4Free))
       {
-        log.Write(new LogMes(LogMessageType.Error, LogDetail.LogOnlyErrors, "Outgoing email is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4"));
+        log.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "Outgoing email is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4"));
         return false;
       }
 
       OutBound o = FindOutBound(_outBoundId);
       if (o == null)
       {
-        log.Write(new LogMes(LogMessageType.Error, LogDetail.LogOnlyErrors, "The message wasn't redirected. Mail server not found."));
+        log.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "The message wasn't redirected. Mail server not found."));
         return false;
       }
 

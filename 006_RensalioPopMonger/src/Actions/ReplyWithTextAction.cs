@@ -262,9 +262,9 @@ namespace Rensalio.PopMonger.Actions
 
 			IAdvanceMailService _mailService = Site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
 
-            if (licenseService.GetRegisterType() != RegisterType.NotRegistered && licenseService.GetRegisterMailerType() == RegisterMailerType.NotRegistered)
+            if (licenseService.GetRegisterType() != RegisterType.PM4Gold && licenseService.GetRegisterMailerType() == RegisterMailerType.M4Free)
             {
-                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Normal, "Outgoing email is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4"));
+                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "Outgoing email is available in PopMonger Gold or with the registered version of Rensalio Mailer v.4"));
                 return false;
             }            
 
@@ -306,7 +306,7 @@ namespace Rensalio.PopMonger.Actions
                 }
 
                 replymsg.BodyText = _bodyText;
-                replymsg.ContentType = GenerateContentTypeHeader(false, MimeMediaTypes.TextPlain, replymsg.BodyEncoding);
+                replymsg.ContentType = GenerateContentTypeHeader(false, MimeMediaTypes.Text_plain, replymsg.BodyEncoding);
             }
 
             // plain text or alternative view from mailbods
@@ -326,19 +326,19 @@ namespace Rensalio.PopMonger.Actions
                 //set alternative view
 
                 ContentTypeHeader mixedContentType = new ContentTypeHeader();
-                mixedContentType.MediaType = MimeMediaTypes.MixedMultipartAlternative;
+                mixedContentType.MediaType = MimeMediaTypes.Multipart_alternative;
                 mixedContentType.Boundary = MimeUtils.CreateBoundary();
                 replymsg.ContentType = mixedContentType;
 
                 MimePart mimePart1 = new MimePart();
                 mimePart1.AddHeader(GenerateContentTransferEncodingHeader(mailBody.PlainBody));
-                mimePart1.AddHeader(GenerateContentTypeHeader(false, MimeMediaTypes.TextPlain, replymsg.BodyEncoding));
+                mimePart1.AddHeader(GenerateContentTypeHeader(false, MimeMediaTypes.Text_plain, replymsg.BodyEncoding));
                 mimePart1.DataText = mailBody.PlainBody;
                 replymsg.AlternativeView.Add(mimePart1);
 
                 MimePart mimePart2 = new MimePart();
                 mimePart2.AddHeader(GenerateContentTransferEncodingHeader(mailBody.HtmlBody));
-                mimePart2.AddHeader(GenerateContentTypeHeader(false, MimeMediaTypes.TextHtml, replymsg.BodyEncoding));
+                mimePart2.AddHeader(GenerateContentTypeHeader(false, MimeMediaTypes.Text_html, replymsg.BodyEncoding));
                 mimePart2.DataText = mailBody.HtmlBody;
                 replymsg.AlternativeView.Add(mimePart2);
             }
@@ -346,7 +346,7 @@ namespace Rensalio.PopMonger.Actions
             OutBound outBound = FindOutBound(_outBoundId);
             if (outBound == null)
             {
-                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Normal, "The message wasn't redirected. Mail server not found."));
+                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "The message wasn't redirected. Mail server not found."));
                 return false;
             }
             SendOption sendOptions = new SendOption();
@@ -375,12 +375,12 @@ namespace Rensalio.PopMonger.Actions
 
             if (MimeUtils.IsAscii(str))
             {
-                transferEncoding.TransferEncod = TransferEncoding.Transfer7bit;
+                transferEncoding.TransferEncod = TransferEncoding.SevenBit;
             }
 
             else
             {
-                transferEncoding.TransferEncod = TransferEncoding.Transfer8bit;
+                transferEncoding.TransferEncod = TransferEncoding.EightBit;
             }
 
             return transferEncoding;

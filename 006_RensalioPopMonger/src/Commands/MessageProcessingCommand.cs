@@ -47,6 +47,8 @@ namespace Rensalio.PopMonger.Commands
 
 			foreach (CheckMailTask task in _tasks)
 			{
+				if (!task.Enable)
+					continue;
 				(mailBoxLoggerService as MailBoxLoggerService).MailBoxID = task.Mailbox.MailboxInfo.MailboxId;
 				ILogger logger = mailBoxLoggerService.GetLogger();
 
@@ -88,7 +90,7 @@ namespace Rensalio.PopMonger.Commands
 						}
 						catch (ActionException ex)
 						{
-							logger.Write(new LogMes(LogMessageType.Error, LogDetail.Normal, ex.Message.TrimEnd('\r', '\n')));
+							logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message.TrimEnd('\r', '\n')));
 						}
 
 						logger.Write(new LogMes(@"Action " + MessageProcessingCommand.QuotedString(action.Name) + @" was ended."));

@@ -529,7 +529,7 @@ namespace Rensalio.PopMonger.Filters
 			if (result && CheckToHeader(msg.BodyAsText, out extractMail)) 
 			{
 				msg.FailedAddress = extractMail;
-				_logger.Write(new LogMes(LogDetail.Normal, "Bounced message!"));
+				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
 				return true;
 			}
 
@@ -537,25 +537,25 @@ namespace Rensalio.PopMonger.Filters
             if (ProcessMimerPartForDetectBounce(msg.AlternativeView, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
-				_logger.Write(new LogMes(LogDetail.Normal, "Bounced message!"));
+				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
 				return true;
 			}
 
             if (msg.Attachment.Count != 0)
             {
-                _logger.Write(new LogMes(LogDetail.Normal, "Attachments processing ..."));
+                _logger.Write(new LogMes(LogDetail.Fundamental, "Attachments processing ..."));
             }
 
             if (ProcessMimerPartForDetectBounce(msg.Attachment, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
-				_logger.Write(new LogMes(LogDetail.Normal, "Bounced message!"));
+				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
 				return true;
 			}
 			if (this.BodyCheckForBounceNotRfc(msg.BodyAsText, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
-				_logger.Write(new LogMes(LogDetail.Normal, "Bounced message!"));
+				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
 				return true;
 			}
 			return result;

@@ -170,7 +170,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			{
 				return ;
 			}
-			if (_state != TaskState.Idle)
+			if (_state != TaskState.Stopped)
 			{
 				throw new MailException("Mail box is busy.");
 			}
@@ -178,7 +178,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			_inCompleteCallback = false;
 			_retryCount = 0;
 			_connectedInit = false;
-			OnMailBoxStatusChanged(this, TaskState.Active);
+			OnMailBoxStatusChanged(this, TaskState.Started);
 			try
 			{	
 				(_loggerService as MailBoxLoggerService).SessionID = System.Guid.NewGuid();
@@ -191,14 +191,14 @@ namespace Rensalio.PopMonger.Mailboxes
 			}
 			catch (Exception exp)
 			{
-				OnMailBoxStatusChanged(this, TaskState.Idle);
+				OnMailBoxStatusChanged(this, TaskState.Stopped);
 				throw new MailException(exp.Message, exp);                
 			}
 		}//Run()
 
 		protected override void BeforeReceive()
 		{
-			OnMailBoxStatusChanged(this, TaskState.Waiting);
+			OnMailBoxStatusChanged(this, TaskState.Started);
 			MessageInfoCollection messages = new MessageInfoCollection();
 			_imapClient.GetMessagesSizeAndUidl(messages);
 			if (_mailboxInfo.LeaveMessagesOnServer)
@@ -226,7 +226,7 @@ namespace Rensalio.PopMonger.Mailboxes
 
 				lock(_commandBroker.SyncStop)
 				{
-					if (_commandBroker.State != TaskState.Idle)
+					if (_commandBroker.State != TaskState.Stopped)
 					{
 						Monitor.Wait(_commandBroker.SyncStop);
 					}
@@ -258,13 +258,13 @@ namespace Rensalio.PopMonger.Mailboxes
 			}
 			catch (Exception exp)
 			{
-				_loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.MessageBody, exp.Message));
+				_loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Detailed, exp.Message));
 			}
 			finally
 			{
 				_mailboxInfo.LastCheckTime = DateTime.Now;
 				_imapClient.Close();
-				OnMailBoxStatusChanged(this, TaskState.Idle);
+				OnMailBoxStatusChanged(this, TaskState.Stopped);
 			}
 		}
 

@@ -128,7 +128,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			if (!this.Enabled)
 				return;
 
-			if (this._state != TaskState.Idle)
+			if (this._state != TaskState.Stopped)
 			{
 				throw new MailException("Mail box is busy.");
 			}
@@ -138,7 +138,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			
 			this._retryCount = 0;
 
-			this.OnMailBoxStatusChanged(this, TaskState.Connecting);
+			this.OnMailBoxStatusChanged(this, TaskState.Started);
 
 			try
 			{
@@ -153,7 +153,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			}
 			catch(Exception e)
 			{
-				this.OnMailBoxStatusChanged(this, TaskState.Idle);
+				this.OnMailBoxStatusChanged(this, TaskState.Stopped);
 				throw new MailException(e.Message, e);
 			}
 		}
@@ -170,7 +170,7 @@ namespace Rensalio.PopMonger.Mailboxes
 
         protected override void BeforeReceive()
         {
-            this.OnMailBoxStatusChanged(this, TaskState.Receiving);
+            this.OnMailBoxStatusChanged(this, TaskState.Started);
 
             // Get ids of all of messages in mailbox.
             MessageInfoCollection messages = new MessageInfoCollection();
@@ -199,7 +199,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			{
 				lock (this._commandBroker.SyncStop)
 				{
-					if (this._commandBroker.State != TaskState.Idle)
+					if (this._commandBroker.State != TaskState.Stopped)
 					{
 						Monitor.Wait(this._commandBroker.SyncStop);
 					}
@@ -232,7 +232,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			}
 			catch(Exception e)
 			{
-                this._loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Default, e.Message));
+                this._loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, e.Message));
 			}
 			finally
 			{
@@ -242,7 +242,7 @@ namespace Rensalio.PopMonger.Mailboxes
 				// Disconnect from mailbox
 				this._mapiClient.Close();
 
-				this.OnMailBoxStatusChanged(this, TaskState.Idle);
+				this.OnMailBoxStatusChanged(this, TaskState.Stopped);
 			}
 		}
 		#endregion

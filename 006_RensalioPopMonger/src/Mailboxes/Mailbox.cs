@@ -5,16 +5,13 @@ using Rensalio.PopMonger.Commands;
 using Rensalio.Common;
 using Rensalio.Common.Log;
 using Rensalio.Common.Log.enums;
-using Rensalio.PopMonger.Commands.CheckMailCommands;
 using Rensalio.Common.Tasks;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using Rensalio.Mail.Common.MailMessageParts;
 using Rensalio.Mail.Common;
 using System.Collections.ObjectModel;
 using Rensalio.ProjectSettings;
 using Rensalio.Mail;
-using Rensalio.Common.Threads;
 using Rensalio.PopMonger.Actions;
 using Rensalio.PopMonger.Filters;
 
@@ -41,7 +38,7 @@ namespace Rensalio.PopMonger.Mailboxes
             protected bool _doNotReceiveAlreadyRecived;
 
             //состояние потока    
-            protected TaskState _state = TaskState.Stop;
+            protected TaskState _state = TaskState.Stopped;
 
             // Mailbox checking tasks
             protected CheckMailTaskCollection _tasks = new CheckMailTaskCollection();        
@@ -304,12 +301,12 @@ namespace Rensalio.PopMonger.Mailboxes
 
             protected void LogException(Exception ex)
             {
-                _loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Normal, ex.Message));
+                _loggerService.GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, ex.Message));
             }
 
             protected void LogInformation(string str)
             {
-                _loggerService.GetLogger().Write(new LogMes(LogMessageType.Information, LogDetail.Normal, str));
+                _loggerService.GetLogger().Write(new LogMes(LogMessageType.Info, LogDetail.Fundamental, str));
             }
 
             //Writes to log table saying that mail hasn't received
@@ -390,7 +387,7 @@ namespace Rensalio.PopMonger.Mailboxes
                 }
                 else
                 {
-                    OnMailBoxStatusChanged(this, TaskState.Stop);
+                    OnMailBoxStatusChanged(this, TaskState.Stopped);
                 }
             }
 
@@ -402,7 +399,7 @@ namespace Rensalio.PopMonger.Mailboxes
                 [MethodImpl(MethodImplOptions.Synchronized)]
                 public void Stop()
                 {
-                    if (_state != TaskState.Stop)
+                    if (_state != TaskState.Stopped)
                     {
                         if (_stopCommand)
                             return;
@@ -411,7 +408,7 @@ namespace Rensalio.PopMonger.Mailboxes
                         // If user stop retry connection
                         if (_retryWaiting)
                         {
-                            OnMailBoxStatusChanged(this, TaskState.Stop);
+                            OnMailBoxStatusChanged(this, TaskState.Stopped);
                             LogInformation("Retry connection was canceled by user");
                             return;
                         }
@@ -448,19 +445,19 @@ namespace Rensalio.PopMonger.Mailboxes
                     this._commandBroker.Free();
                     lock (_commandBroker.SyncStop)
                     {
-                        if (_commandBroker.State != TaskState.Stop)
+                        if (_commandBroker.State != TaskState.Stopped)
                             Monitor.Wait(this._commandBroker.SyncStop);
                     }
                     // Close client
                     this.ReceiveClient.Close();
 
-                    this._state = TaskState.Stop;
+                    this._state = TaskState.Stopped;
                     this.OnMailBoxStatusChanged(this);
                 }
 
                 private void CancelMailBoxConnect()
                 {
-                    OnMailBoxStatusChanged(this, TaskState.Stop);
+                    OnMailBoxStatusChanged(this, TaskState.Stopped);
                     LogInformation("Retry connection was canceled by user");
                 }
 
@@ -490,7 +487,7 @@ namespace Rensalio.PopMonger.Mailboxes
 
                         if (_connectedInit || _stopCommand)
                         {
-                            OnMailBoxStatusChanged(this, TaskState.Stop);
+                            OnMailBoxStatusChanged(this, TaskState.Stopped);
                             return;
                         }
 

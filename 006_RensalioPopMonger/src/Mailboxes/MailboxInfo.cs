@@ -261,6 +261,11 @@ namespace Rensalio.PopMonger.Mailboxes
       _info._leaveMessagesOnServer = _leaveMessagesOnServer;
       _info._resetTime = _resetTime;
       _info._checkTime = _checkTime;
+      _info._checkMode = _checkMode;
+      for (int i = 0; i < _tasks.Count; i++)
+      {
+        _info._tasks.Add((CheckMailTask)_tasks[i].Clone());
+      }
 
       return _info;
     }

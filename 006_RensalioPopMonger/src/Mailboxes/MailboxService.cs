@@ -75,7 +75,7 @@ namespace Rensalio.PopMonger.Mailboxes
             {
                 return false;
             }
-            return task.Mailbox.State != TaskState.NotRunning ? true : false;
+            return task.Mailbox.State != TaskState.Stopped ? true : false;
         }
 
         public bool IsRunningMailBox(MailboxInfo info)
@@ -88,7 +88,7 @@ namespace Rensalio.PopMonger.Mailboxes
             {
                 if (item.MailboxInfo.Equals(info))
                 {
-                    return item.State != TaskState.NotRunning ? true : false;
+                    return item.State != TaskState.Stopped ? true : false;
                 }
             }
             return false;

@@ -395,8 +395,8 @@ namespace Rensalio.PopMonger.ProjectSettings
 			task.Enable = activeNode == null ? true : Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.l5_active).InnerText));
 
 			XmlNode filterpolicy = node.SelectSingleNode(SettingsHelper.l5_filter_policy);
-			task.FilterPolicy = (filterpolicy == null) ? FiltersPolicy.AND : 
-				(Convert.ToBoolean(filterpolicy.InnerText)) ? FiltersPolicy.AND : FiltersPolicy.ANDNOT;
+			task.FilterPolicy = (filterpolicy == null) ? FiltersPolicy.All : 
+				(Convert.ToBoolean(filterpolicy.InnerText)) ? FiltersPolicy.All : FiltersPolicy.Any;
 
 			XmlNode skipRemaningTask = node.SelectSingleNode(SettingsHelper.l5_skip_remaning_task);
 			task.SkipRemaningTasks = (skipRemaningTask != null) && (Convert.ToBoolean(skipRemaningTask.InnerText));
@@ -439,7 +439,7 @@ namespace Rensalio.PopMonger.ProjectSettings
 			}
 			else
 			{
-				action = _actionFactory.Create(node.Attributes[SettingsHelper.action_add_to_list].Value);
+				action = _actionFactory.Create(SettingsHelper.action_add_to_list);
 			}
 
 			action.Load(node.OuterXml);

@@ -128,6 +128,8 @@ namespace Rensalio.PopMonger.ProjectSettings
         public static readonly string l9_add_extrainfo="add_extrainfo";
         public static readonly string l9_reply_text_file="reply_text_file";
         public static readonly string l9_from_address="from_address";
+        public static readonly string l9_from="from";
+        public static readonly string l9_to="to";
         public static readonly string l9_subject="subject";
         public static readonly string l9_forward_badformat="forward_badformat";
         public static readonly string l9_m5_login="m5_login";
@@ -182,6 +184,7 @@ namespace Rensalio.PopMonger.ProjectSettings
         public static readonly string default_ManageWithSubscriberActionName = "Manage with Subscriber...";
 
         public static readonly string default_UpdateSenderInList = "Update Sender In List...";
+        public static readonly string default_MapName = "Map folder...";
         
         public static readonly string action_manage_m5_subscriber="manage_m5_subscriber";
         public static readonly string action_delete_when_done="delete_when_done";
@@ -191,6 +194,7 @@ namespace Rensalio.PopMonger.ProjectSettings
         public static readonly string action_execute_script="execute_script";
         public static readonly string action_run_mailer="run_mailer";
         public static readonly string action_update_database="action_update_database";
+        public static readonly string action_map="map";
 
 		#region Static methods
 		public static Inbound FindInbound(ReadOnlyCollection<Inbound> appInbounds, ReadOnlyCollection<Inbound> projectInbounds, Guid guid )
@@ -287,10 +291,10 @@ namespace Rensalio.PopMonger.ProjectSettings
         {
             switch (type)
             { 
-                case OutBoundType.Mail:
-                    return SendOptionType.Smtp;
+                case OutBoundType.SMTP:
+                    return SendOptionType.SmtpServer;
                 default:
-                    return SendOptionType.MAPI;
+                    return SendOptionType.MailerExpress;
             };
         }
 

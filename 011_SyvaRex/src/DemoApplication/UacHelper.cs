@@ -11,12 +11,10 @@ using System.Windows.Forms;
 using Div = Divelements.SandRibbon;
 using SyvaRex.Components;
 using SyvaRex.Resources;
-using Rensalio.Scheduler.Drivers;
 using Rensalio.Common;
 using Rensalio.PopMonger;
 using SyvaRex.PopMongerUI;
 using System.Drawing;
-using Mach5SB;
 
 namespace DemoApplication
 {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Data;
 using System.Windows.Forms;
 using Rensalio.Common.LicenceManager;
 using Rensalio.PopMonger;

@@ -718,6 +718,11 @@ namespace SyvaRex.PopMongerUI
 
     public void MailboxStatusChanged(object sender, MailboxEventArgs e)
     {
+      if (this.dataGridViewMailBoxes.InvokeRequired)
+      {
+        this.dataGridViewMailBoxes.Invoke(new EventHandler<MailboxEventArgs>(MailboxStatusChanged), sender, e);
+        return;
+      }
       foreach (DataGridViewRow row in this.dataGridViewMailBoxes.Rows)
       {
         if (row.Tag.Equals(e.Mailbox))
@@ -910,7 +915,7 @@ namespace SyvaRex.PopMongerUI
       {
         CheckMailTask task = (CheckMailTask)checkMailTask.Clone();
         task.Mailbox = mailbox;
-        ((_serviceProvider as SyvaRexApplication).PopMongerUIManager.PopMonger.MailboxService.AddTask(task));
+        (_serviceProvider as SyvaRexApplication).PopMongerUIManager.PopMonger.MailboxService.AddTask(task);
       }
 
       Wizard.SetPage(SyvaRex.State.States.Inbound);

@@ -6,7 +6,6 @@
  */
 using System;
 using System.ComponentModel;
-using System.Data;
 using System.Windows.Forms;
 using SyvaRex.Attributes;
 using SyvaRex.Components;
@@ -38,7 +37,7 @@ namespace SyvaRex.PopMongerUI
             // The wrapper must be read before the state and menu are built, since both use it; the
             // menu step runs after the display name is set here, so the page finally shows Step 4.
             base.Activate(info);
-            info.Name = States.TaskStepSelectFilter;
+            info.Name = States.TaskStepSelectFilterConfirmation;
             info.DisplayName = "Step 2";
             _taskWizardWrapper = _wizard.CurrentObject as TaskWizardWraper;
             _state = new TaskWizardStateFiltersConfirmation(this, _taskWizardWrapper);

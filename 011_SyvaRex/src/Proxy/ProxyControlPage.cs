@@ -388,7 +388,7 @@ namespace SyvaRex.Proxy
             {
                 if (this._proxy == null) return null;
 
-                return this._proxy.Id;
+                return this._proxy.Id.ToString();
             }
         }
         #endregion

@@ -3,7 +3,6 @@ using Rensalio.Common.Helpers;
 using Rensalio.Scheduler;
 using Rensalio.Scheduler.HelperTypes;
 using SyvaRex.PopMongerUI;
-using SyvaRex.App;
 using System.ServiceProcess;
 using ServiceController = ServiceManager.ServiceController;
 using System.Net.Sockets;

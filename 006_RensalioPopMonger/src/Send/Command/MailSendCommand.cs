@@ -8,8 +8,6 @@ using Rensalio.Common.Log;
 
 using Rensalio.Mail;
 using Rensalio.Mail.Common;
-using Rensalio.Mail.MapiWebDav.Folder;
-using Rensalio.Mail.MapiWebDav.Message;
 using Rensalio.Mail.Mime;
 using Rensalio.Mail.Smtp;
 #endregion
@@ -158,7 +156,7 @@ namespace Rensalio.PopMonger.Send.Command
             }
             catch (Exception e)
             {
-                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Default, e.Message));
+                logger.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, e.Message));
             }
             finally
             {
@@ -171,7 +169,7 @@ namespace Rensalio.PopMonger.Send.Command
             }
             else
             {
-                logger.Write(new LogMes(LogMessageType.Warning, LogDetail.Default, "The message hasn't been sent."));
+                logger.Write(new LogMes(LogMessageType.Warning, LogDetail.Fundamental, "The message hasn't been sent."));
             }
             #endregion
         }

@@ -465,7 +465,7 @@ namespace SyvaRex.PopMonger.Actions
                     break;
             }
 
-            if (action.ActionType == HelperTypes.ActionTypeDatabase.Add)
+            if (action.ActionType == Rensalio.PopMonger.Actions.HelperTypes.ActionTypeDatabase.Add)
             {
                 this.rbAdd.Checked = true;
             }
@@ -519,7 +519,7 @@ namespace SyvaRex.PopMonger.Actions
                 this.rbUpdateDate.Checked = true;
             }
 
-            if (action.UpdatePart.FieldType == HelperTypes.FieldType.Literal)
+            if (action.UpdatePart.FieldType == Rensalio.PopMonger.Actions.HelperTypes.FieldType.Literal)
             {
                 this.tlValue.Text = "Literal";
 
@@ -527,7 +527,7 @@ namespace SyvaRex.PopMonger.Actions
 
 
             }
-            else if(action.UpdatePart.FieldType == HelperTypes.FieldType.Sender)
+            else if(action.UpdatePart.FieldType == Rensalio.PopMonger.Actions.HelperTypes.FieldType.Sender)
             {
                 this.tlValue.Text = "Sender";
             }

@@ -38,7 +38,7 @@ namespace SyvaRex.PopMonger.FilterControl
             // 
             this.btnAdd.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.btnAdd.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.btnAdd.Image = global::SyvaRex.UIResource.Add;
+            this.btnAdd.Image = global::SyvaRex.Resources.Images.AddFilter;
             this.btnAdd.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnAdd.Location = new System.Drawing.Point(3, 3);
             this.btnAdd.Name = "btnAdd";
@@ -53,7 +53,7 @@ namespace SyvaRex.PopMonger.FilterControl
             // 
             this.btnDelete.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.btnDelete.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.btnDelete.Image = global::SyvaRex.UIResource.Delete;
+            this.btnDelete.Image = global::SyvaRex.Resources.Images.DeleteFilter;
             this.btnDelete.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnDelete.Location = new System.Drawing.Point(64, 3);
             this.btnDelete.Name = "btnDelete";

@@ -11,6 +11,7 @@ using System.IO;
 using System.Windows.Forms;
 using Rensalio.Common.LicenceManager;
 using Rensalio.PopMonger.Actions;
+using Rensalio.ProjectSettings;
 using Rensalio.ProjectSettings.Bounds;
 using SyvaRex;
 using SyvaRex.PopMonger.Actions;

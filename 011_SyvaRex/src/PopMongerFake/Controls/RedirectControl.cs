@@ -161,7 +161,7 @@ namespace PopMongerFake.Controls
 
             if (string.IsNullOrEmpty(textBoxRedirect.Text.Trim()))
             {
-                OnErrorOcur(textBoxRedirect, "EnterValidEmail");
+                OnErrorOcur(textBoxRedirect, LocaleManager.GetLocalizedString("EnterEmail"));
                 textBoxRedirect.Focus();
                 return false;
             }
@@ -170,7 +170,7 @@ namespace PopMongerFake.Controls
             {
                 if (!SyvaRex.PopMonger.ValidatorsHelper.ValidateMail(adresses[i]))
                 {
-                    OnErrorOcur(textBoxRedirect, LocaleManager.GetLocalizedString("EnterEmail"));
+                    OnErrorOcur(textBoxRedirect, LocaleManager.GetLocalizedString("EnterValidEmail"));
                     textBoxRedirect.Focus();
                     return false;
                 }

@@ -10,6 +10,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Rensalio.PopMonger.Actions;
+using Rensalio.ProjectSettings;
 using Rensalio.ProjectSettings.Bounds;
 using SyvaRex.PopMonger.Wizards.WizardsControls;
 using SyvaRex.Retanslator.Events;

@@ -1,0 +1,84 @@
+/*
+ * Checking mail from the Inbound section against the test dovecot (tests/servers/start.sh): a
+ * mailbox made with the wizard, a message-failures task made with the task wizard (the bounce
+ * filter and "delete mail"), Check Mailbox on the mailbox list, and the log page that shows the
+ * check by level and clears it.
+ */
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Rensalio.PopMonger;
+using Rensalio.PopMonger.Actions;
+using Rensalio.PopMonger.Filters;
+using Rensalio.PopMonger.Mailboxes;
+using Rensalio.PopMonger.Tasks.Enum;
+using Rensalio.Tests.Shared;
+using SyvaRex.PopMonger;
+using SyvaRex.PopMonger.HelpersTypes;
+using SyvaRex.PopMongerUI;
+using Xunit;
+
+namespace PopMonger.Tests
+{
+    [Collection("MainForm")]
+    public class InboundCheckMailTests
+    {
+        private const string Bounce =
+            "From: MAILER-DAEMON@localhost\r\nTo: {0}@localhost\r\nSubject: Undeliverable: newsletter\r\n" +
+            "Message-ID: <b1@localhost>\r\nDate: Fri, 18 Dec 2026 10:00:00 +0000\r\n\r\nThe mail could not be delivered.\r\n";
+        private const string Ordinary =
+            "From: friend@localhost\r\nTo: {0}@localhost\r\nSubject: Hello\r\n" +
+            "Message-ID: <h1@localhost>\r\nDate: Fri, 18 Dec 2026 10:00:00 +0000\r\n\r\nHi.\r\n";
+
+        [Fact]
+        public void CheckMailbox_RunsTheMessageFailuresTask_AndTheLogShowsAndClearsTheCheck()
+        {
+            string user = TestMailServer.NewMailbox("check");
+            TestMailServer.Deliver(user, string.Format(Bounce, user));
+            TestMailServer.Deliver(user, string.Format(Ordinary, user));
+
+            UiRunner.Run(delegate(UiRunner runner)
+            {
+                InboundUi ui = new InboundUi();
+                Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Check", user, TestMailServer.Pop3Port);
+
+                // Task wizard: message failures, then delete mail.
+                ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+                InboundUi.Click(ui.Page<TaskListPage>(), "btnAdd");
+                TaskStepSelectType type = ui.Page<TaskStepSelectType>();
+                InboundUi.Type(type, "textBoxTaskName", "Failures");
+                InboundUi.Tick(type, "radioButtonManageFailures", true);
+                ui.Next();
+                InboundUi.Tick(ui.Page<TaskStepSelectAction>(), "checkBoxMarkToDelete", true);
+                ui.Apply();
+                CheckMailTask task = mailbox.Tasks.Single();
+                Assert.Equal(TaskWizardType.ManageMessageFailures, task.TaskType);
+                Assert.True(((PopMongerFilterComposite)task.Filters.Single()).BounceFailure);
+                Assert.IsType<DeleteWhenDoneAction>(task.Actions.Single());
+
+                // Check Mailbox on the list; the bounce is deleted, the other message stays.
+                ui.Wizard.SetPage(SyvaRex.State.States.Inbound);
+                InboundsWizardPage list = ui.Page<InboundsWizardPage>();
+                InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
+                InboundUi.Click(list, "btnCheckCurrent");
+                Assert.True(InboundUi.WaitFor(() => TestMailServer.Count(user) == 1 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
+                Assert.Contains("Hello", TestMailServer.Messages(user).Single());
+
+                // The log page: the detailed level shows at least what the common one does; Clear empties it.
+                ui.Wizard.SetPage(SyvaRex.State.States.Log);
+                LoggerControl log = ui.Page<LoggerControl>();
+                DataGridView grid = InboundUi.Get<DataGridView>(log, "dataGridViewLog");
+                InboundUi.Tick(log, "rbCommon", true);
+                UiRunner.Pump(100);
+                int common = grid.Rows.Count;
+                Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value).Contains("Checking: Check")));
+                InboundUi.Tick(log, "rbDetailed", true);
+                UiRunner.Pump(100);
+                Assert.True(grid.Rows.Count > common);
+                InboundUi.Click(log, "btnClear");
+                Assert.Equal(0, grid.Rows.Count);
+                ui.Form.Close();
+            });
+        }
+    }
+}

@@ -1,0 +1,120 @@
+/*
+ * Drives the Inbound section of the main window as a user does: the pages are the ones
+ * PopmongerUIManager registered in the section's wizard; text is typed into their boxes, boxes
+ * ticked and the wizard's Back, Next and Apply buttons pressed.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using SyvaRex;
+using SyvaRex.Components;
+using SyvaRex.State;
+
+namespace PopMonger.Tests
+{
+    internal sealed class InboundUi
+    {
+        public readonly MainForm Form;
+        public readonly SyvaRexApplication Application;
+        public readonly WizardControl Wizard;
+
+        public InboundUi()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pm-inbound-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            Form = new MainForm();
+            Form.Show();
+            UiRunner.Pump(300);
+            Application = (SyvaRexApplication)UiRunner.GetField(Form, "_application");
+            Wizard = Application.PopMongerUIManager.RightPane.Wizard;
+            // New mailboxes go through the wizard without asking.
+            Application.ApplicationSettings.WizadShowMessage = false;
+            Application.ApplicationSettings.WizadEnable = true;
+        }
+
+        public Rensalio.PopMonger.PopMonger Engine
+        {
+            get { return Application.PopMongerUIManager.PopMonger; }
+        }
+
+        public T Page<T>() where T : class
+        {
+            foreach (IWizardItem item in ((Dictionary<string, IWizardItem>)UiRunner.GetField(Wizard, "_pages")).Values)
+            {
+                if (item is T) return item as T;
+            }
+            throw new InvalidOperationException("No page " + typeof(T).Name);
+        }
+
+        public void Edit(object item)
+        {
+            ((IUIStateService)Application.GetService(typeof(IUIStateService))).CurrentState.DoEdit(item);
+            UiRunner.Pump(50);
+        }
+
+        public static T Get<T>(object owner, string name) where T : class
+        {
+            T value = UiRunner.GetField(owner, name) as T;
+            if (value == null) throw new InvalidOperationException("No control " + name);
+            return value;
+        }
+
+        public static void Type(object owner, string name, string text)
+        {
+            Get<Control>(owner, name).Text = text;
+        }
+
+        public static void Tick(object owner, string name, bool value)
+        {
+            Control control = Get<Control>(owner, name);
+            if (control is RadioButton) ((RadioButton)control).Checked = value;
+            else ((CheckBox)control).Checked = value;
+        }
+
+        public static void Click(object owner, string name)
+        {
+            Get<Button>(owner, name).PerformClick();
+            UiRunner.Pump(50);
+        }
+
+        public void Next() { Click(Wizard, "_nextButton"); }
+
+        public void Back() { Click(Wizard, "_backButton"); }
+
+        public void Apply() { Click(Wizard, "_applyButton"); }
+
+        /// <summary>
+        /// Selects the row of the grid whose tag is item.
+        /// </summary>
+        public static void Select(object owner, string grid, object item)
+        {
+            DataGridView view = Get<DataGridView>(owner, grid);
+            foreach (DataGridViewRow row in view.Rows)
+            {
+                if (row.Tag == item) view.CurrentCell = row.Cells[1];
+            }
+        }
+
+        /// <summary>
+        /// Picks an item of a drop-down list as the user does (the list's committed-selection
+        /// handler runs).
+        /// </summary>
+        public static void Choose(object owner, string combo, string handler, object item)
+        {
+            ComboBox box = Get<ComboBox>(owner, combo);
+            box.SelectedItem = item;
+            owner.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .Invoke(owner, new object[] { box, EventArgs.Empty });
+            UiRunner.Pump(50);
+        }
+
+        public static bool WaitFor(Func<bool> done, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end) UiRunner.Pump(100);
+            return done();
+        }
+    }
+}

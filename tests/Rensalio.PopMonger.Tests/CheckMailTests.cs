@@ -1,0 +1,121 @@
+using System.IO;
+using Rensalio.PopMonger.Actions;
+using Rensalio.PopMonger.Filters;
+using Rensalio.PopMonger.Mailboxes;
+using Rensalio.ProjectSettings;
+using Rensalio.Tests.Shared;
+using Xunit;
+
+namespace Rensalio.PopMonger.Tests
+{
+    /// <summary>
+    /// Checking mail through the engine against the test dovecot (tests/servers/start.sh).
+    /// </summary>
+    public class CheckMailTests
+    {
+        private static readonly TestApplication App = TestApplication.Instance;
+
+        [Theory]
+        [InlineData("Pop3", TestMailServer.Pop3Port)]
+        [InlineData("IMAP", TestMailServer.ImapPort)]
+        public void MatchingMessagesGoToTheListAndAreDeletedTheRestStays(string protocol, int port)
+        {
+            string user = TestMailServer.NewMailbox(protocol);
+            TestMailServer.Deliver(user, Build.Eml("Alice <alice@example.com>", "Your order 17", "a"));
+            TestMailServer.Deliver(user, Build.Eml("bob@example.com", "Invoice 2024-5", "b"));
+            TestMailServer.Deliver(user, Build.Eml("carol@example.com", "Hello there", "c"));
+            string list = Build.TempFile("senders.txt");
+
+            PopMonger engine = App.NewEngine();
+            Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox(protocol, Build.Inbound(port), user));
+            // a switched-off task that would delete everything
+            Build.Task(engine, mailbox, "off", null, new DeleteWhenDoneAction()).Enable = false;
+            Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(list), new DeleteWhenDoneAction());
+
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.Equal(new string[] { "alice@example.com", "bob@example.com" }, File.ReadAllLines(list));
+            Assert.Equal(1, TestMailServer.Count(user));
+            Assert.Contains("Hello there", TestMailServer.Messages(user)[0]);
+            Assert.Equal(1, TestApplication.CountRows("SELECT COUNT(*) FROM Sessions WHERE mailboxId = @p0 AND projectId = @p1",
+                mailbox.MailboxInfo.MailboxId, engine.Setttings.ProjectID));
+            Assert.Equal(2, TestApplication.CountRows("SELECT COUNT(*) FROM Mails m JOIN Sessions s ON m.sessionId = s.sessionId " +
+                "WHERE s.mailboxId = @p0 AND m.deleted = 1", mailbox.MailboxInfo.MailboxId));
+        }
+
+        [Fact]
+        public void LeftOnServerMessageIsNotProcessedAgain()
+        {
+            string user = TestMailServer.NewMailbox("leave");
+            TestMailServer.Deliver(user, Build.Eml("dave@example.com", "order 9", "d"));
+            string list = Build.TempFile("senders.txt");
+
+            PopMonger engine = App.NewEngine();
+            MailboxInfo info = Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), user);
+            info.LeaveMessagesOnServer = true;
+            Mailbox mailbox = engine.MailboxService.AddMailbox(info);
+            Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(list));
+
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.Equal(new string[] { "dave@example.com" }, File.ReadAllLines(list));
+            Assert.Equal(1, TestMailServer.Count(user));
+        }
+
+        [Fact]
+        public void BounceFilterGivesTheFailedRecipientToTheAction()
+        {
+            App.Settings.FailuresList.Add("Could not deliver*");
+            string user = TestMailServer.NewMailbox("bounce");
+            TestMailServer.Deliver(user, Build.Eml("MAILER-DAEMON@localhost", "Could not deliver your message",
+                "Your message could not be delivered.\r\n\r\nTo: lost@example.com\r\nSubject: hello\r\n"));
+            TestMailServer.Deliver(user, Build.Eml("erin@example.com", "Lunch?", "e"));
+            string list = Build.TempFile("failed.txt");
+
+            PopMonger engine = App.NewEngine();
+            Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), user));
+            PopMongerFilterComposite bounces = new PopMongerFilterComposite();
+            bounces.BounceFailure = true;
+            Build.Task(engine, mailbox, "bounces", bounces, Build.AddToList(list));
+
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.Equal(new string[] { "lost@example.com" }, File.ReadAllLines(list));
+        }
+
+        [Fact]
+        public void UnregisteredProgramChecksOnlyTheFirstMailbox()
+        {
+            string first = TestMailServer.NewMailbox("first");
+            string second = TestMailServer.NewMailbox("second");
+            TestMailServer.Deliver(first, Build.Eml("frank@example.com", "order 1", "f"));
+            TestMailServer.Deliver(second, Build.Eml("grace@example.com", "order 2", "g"));
+            string list = Build.TempFile("senders.txt");
+
+            PopMonger engine = App.NewEngine();
+            Inbound inbound = Build.Inbound(TestMailServer.Pop3Port);
+            foreach (string user in new string[] { first, second })
+            {
+                Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox("Pop3", inbound, user));
+                Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(list), new DeleteWhenDoneAction());
+            }
+
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.Equal(new string[] { "frank@example.com" }, File.ReadAllLines(list));
+            Assert.Equal(0, TestMailServer.Count(first));
+            Assert.Equal(1, TestMailServer.Count(second));
+            Assert.True(App.Logged("Multiple accounts checking is available"));
+        }
+    }
+}
