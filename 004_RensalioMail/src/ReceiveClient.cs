@@ -128,6 +128,7 @@ namespace Rensalio.Mail
             LogMes lm = new LogMes();
             lm.TableName = "Mails";
             lm.LogAction = Rensalio.Common.Log.enums.LogAction.Insert;
+            lm.MailID = message.MailGuid;
             lm.Subject = message.Subject;;
             if (message.From != null && message.From.Count > 0)
             {

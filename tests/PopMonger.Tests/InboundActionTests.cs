@@ -25,7 +25,7 @@ namespace PopMonger.Tests
     {
         internal static CheckMailTask NewCustomTask(InboundUi ui, Mailbox mailbox)
         {
-            ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+            ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
             InboundUi.Click(ui.Page<TaskListPage>(), "btnAdd");
             SyvaRex.PopMongerUI.TaskStepSelectType type = ui.Page<SyvaRex.PopMongerUI.TaskStepSelectType>();
             InboundUi.Type(type, "textBoxTaskName", "Custom");

@@ -12,7 +12,6 @@ using Rensalio.PopMonger.Actions;
 using Rensalio.PopMonger.Filters;
 using Rensalio.PopMonger.Mailboxes;
 using Rensalio.PopMonger.Tasks.Enum;
-using Rensalio.Tests.Shared;
 using SyvaRex.PopMonger;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.PopMongerUI;
@@ -23,27 +22,21 @@ namespace PopMonger.Tests
     [Collection("MainForm")]
     public class InboundCheckMailTests
     {
-        private const string Bounce =
-            "From: MAILER-DAEMON@localhost\r\nTo: {0}@localhost\r\nSubject: Undeliverable: newsletter\r\n" +
-            "Message-ID: <b1@localhost>\r\nDate: Fri, 18 Dec 2026 10:00:00 +0000\r\n\r\nThe mail could not be delivered.\r\n";
-        private const string Ordinary =
-            "From: friend@localhost\r\nTo: {0}@localhost\r\nSubject: Hello\r\n" +
-            "Message-ID: <h1@localhost>\r\nDate: Fri, 18 Dec 2026 10:00:00 +0000\r\n\r\nHi.\r\n";
-
         [Fact]
         public void CheckMailbox_RunsTheMessageFailuresTask_AndTheLogShowsAndClearsTheCheck()
         {
-            string user = TestMailServer.NewMailbox("check");
-            TestMailServer.Deliver(user, string.Format(Bounce, user));
-            TestMailServer.Deliver(user, string.Format(Ordinary, user));
+            string user = "check" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            InboundUi.Deliver(user, "MAILER-DAEMON@localhost", "Undeliverable: newsletter", "The mail could not be delivered.");
+            InboundUi.Deliver(user, "friend@localhost", "Hello", "Hi.");
+            Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 2, 20));
 
             UiRunner.Run(delegate(UiRunner runner)
             {
                 InboundUi ui = new InboundUi();
-                Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Check", user, TestMailServer.Pop3Port);
+                Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Check", user, 10110);
 
                 // Task wizard: message failures, then delete mail.
-                ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+                ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
                 InboundUi.Click(ui.Page<TaskListPage>(), "btnAdd");
                 TaskStepSelectType type = ui.Page<TaskStepSelectType>();
                 InboundUi.Type(type, "textBoxTaskName", "Failures");
@@ -61,8 +54,8 @@ namespace PopMonger.Tests
                 InboundsWizardPage list = ui.Page<InboundsWizardPage>();
                 InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
                 InboundUi.Click(list, "btnCheckCurrent");
-                Assert.True(InboundUi.WaitFor(() => TestMailServer.Count(user) == 1 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
-                Assert.Contains("Hello", TestMailServer.Messages(user).Single());
+                Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 1 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
+                Assert.Contains("Hello", InboundUi.Messages(user).Single());
 
                 // The log page: the detailed level shows at least what the common one does; Clear empties it.
                 ui.Wizard.SetPage(SyvaRex.State.States.Log);

@@ -44,7 +44,7 @@ namespace PopMonger.Tests
             {
                 InboundUi ui = new InboundUi();
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Tasks", "tasks", 10110);
-                ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+                ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
 
                 // Unsubscribe requests: the filter step's defaults, then delete mail.
                 NewTask(ui, "Unsubscribe", "radioButtonUnSubscribe");
@@ -85,7 +85,7 @@ namespace PopMonger.Tests
                 Assert.Equal(TaskWizardType.Custom, Task(mailbox, "Custom").TaskType);
 
                 // Edit the unsubscribe task in the wizard: other subject words.
-                ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+                ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
                 TaskListPage page = ui.Page<TaskListPage>();
                 InboundUi.Select(page, "dataGridViewTasks", unsubscribe);
                 InboundUi.Click(page, "btnEdit");
@@ -96,7 +96,7 @@ namespace PopMonger.Tests
                 Assert.Equal(new[] { "stop" }, ((PopMongerFilterComposite)Task(mailbox, "Unsubscribe").Filters.Single()).SearchBlocks[1].Block.SearchStrings);
 
                 // The list: duplicate, disable, move up, delete.
-                ui.Edit(MovementWizardHelper.GetTaskCollection(mailbox));
+                ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
                 CheckMailTask custom = Task(mailbox, "Custom");
                 InboundUi.Select(page, "dataGridViewTasks", custom);
                 InboundUi.Click(page, "btnDuplicate");

@@ -110,6 +110,35 @@ namespace PopMonger.Tests
             UiRunner.Pump(50);
         }
 
+        /// <summary>
+        /// Sends a message through the test SMTP server on 127.0.0.1:10025, which files it in the
+        /// user's Maildir that dovecot serves.
+        /// </summary>
+        public static void Deliver(string user, string from, string subject, string body)
+        {
+            using (System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient("127.0.0.1", 10025))
+            {
+                smtp.Send(from, user + "@localhost", subject, body);
+            }
+        }
+
+        /// <summary>
+        /// The messages in the user's Maildir.
+        /// </summary>
+        public static string[] Messages(string user)
+        {
+            List<string> messages = new List<string>();
+            foreach (string sub in new string[] { "new", "cur" })
+            {
+                string folder = Path.Combine(Path.Combine(Path.Combine("/tmp/pm-mail", user), "Maildir"), sub);
+                if (Directory.Exists(folder))
+                {
+                    foreach (string file in Directory.GetFiles(folder)) messages.Add(File.ReadAllText(file));
+                }
+            }
+            return messages.ToArray();
+        }
+
         public static bool WaitFor(Func<bool> done, int seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);

@@ -9,7 +9,6 @@ using System.IO;
 using System.Windows.Forms;
 using Rensalio.Mail.Auth;
 using Rensalio.ProjectSettings;
-using Rensalio.Tests.Shared;
 using SyvaRex;
 using SyvaRex.Components;
 using SyvaRex.OutBounds.HelperTypes;
@@ -163,6 +162,17 @@ namespace PopMonger.Tests
     [Collection("MainForm")]
     public class SettingsTests
     {
+        /// <summary>
+        /// The test mail servers of tests/servers/start.sh (any user, this password).
+        /// </summary>
+        private static class TestMailServer
+        {
+            public const string Host = "127.0.0.1";
+            public const int Pop3Port = 10110;
+            public const int SmtpPort = 10025;
+            public const string Password = "secret";
+        }
+
         private static WizardControl SettingsWizard(SectionUi ui)
         {
             return ui.Application.SettingsUIManager.RightPane.Wizard;

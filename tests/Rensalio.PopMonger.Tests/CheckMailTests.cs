@@ -4,6 +4,7 @@ using Rensalio.PopMonger.Filters;
 using Rensalio.PopMonger.Mailboxes;
 using Rensalio.ProjectSettings;
 using Rensalio.Tests.Shared;
+using WebDavServer;
 using Xunit;
 
 namespace Rensalio.PopMonger.Tests
@@ -41,19 +42,49 @@ namespace Rensalio.PopMonger.Tests
             Assert.Contains("Hello there", TestMailServer.Messages(user)[0]);
             Assert.Equal(1, TestApplication.CountRows("SELECT COUNT(*) FROM Sessions WHERE mailboxId = @p0 AND projectId = @p1",
                 mailbox.MailboxInfo.MailboxId, engine.Setttings.ProjectID));
+            Assert.Equal(3, TestApplication.CountRows("SELECT COUNT(*) FROM Mails m JOIN Sessions s ON m.sessionId = s.sessionId " +
+                "WHERE s.mailboxId = @p0", mailbox.MailboxInfo.MailboxId));
             Assert.Equal(2, TestApplication.CountRows("SELECT COUNT(*) FROM Mails m JOIN Sessions s ON m.sessionId = s.sessionId " +
                 "WHERE s.mailboxId = @p0 AND m.deleted = 1", mailbox.MailboxInfo.MailboxId));
         }
 
         [Fact]
-        public void LeftOnServerMessageIsNotProcessedAgain()
+        public void MapiMailboxIsCheckedOverWebDav()
+        {
+            using (ExchangeWebDavServer server = new ExchangeWebDavServer(Build.TempFile("exchange"), TestMailServer.Password))
+            {
+                server.Start();
+                string inbox = server.FolderPath("henry", "Inbox");
+                File.WriteAllText(Path.Combine(inbox, "1.eml"), Build.Eml("ivy@example.com", "order 5", "i"));
+                File.WriteAllText(Path.Combine(inbox, "2.eml"), Build.Eml("jack@example.com", "Hi", "j"));
+                string list = Build.TempFile("senders.txt");
+
+                PopMonger engine = App.NewEngine();
+                MailboxInfo info = Build.Mailbox("MAPI", null, "henry");
+                info.Credential.Domain = server.Server;
+                Mailbox mailbox = engine.MailboxService.AddMailbox(info);
+                Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(list), new DeleteWhenDoneAction());
+
+                engine.CheckAllMailboxes();
+                TestApplication.WaitChecked(engine);
+                engine.Close();
+
+                Assert.Equal(new string[] { "ivy@example.com" }, File.ReadAllLines(list));
+                Assert.Equal(new string[] { Path.Combine(inbox, "2.eml") }, Directory.GetFiles(inbox));
+            }
+        }
+
+        [Theory]
+        [InlineData("Pop3", TestMailServer.Pop3Port)]
+        [InlineData("IMAP", TestMailServer.ImapPort)]
+        public void LeftOnServerMessageIsNotProcessedAgain(string protocol, int port)
         {
             string user = TestMailServer.NewMailbox("leave");
             TestMailServer.Deliver(user, Build.Eml("dave@example.com", "order 9", "d"));
             string list = Build.TempFile("senders.txt");
 
             PopMonger engine = App.NewEngine();
-            MailboxInfo info = Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), user);
+            MailboxInfo info = Build.Mailbox(protocol, Build.Inbound(port), user);
             info.LeaveMessagesOnServer = true;
             Mailbox mailbox = engine.MailboxService.AddMailbox(info);
             Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(list));
@@ -83,10 +114,16 @@ namespace Rensalio.PopMonger.Tests
             PopMongerFilterComposite bounces = new PopMongerFilterComposite();
             bounces.BounceFailure = true;
             Build.Task(engine, mailbox, "bounces", bounces, Build.AddToList(list));
-
-            engine.CheckAllMailboxes();
-            TestApplication.WaitChecked(engine);
-            engine.Close();
+            try
+            {
+                engine.CheckAllMailboxes();
+                TestApplication.WaitChecked(engine);
+                engine.Close();
+            }
+            finally
+            {
+                App.Settings.FailuresList.Remove("Could not deliver*");
+            }
 
             Assert.Equal(new string[] { "lost@example.com" }, File.ReadAllLines(list));
         }

@@ -95,5 +95,44 @@ namespace Rensalio.PopMonger.Tests
             Assert.Equal(list, ((AddSenderToListAction)task.Actions[1]).Path);
             engine.Close();
         }
+
+        [Fact]
+        public void ActionWithoutATypeLoadsAsAddToList()
+        {
+            PopMonger engine = App.NewEngine();
+            engine.CreateNewProject();
+            Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), "typeless"));
+            Build.Task(engine, mailbox, "orders", null, Build.AddToList("/tmp/typeless.txt"));
+            string path = Build.TempFile("typeless.PM4");
+            engine.Save(path);
+            File.WriteAllText(path, File.ReadAllText(path).Replace(" type=\"add_to_list\"", ""));
+
+            PopMonger opened = App.NewEngine();
+            opened.Open(path);
+
+            AddSenderToListAction action = Assert.IsType<AddSenderToListAction>(opened.MailboxService.Mailboxes[0].Tasks[0].Actions[0]);
+            Assert.Equal("/tmp/typeless.txt", action.Path);
+            engine.Close();
+            opened.Close();
+        }
+
+        [Fact]
+        public void DuplicatedMailboxKeepsItsTasksAndCheckMode()
+        {
+            MailboxInfo info = Build.Mailbox("Pop3", null, "original");
+            info.CheckMode = Rensalio.Scheduler.CheckMode.Daily;
+            CheckMailTask task = new CheckMailTask();
+            task.Name = "orders";
+            task.Filters.Add(Build.OrdersFilter());
+            task.Actions.Add(new DeleteWhenDoneAction());
+            info.Tasks.Add(task);
+
+            MailboxInfo copy = (MailboxInfo)info.Clone();
+
+            Assert.NotEqual(info.MailboxId, copy.MailboxId);
+            Assert.Equal(Rensalio.Scheduler.CheckMode.Daily, copy.CheckMode);
+            Assert.NotSame(task, copy.Tasks[0]);
+            Assert.Equal(task.Save(), copy.Tasks[0].Save());
+        }
     }
 }

@@ -71,6 +71,12 @@ namespace Rensalio.PopMonger.Tests
             return engine;
         }
 
+        public void ClearLog()
+        {
+            lock (_log)
+                _log.Clear();
+        }
+
         public bool Logged(string text)
         {
             lock (_log)

@@ -5,7 +5,9 @@ using System.IO;
 using System.Runtime.Remoting;
 using System.ServiceProcess;
 using System.Threading;
+using Rensalio.Scheduler.HelperTypes;
 using ServiceManager;
+using ServiceController = ServiceManager.ServiceController;
 using Xunit;
 
 // The tests share the service manager's database, the service's port and the program data folder.
@@ -21,7 +23,7 @@ namespace Rensalio.Scheduler.Tests
     {
         public const string ServiceName = "Rensalio Mailer Scheduler";
         private static readonly string _directory;
-        private static bool _remotingConfigured;
+        private static ProgramClient _client;
 
         static ServiceManagerFixture()
         {
@@ -88,28 +90,63 @@ namespace Rensalio.Scheduler.Tests
             }
         }
 
-        /// <summary>The service's control point, reached through the program's remoting client settings.</summary>
-        public static SchedulerControlPoint RemoteControlPoint()
+        /// <summary>
+        /// A client of the service in an application domain of its own that is set up with the
+        /// program's remoting client settings (PopMonger.exe.config); this domain keeps making
+        /// local control points.
+        /// </summary>
+        public static ProgramClient Client()
         {
-            if (!_remotingConfigured)
+            if (_client == null)
             {
-                RemotingConfiguration.Configure(Path.Combine(OutputDirectory, "PopMonger.exe.config"), false);
-                _remotingConfigured = true;
+                AppDomainSetup setup = new AppDomainSetup();
+                setup.ApplicationBase = OutputDirectory;
+                setup.ConfigurationFile = Path.Combine(OutputDirectory, "PopMonger.exe.config");
+                AppDomain domain = AppDomain.CreateDomain("PopMonger", null, setup);
+                _client = (ProgramClient)domain.CreateInstanceAndUnwrap(typeof(ProgramClient).Assembly.FullName, typeof(ProgramClient).FullName);
             }
-            return new SchedulerControlPoint();
+            return _client;
+        }
+    }
+}
+
+namespace Rensalio.Scheduler.Tests
+{
+    /// <summary>
+    /// Reaches the scheduler service as the program does: remoting configured from its config file,
+    /// then `new SchedulerControlPoint()`.
+    /// </summary>
+    public sealed class ProgramClient : MarshalByRefObject
+    {
+        private SchedulerControlPoint _controlPoint;
+
+        public ProgramClient()
+        {
+            RemotingConfiguration.Configure(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, false);
+            _controlPoint = new SchedulerControlPoint();
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        public string Test()
+        {
+            return _controlPoint.test();
         }
 
         /// <summary>
         /// The service answers test() once its OnStart has published the control point; the service
         /// manager reports Running from the moment the process holds its lock file.
         /// </summary>
-        public static string WaitForAnswer(SchedulerControlPoint controlPoint)
+        public string WaitForAnswer()
         {
             for (int i = 0; ; i++)
             {
                 try
                 {
-                    return controlPoint.test();
+                    return _controlPoint.test();
                 }
                 catch (Exception)
                 {
@@ -118,6 +155,16 @@ namespace Rensalio.Scheduler.Tests
                     Thread.Sleep(250);
                 }
             }
+        }
+
+        public bool AddProject(SchedProjectData data, out string response)
+        {
+            return _controlPoint.AddProject(data, out response);
+        }
+
+        public bool IsTaskExist(Guid taskId)
+        {
+            return _controlPoint.IsTaskExist(taskId);
         }
     }
 }

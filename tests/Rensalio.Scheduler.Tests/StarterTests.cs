@@ -9,14 +9,14 @@ namespace Rensalio.Scheduler.Tests
         public void StartMakesTheServiceAnswerStopSilencesItAndAnUnknownActionFails()
         {
             ServiceManagerFixture.RegisterService();
-            SchedulerControlPoint controlPoint = ServiceManagerFixture.RemoteControlPoint();
+            ProgramClient client = ServiceManagerFixture.Client();
             try
             {
                 Assert.Equal(0, ServiceManagerFixture.RunStarter("Start"));
-                Assert.Equal("All working.", ServiceManagerFixture.WaitForAnswer(controlPoint));
+                Assert.Equal("All working.", client.WaitForAnswer());
 
                 Assert.Equal(0, ServiceManagerFixture.RunStarter("Stop"));
-                Assert.ThrowsAny<Exception>(() => controlPoint.test());
+                Assert.ThrowsAny<Exception>(() => client.Test());
 
                 Assert.Equal(255, ServiceManagerFixture.RunStarter("Pause")); // -1 as a process exit code
             }

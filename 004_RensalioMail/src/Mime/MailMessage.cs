@@ -20,6 +20,7 @@ namespace Rensalio.Mail.Mime
         private Guid _mailGuid = Guid.NewGuid();
         private ActionInfo _actionInfo = new ActionInfo();
         private string _failedAddress = "";
+        private MessageUid _uid;
 
         #endregion
 
@@ -45,6 +46,12 @@ namespace Rensalio.Mail.Mime
         public Guid MailGuid
         {
             get { return _mailGuid; }
+        }
+
+        public MessageUid Uid
+        {
+            get { return _uid; }
+            set { _uid = value; }
         }
 
         public ActionInfo ActionInfo

@@ -322,7 +322,8 @@ namespace Rensalio.PopMonger.Actions
                 {
                     replymsg.BodyText = mailBody.PlainBody;
                 }
-
+                else
+                {
                 //set alternative view
 
                 ContentTypeHeader mixedContentType = new ContentTypeHeader();
@@ -341,6 +342,7 @@ namespace Rensalio.PopMonger.Actions
                 mimePart2.AddHeader(GenerateContentTypeHeader(false, MimeMediaTypes.Text_html, replymsg.BodyEncoding));
                 mimePart2.DataText = mailBody.HtmlBody;
                 replymsg.AlternativeView.Add(mimePart2);
+                }
             }
 
             OutBound outBound = FindOutBound(_outBoundId);

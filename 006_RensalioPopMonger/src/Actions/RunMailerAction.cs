@@ -210,7 +210,7 @@ namespace Rensalio.PopMonger.Actions
         return false;
       }
 
-      path += @"\";
+      path += Path.DirectorySeparatorChar;
 
       return true;
 
@@ -262,7 +262,7 @@ namespace Rensalio.PopMonger.Actions
       {
         Process pr = new Process();
 
-        pr.StartInfo.FileName = MAILEREXE; //ignore warning
+        pr.StartInfo.FileName = Path.Combine(mailerPath, MAILEREXE);
         pr.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
         pr.StartInfo.WorkingDirectory = Path.GetDirectoryName(mailerPath);
 

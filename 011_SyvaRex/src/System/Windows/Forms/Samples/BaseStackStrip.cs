@@ -1,6 +1,8 @@
 /*
  * A tool strip that stacks its buttons one under another, each as wide as the strip, as the
- * section buttons at the foot of the left spine.
+ * section buttons at the foot of the left spine. It lies docked to the left of its holder, which
+ * makes it vertical (Mono lays a strip docked at the top or bottom out in one row), and is as high
+ * as its buttons (StackHeight).
  */
 using System.Drawing;
 
@@ -13,8 +15,8 @@ namespace System.Windows.Forms.Samples
             LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
             GripStyle = ToolStripGripStyle.Hidden;
             CanOverflow = false;
-            Dock = DockStyle.Bottom;
-            AutoSize = true;
+            Dock = DockStyle.Left;
+            AutoSize = false;
             ImageScalingSize = new Size(24, 24);
             Padding = new Padding(0);
             RenderMode = ToolStripRenderMode.System;
@@ -36,6 +38,22 @@ namespace System.Windows.Forms.Samples
             button.Font = new Font(Font, FontStyle.Bold);
             Items.Add(button);
             return button;
+        }
+
+        /// <summary>
+        /// The height of the buttons stacked.
+        /// </summary>
+        public int StackHeight
+        {
+            get
+            {
+                int height = Padding.Vertical + 2;
+                foreach (ToolStripItem item in Items)
+                {
+                    height += item.Height + item.Margin.Vertical;
+                }
+                return height;
+            }
         }
 
         protected override void OnSizeChanged(EventArgs e)

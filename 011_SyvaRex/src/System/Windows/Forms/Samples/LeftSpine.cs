@@ -15,6 +15,7 @@ namespace System.Windows.Forms.Samples
         private IServiceProvider _serviceProvider;
         private Label _header;
         private Panel _content;
+        private Panel _stackPanel;
         private OverflowStackStrip _stackStrip;
         private AreaHeaderStyle _headerStyle = AreaHeaderStyle.Large;
         private Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
@@ -56,6 +57,7 @@ namespace System.Windows.Forms.Samples
         {
             ToolStripButton button = _stackStrip.AddStackButton(string.IsNullOrEmpty(text) ? name : text, image, name);
             _buttons[name] = button;
+            _stackPanel.Height = _stackStrip.StackHeight;
         }
 
         /// <summary>
@@ -82,6 +84,11 @@ namespace System.Windows.Forms.Samples
             _header.Text = button.Text;
         }
 
+        private void OnStackPanelResize(object sender, EventArgs e)
+        {
+            _stackStrip.Width = _stackPanel.ClientSize.Width;
+        }
+
         private void OnStackItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             if (e.ClickedItem.Tag == null)
@@ -100,6 +107,7 @@ namespace System.Windows.Forms.Samples
         {
             this._header = new System.Windows.Forms.Label();
             this._content = new System.Windows.Forms.Panel();
+            this._stackPanel = new System.Windows.Forms.Panel();
             this._stackStrip = new SyvaRex.Components.OverflowStackStrip();
             this.SuspendLayout();
             // 
@@ -125,10 +133,18 @@ namespace System.Windows.Forms.Samples
             this._stackStrip.TabStop = false;
             this._stackStrip.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnStackItemClicked);
             // 
+            // _stackPanel
+            // 
+            this._stackPanel.Controls.Add(this._stackStrip);
+            this._stackPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this._stackPanel.Height = 0;
+            this._stackPanel.Name = "_stackPanel";
+            this._stackPanel.Resize += new System.EventHandler(this.OnStackPanelResize);
+            // 
             // LeftSpine
             // 
             this.Controls.Add(this._content);
-            this.Controls.Add(this._stackStrip);
+            this.Controls.Add(this._stackPanel);
             this.Controls.Add(this._header);
             this.Name = "LeftSpine";
             this.ResumeLayout(false);
