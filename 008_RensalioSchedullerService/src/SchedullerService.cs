@@ -68,11 +68,11 @@ namespace Rensalio.SchedullerService
                 _appSettings = _appSettingService.GetUserSettings();
                 _scheduler = _controlPoint.Scheduler;
                 _licenceService = new LicenceService(true);
+                LoadConfigFile();
                 string configPath =
                         Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rensalio.SchedullerService.exe.config");
                 RemotingConfiguration.Configure(configPath, false);
                 RemotingServices.Marshal(_controlPoint, "SchedulerControlPoint.rem");
-                LoadConfigFile();
                 _scheduler.Start();
                 SetDefaultSavePath();
             }

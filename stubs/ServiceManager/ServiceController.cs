@@ -3,6 +3,7 @@
  * Linux). Only the members the program calls. A service registered in ServiceDatabase is run with
  * mono-service from its executable's folder; its state is read from mono-service's lock file, which
  * holds the service process id from before OnStart until after OnStop. Stop sends SIGTERM.
+ * The mono-service script splits its arguments on spaces: the service's folder must have none.
  */
 using System;
 using System.ComponentModel;

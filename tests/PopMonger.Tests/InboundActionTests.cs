@@ -123,7 +123,7 @@ namespace PopMonger.Tests
                 OutBound server = InboundUi.Get<ComboBox>(redirect, "comboBoxMailServer").SelectedItem as OutBound;
                 Assert.NotNull(server);
                 Assert.Equal("127.0.0.1", server.Server);
-                ui.Form.Close();
+                ui.Close();
             });
         }
     }

@@ -70,7 +70,7 @@ namespace PopMonger.Tests
                 Assert.True(grid.Rows.Count > common);
                 InboundUi.Click(log, "btnClear");
                 Assert.Equal(0, grid.Rows.Count);
-                ui.Form.Close();
+                ui.Close();
             });
         }
     }

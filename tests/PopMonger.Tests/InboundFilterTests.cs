@@ -66,7 +66,7 @@ namespace PopMonger.Tests
                 Assert.Equal(new[] { SearchOperation.None, SearchOperation.OR, SearchOperation.AND }, conditions.SearchBlocks.Select(b => b.SearchOperation));
                 Assert.Equal(new[] { "*spam*", "*ads*" }, conditions.SearchBlocks[2].Block.SearchStrings);
                 Assert.True(((PopMongerFilterComposite)task.Filters.Single(f => f.Name == "Bounces")).BounceFailure);
-                ui.Form.Close();
+                ui.Close();
             });
         }
     }

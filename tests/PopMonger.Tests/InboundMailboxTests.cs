@@ -73,7 +73,7 @@ namespace PopMonger.Tests
                 InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
                 InboundUi.Click(list, "btnDelete");
                 Assert.Empty(ui.Engine.MailboxService.Mailboxes);
-                ui.Form.Close();
+                ui.Close();
             });
         }
 
@@ -104,7 +104,7 @@ namespace PopMonger.Tests
                 InboundUi.Click(page, "buttonTest");
                 Assert.True(InboundUi.WaitFor(() => result.Text != "Connecting...", 60));
                 Assert.Equal("Connection test failed.", result.Text);
-                ui.Form.Close();
+                ui.Close();
             });
         }
 
@@ -125,7 +125,7 @@ namespace PopMonger.Tests
                 Assert.Equal("Registration failed: Key not valid.", errors.GetError(InboundUi.Get<Control>(page, "tbCode")));
                 Assert.Equal(Rensalio.Common.LicenceManager.RegisterType.PM4Free,
                     ((Rensalio.Common.LicenceManager.ILicenceService)ui.Application.GetService(typeof(Rensalio.Common.LicenceManager.ILicenceService))).GetRegisterType());
-                ui.Form.Close();
+                ui.Close();
             });
         }
     }

@@ -112,7 +112,7 @@ namespace PopMonger.Tests
                 InboundUi.Click(page, "btnDelete");
                 Assert.DoesNotContain(custom, mailbox.Tasks);
                 Assert.Equal(3, mailbox.Tasks.Count);
-                ui.Form.Close();
+                ui.Close();
             });
         }
     }

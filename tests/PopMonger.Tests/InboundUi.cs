@@ -34,6 +34,16 @@ namespace PopMonger.Tests
             Application.ApplicationSettings.WizadEnable = true;
         }
 
+        /// <summary>
+        /// Closes the window without its questions about unsaved work (the way the program ends
+        /// on a restart message).
+        /// </summary>
+        public void Close()
+        {
+            Form.GetType().GetField("_isRestartMessageExit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Form, true);
+            Form.Close();
+        }
+
         public Rensalio.PopMonger.PopMonger Engine
         {
             get { return Application.PopMongerUIManager.PopMonger; }

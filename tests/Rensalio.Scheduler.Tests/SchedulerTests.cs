@@ -18,14 +18,17 @@ namespace Rensalio.Scheduler.Tests
 {
     /// <summary>
     /// The services the scheduler service hands the scheduler (as SchedullerService.GetService does).
+    /// One per process, as in the service: the engine keeps the first provider for its project sections.
     /// </summary>
     internal sealed class ServiceApplication : IServiceProvider
     {
+        public static readonly ServiceApplication Instance = new ServiceApplication();
+
         private readonly ILoggerService _loggerService = new LoggerService();
         private readonly IApplicationSettingService _appSettingService = new ApplicationSettingService();
         private readonly ILicenceService _licenceService = new LicenceService(true);
 
-        public ServiceApplication()
+        private ServiceApplication()
         {
             _appSettingService.Init(new ApplicationSettings());
             _appSettingService.GetUserSettings();
@@ -73,10 +76,10 @@ namespace Rensalio.Scheduler.Tests
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, user + ".PM4");
             engine.Save(path);
-            engine.Close();
 
             SchedProjectData data = new SchedProjectData();
             data.ProjectID = engine.Setttings.ProjectID;
+            engine.Close();
             data.ProjectPath = path;
             data.Tasks.Add(info.MailboxId);
             return data;
@@ -107,7 +110,7 @@ namespace Rensalio.Scheduler.Tests
         {
             string user = TestMailServer.NewMailbox("sched");
             ServiceApplication.DeliverOne(user);
-            ServiceApplication app = new ServiceApplication();
+            ServiceApplication app = ServiceApplication.Instance;
             SchedProjectData data = app.SaveProject(user);
             Guid taskId = data.Tasks[0];
 
@@ -116,8 +119,9 @@ namespace Rensalio.Scheduler.Tests
             List<Guid> reported = new List<Guid>();
             controlPoint.TaskStateChange += delegate(object sender, SchedulerEventArgs e)
             {
-                lock (reported)
-                    reported.Add(e.TaskID);
+                if (e.EventType == ScheduleEventType.Time) // the scheduler's report after the run
+                    lock (reported)
+                        reported.Add(e.TaskID);
             };
             string response;
             Assert.True(controlPoint.AddProject(data, out response), response);
@@ -140,6 +144,17 @@ namespace Rensalio.Scheduler.Tests
             {
                 controlPoint.Scheduler.Stop();
             }
+        }
+
+        [Fact]
+        public void DailyTaskNeverCheckedIsDueADayFromNow()
+        {
+            PopMongerTask task = new PopMongerTask();
+            task.CheckMode = CheckMode.Daily;
+            task.LastTime = null;
+            DateTime before = DateTime.Now;
+            task.CalcNextTime();
+            Assert.InRange(task.NextTime, before.AddDays(1), DateTime.Now.AddDays(1));
         }
     }
 }

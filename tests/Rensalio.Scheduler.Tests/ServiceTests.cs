@@ -20,7 +20,7 @@ namespace Rensalio.Scheduler.Tests
             ServiceManagerFixture.RegisterService();
             string user = TestMailServer.NewMailbox("service");
             ServiceApplication.DeliverOne(user);
-            SchedProjectData data = new ServiceApplication().SaveProject(user);
+            SchedProjectData data = ServiceApplication.Instance.SaveProject(user);
             ServiceController service = new ServiceController(ServiceManagerFixture.ServiceName);
             ProgramClient client = ServiceManagerFixture.Client();
             try
@@ -39,7 +39,7 @@ namespace Rensalio.Scheduler.Tests
                 service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 client.WaitForAnswer();
 
-                Assert.True(client.IsTaskExist(data.Tasks[0]));
+                Assert.True(client.IsTaskExist(data.Tasks[0]), "not scheduled after the restart");
                 // reloaded with its reset time, the single check is due again
                 ServiceApplication.WaitUntil(delegate { return TestMailServer.Count(user) == 0; }, "the reloaded project was not checked");
             }

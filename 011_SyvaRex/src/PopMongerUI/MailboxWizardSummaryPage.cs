@@ -519,6 +519,12 @@ namespace SyvaRex.PopMongerUI
 
         private void ConnectionChecked(object sender, RunWorkerCompletedEventArgs e)
         {
+            // Without a UI synchronization context the worker reports on a pool thread.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new RunWorkerCompletedEventHandler(ConnectionChecked), sender, e);
+                return;
+            }
             buttonTest.Enabled = true;
             if (e.Cancelled)
             {
