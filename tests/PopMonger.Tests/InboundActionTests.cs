@@ -37,6 +37,7 @@ namespace PopMonger.Tests
 
         private static ActionPage NewAction(InboundUi ui, string name, string kind)
         {
+            InboundUi.Get<TabControl>(ui.Page<TaskWizardPage>(), "tabControl").SelectTab("tabPageAction");
             InboundUi.Click(ui.Page<TaskWizardPage>(), "buttonAddAction");
             ActionPage page = ui.Page<ActionPage>();
             Assert.Same(page, ui.Wizard.CurrentItem);

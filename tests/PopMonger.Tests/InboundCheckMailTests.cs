@@ -1,8 +1,8 @@
 /*
  * Checking mail from the Inbound section against the test dovecot (tests/servers/start.sh): a
  * mailbox made with the wizard, a message-failures task made with the task wizard (the bounce
- * filter and "delete mail"), Check Mailbox on the mailbox list, and the log page that shows the
- * check by level and clears it.
+ * filter and "delete mail"), Check Mailbox on the mailbox list and Check All on the ribbon, and
+ * the log page that shows the check by level and clears it.
  */
 using System;
 using System.Linq;
@@ -57,18 +57,28 @@ namespace PopMonger.Tests
                 Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 1 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
                 Assert.Contains("Hello", InboundUi.Messages(user).Single());
 
-                // The log page: the detailed level shows at least what the common one does; Clear empties it.
+                // Check All on the ribbon runs the same check.
+                InboundUi.Deliver(user, "MAILER-DAEMON@localhost", "Returned mail: see transcript", "Returned.");
+                Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 2, 20));
+                InboundUi.Get<Divelements.SandRibbon.Button>(list, "rbtnCheckAll").PerformClick();
+                Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 1 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
+
+                // The log page: the mailbox's saved log by level; Clear empties it.
                 ui.Wizard.SetPage(SyvaRex.State.States.Log);
                 LoggerControl log = ui.Page<LoggerControl>();
                 DataGridView grid = InboundUi.Get<DataGridView>(log, "dataGridViewLog");
+                InboundUi.Choose(log, "cbMailBox", "cbMailBox_SelectionChangeCommitted", mailbox);
                 InboundUi.Tick(log, "rbCommon", true);
-                UiRunner.Pump(100);
+                InboundUi.Click(log, "btnView");
                 int common = grid.Rows.Count;
                 Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value).Contains("Checking: Check")));
                 InboundUi.Tick(log, "rbDetailed", true);
-                UiRunner.Pump(100);
+                InboundUi.Click(log, "btnView");
                 Assert.True(grid.Rows.Count > common);
+                runner.MessageAnswer = DialogResult.Yes;
                 InboundUi.Click(log, "btnClear");
+                Assert.Equal(0, grid.Rows.Count);
+                InboundUi.Click(log, "btnView");
                 Assert.Equal(0, grid.Rows.Count);
                 ui.Close();
             });

@@ -61,9 +61,9 @@ namespace PopMonger.Tests
                 task = ui.Engine.MailboxService.Mailboxes.Single().Tasks.Single();
                 PopMongerFilterComposite conditions = (PopMongerFilterComposite)task.Filters.Single(f => f.Name == "Conditions");
                 Assert.False(conditions.BounceFailure);
-                Assert.Equal(new[] { SearchArea.Subject, SearchArea.From, SearchArea.Body }, conditions.SearchBlocks.Select(b => b.Block.SearchArea));
-                Assert.Equal(new[] { SearchType.Contains, SearchType.StartWith, SearchType.WildcardsMatchesNoneOneOf }, conditions.SearchBlocks.Select(b => b.Block.SearchType));
-                Assert.Equal(new[] { SearchOperation.None, SearchOperation.OR, SearchOperation.AND }, conditions.SearchBlocks.Select(b => b.SearchOperation));
+                Assert.Equal(new[] { SearchArea.Subject, SearchArea.From, SearchArea.Body }, conditions.SearchBlocks.Select(b => b.Block.SearchArea).ToArray());
+                Assert.Equal(new[] { SearchType.Contains, SearchType.StartWith, SearchType.WildcardsMatchesNoneOneOf }, conditions.SearchBlocks.Select(b => b.Block.SearchType).ToArray());
+                Assert.Equal(new[] { SearchOperation.None, SearchOperation.OR, SearchOperation.AND }, conditions.SearchBlocks.Select(b => b.SearchOperation).ToArray());
                 Assert.Equal(new[] { "*spam*", "*ads*" }, conditions.SearchBlocks[2].Block.SearchStrings);
                 Assert.True(((PopMongerFilterComposite)task.Filters.Single(f => f.Name == "Bounces")).BounceFailure);
                 ui.Close();

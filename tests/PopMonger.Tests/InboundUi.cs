@@ -15,6 +15,17 @@ namespace PopMonger.Tests
 {
     internal sealed class InboundUi
     {
+        private sealed class FormContext : System.Threading.SynchronizationContext
+        {
+            private readonly Control _control;
+
+            public FormContext(Control control) { _control = control; }
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { _control.BeginInvoke(d, state); }
+
+            public override void Send(System.Threading.SendOrPostCallback d, object state) { _control.Invoke(d, state); }
+        }
+
         public readonly MainForm Form;
         public readonly SyvaRexApplication Application;
         public readonly WizardControl Wizard;
@@ -26,6 +37,9 @@ namespace PopMonger.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
             Form = new MainForm();
             Form.Show();
+            // Mono's forms context posts to the first UI thread of the process; each test has its own.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new FormContext(Form));
             UiRunner.Pump(300);
             Application = (SyvaRexApplication)UiRunner.GetField(Form, "_application");
             Wizard = Application.PopMongerUIManager.RightPane.Wizard;

@@ -111,7 +111,7 @@ namespace PopMonger.Tests
             string folder = Path.Combine(Path.GetTempPath(), "pm-projects-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string first = Path.Combine(folder, "first.PM4");
-            string second = Path.Combine(folder, "second");
+            string second = Path.Combine(folder, "second.PM4");
 
             UiRunner.Run(delegate(UiRunner ui)
             {
@@ -123,14 +123,15 @@ namespace PopMonger.Tests
                 UiRunner.Pump(100);
                 Assert.Equal(string.Empty, popMonger.Setttings.ProjectPath);
 
-                ui.EnqueueFileName(first);
+                // The name is saved as a .PM4 file, with or without the extension typed.
+                ui.EnqueueFileName(Path.Combine(folder, "first"));
                 MenuItem(form, "mnuFileSaveAs").PerformClick();
                 Assert.True(File.Exists(first));
+                Assert.Equal(first, popMonger.Setttings.ProjectPath);
 
-                // A name without the extension is saved as a .PM4 file.
-                ui.EnqueueFileName(second);
+                ui.EnqueueFileName(Path.Combine(folder, "second.pm4"));
                 MenuItem(form, "mnuFileSaveAs").PerformClick();
-                Assert.True(File.Exists(second + ".PM4"));
+                Assert.True(File.Exists(second));
 
                 ui.EnqueueFileName(first);
                 MenuItem(form, "mnuFileOpen").PerformClick();
@@ -143,10 +144,10 @@ namespace PopMonger.Tests
                 // The next start lists the same documents, the last opened first.
                 form = ShowMainForm();
                 DocumentInformation[] documents = Field<Ribbon>(form, "ribbonMain").ApplicationMenu.RecentDocuments.Documents;
-                Assert.Equal(new string[] { first, second + ".PM4" }, Array.ConvertAll(documents, delegate(DocumentInformation d) { return d.Path; }));
+                Assert.Equal(new string[] { first, second }, Array.ConvertAll(documents, delegate(DocumentInformation d) { return d.Path; }));
 
                 // Opening from the recent list opens the project; a file gone is dropped from it.
-                File.Delete(second + ".PM4");
+                File.Delete(second);
                 Field<Ribbon>(form, "ribbonMain").ApplicationMenu.OpenRecentDocument(documents[1]);
                 UiRunner.Pump(100);
                 Assert.Single(Field<Ribbon>(form, "ribbonMain").ApplicationMenu.RecentDocuments.Documents);
@@ -225,7 +226,7 @@ namespace PopMonger.Tests
                 UiRunner.Pump(100);
 
                 AboutControlPage about = Assert.IsType<AboutControlPage>(wizard.CurrentItem);
-                Assert.Contains("free version", Field<Label>(about, "lblPopMongerLicence").Text);
+                Assert.Contains("Unregistered", Field<Label>(about, "labelRegistration").Text);
                 Assert.Equal(States.Inbound, ((IUIStateService)application.GetService(typeof(IUIStateService))).CurrentState.StateName);
 
                 Assert.True(wizard.CanNext);

@@ -34,9 +34,8 @@ namespace PopMonger.Tests
         [Fact]
         public void MailMessages_AddEditAndDelete_PlainTextAndHtml()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 IMailBodiesService service = ui.Application.PopMongerUIManager.PopMonger.MailBodiesService;
                 ui.OpenSection(States.Outbound);
                 WizardControl wizard = ui.Application.OutBoundsMailsUIManager.RightPane.Wizard;
@@ -82,6 +81,7 @@ namespace PopMonger.Tests
                 SectionUi.Click(list, "btnDelete");
                 Assert.Empty(service.MailBodies);
                 Assert.Equal(0, grid.Rows.Count);
+                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
                 ui.Close();
             });
         }
@@ -89,9 +89,8 @@ namespace PopMonger.Tests
         [Fact]
         public void WizardCall_AMailMadeForAnInboundPage_IsHandedBackAndTheInboundSectionShownAgain()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 IWizardCallRetranslatorService relay = (IWizardCallRetranslatorService)ui.Application.GetService(typeof(IWizardCallRetranslatorService));
                 MailBody handedBack = null;
                 relay.WizardCallCreateMailEvent += delegate(object sender, WizardCallCreateMailEventArgs e) { handedBack = e.MailBody; };
@@ -113,6 +112,7 @@ namespace PopMonger.Tests
                 Assert.Equal("Reply text", handedBack.Name);
                 Assert.Same(handedBack, FindMail(ui.Application.PopMongerUIManager.PopMonger.MailBodiesService, "Reply text"));
                 Assert.Equal(States.Inbound, ui.States.CurrentState.StateName);
+                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
                 ui.Close();
             });
         }

@@ -77,9 +77,8 @@ namespace PopMonger.Tests
             // A day of its own, so only this test's sessions fall in the range.
             DateTime day = new DateTime(2003, 1, 1).AddDays(new Random().Next(9000));
             string csv = Path.Combine(Path.GetTempPath(), "pm-report-" + Guid.NewGuid().ToString("N") + ".csv");
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 Rensalio.PopMonger.PopMonger popMonger = ui.Application.PopMongerUIManager.PopMonger;
                 Guid projectId = popMonger.Setttings.ProjectID;
                 Mailbox first = AddMailbox(popMonger, "first box");
@@ -136,6 +135,7 @@ namespace PopMonger.Tests
                 SectionUi.Click(page, "bView");
                 Assert.True(wizard.ErrorMessageLabel.Visible);
                 Assert.Equal(2, grid.Rows.Count);
+                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
                 ui.Close();
             });
 

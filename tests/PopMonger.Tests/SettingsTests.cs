@@ -36,7 +36,7 @@ namespace PopMonger.Tests
         /// Shows the main window with the user settings in a new folder and the scheduler service
         /// registered (not running), as an installed program has it.
         /// </summary>
-        public static SectionUi Show()
+        private static SectionUi Show()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pm-ui-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -153,9 +153,36 @@ namespace PopMonger.Tests
             return new ApplicationSettingService().GetUserSettings();
         }
 
+        /// <summary>
+        /// Runs a test on the UI thread with a main window shown; a window a failed test leaves
+        /// open is disposed, so the next test gets the UI thread alone.
+        /// </summary>
+        public static void Run(Action<UiRunner, SectionUi> body)
+        {
+            UiRunner.Run(delegate(UiRunner runner)
+            {
+                SectionUi ui = Show();
+                try
+                {
+                    body(runner, ui);
+                }
+                finally
+                {
+                    if (!ui._form.IsDisposed)
+                    {
+                        ui._form.Dispose();
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Closes the main window as the user does (its questions answered as the runner answers).
+        /// </summary>
         public void Close()
         {
             _form.Close();
+            Assert.True(_form.IsDisposed);
         }
     }
 
@@ -184,9 +211,8 @@ namespace PopMonger.Tests
             string php = Path.Combine(Path.GetTempPath(), "pm-php-" + Guid.NewGuid().ToString("N"));
             // Values other than the ones saved before, so each is a change.
             int timeout = 11 + new Random().Next(500);
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 ui.OpenSection(States.Settings);
                 WizardControl wizard = SettingsWizard(ui);
                 object page = wizard.CurrentItem;
@@ -218,6 +244,7 @@ namespace PopMonger.Tests
                 SectionUi.Apply(wizard);
                 Assert.True(wizard.ErrorMessageLabel.Visible);
                 Assert.Equal(timeout, SectionUi.SavedSettings().OperationTimeOut);
+                runner.MessageAnswer = DialogResult.Yes; // leave the page unapplied
                 ui.Close();
             });
         }
@@ -225,9 +252,8 @@ namespace PopMonger.Tests
         [Fact]
         public void BounceFailures_OneSubjectALine_AreSavedAsTheFailuresList()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 ui.OpenSection(States.Settings);
                 ui.Edit(new BounceFailStub());
                 WizardControl wizard = SettingsWizard(ui);
@@ -246,9 +272,8 @@ namespace PopMonger.Tests
         public void ProxyServers_AddEditAndDeleteThroughTheListAndItsEditPage()
         {
             string host = "proxy-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".test";
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 ui.OpenSection(States.Settings);
                 ui.Edit(new ProxyStub());
                 WizardControl wizard = SettingsWizard(ui);
@@ -308,9 +333,8 @@ namespace PopMonger.Tests
         [Fact]
         public void InboundServer_TestConnectsToTheServer_AndApplyAddsItToTheInboundPool()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 ui.OpenSection(States.Settings);
                 ui.Edit(new InBoundsStub());
                 WizardControl wizard = SettingsWizard(ui);
@@ -352,9 +376,8 @@ namespace PopMonger.Tests
         [Fact]
         public void OutboundServer_TestConnectsWithAndWithoutAuthentication_AndApplySavesIt()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            SectionUi.Run(delegate(UiRunner runner, SectionUi ui)
             {
-                SectionUi ui = SectionUi.Show();
                 ui.OpenSection(States.Settings);
                 ui.Edit(new OutBoundsStub());
                 WizardControl wizard = SettingsWizard(ui);

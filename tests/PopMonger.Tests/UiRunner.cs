@@ -90,6 +90,7 @@ namespace PopMonger.Tests
 
         private void AnswerDialogs()
         {
+            System.IO.File.AppendAllText("/tmp/h9dbg.txt", System.Diagnostics.Process.GetCurrentProcess().Id + " " + DateTime.Now.ToString("HH:mm:ss.fff") + " forms=" + string.Join(",", new List<Form>(EnumerateForms()).ConvertAll(delegate(Form f) { return f.GetType().Name + (f.Visible ? "+" : "-") + (f.Modal ? "M" : ""); }).ToArray()) + "\n");
             foreach (Form form in new List<Form>(EnumerateForms()))
             {
                 if (!form.Visible || !form.Modal)
@@ -99,6 +100,7 @@ namespace PopMonger.Tests
                 if (form.GetType().FullName.Contains("MessageBox"))
                 {
                     _messages.Add(form.Text + ": " + MessageText(form));
+                    System.IO.File.AppendAllText("/tmp/h9dbg.txt", "  MSG " + form.Text + ": " + MessageText(form) + "\n");
                     PressButton(form, _messageAnswer);
                 }
             }
@@ -106,6 +108,7 @@ namespace PopMonger.Tests
             {
                 ComboBox name = GetField(dialog, "fileNameComboBox") as ComboBox;
                 Button ok = GetField(dialog, "openSaveButton") as Button;
+                System.IO.File.AppendAllText("/tmp/h9dbg.txt", "  dialog " + dialog.GetType().Name + " name=" + (name != null) + " ok=" + (ok != null ? ok.Visible.ToString() : "null") + " q=" + _fileNames.Count + "\n");
                 if (name != null && ok != null && ok.Visible && _fileNames.Count > 0)
                 {
                     name.Text = _fileNames.Dequeue();

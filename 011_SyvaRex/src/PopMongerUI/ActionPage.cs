@@ -951,6 +951,7 @@ namespace SyvaRex.PopMongerUI
         {
             ClearError();
             string name = ActionNameTextBox.Text.Trim();
+            if (!_edit) _action = null;
             //Default values
             switch (ActionsComboBox.SelectedItem.ToString())
             {

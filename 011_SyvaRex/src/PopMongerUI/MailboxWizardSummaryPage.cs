@@ -80,6 +80,7 @@ namespace SyvaRex.PopMongerUI
         public void Activate(WizardPageInfo info)
         {
             _active = true;
+            EnableChangesDetecting = false;
             _edit = false;
             _fromWizard = false;
             _mailbox = null;
@@ -120,6 +121,7 @@ namespace SyvaRex.PopMongerUI
             }
 
             UpdateControlsChecking();
+            EnableChangesDetecting = true;
             OnItemSelected(_mailbox);
         }
 
@@ -519,12 +521,6 @@ namespace SyvaRex.PopMongerUI
 
         private void ConnectionChecked(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Without a UI synchronization context the worker reports on a pool thread.
-            if (InvokeRequired)
-            {
-                BeginInvoke(new RunWorkerCompletedEventHandler(ConnectionChecked), sender, e);
-                return;
-            }
             buttonTest.Enabled = true;
             if (e.Cancelled)
             {

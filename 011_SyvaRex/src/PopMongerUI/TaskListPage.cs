@@ -398,8 +398,9 @@ namespace SyvaRex.PopMongerUI
             this.btnDuplicate = NewButton("btnDuplicate", "Duplicate", 180, 3, new EventHandler(this.btnDuplicate_Click));
             this.btnDelete = NewButton("btnDelete", "Delete", 260, 4, new EventHandler(this.btnDelete_Click));
             this.btnEnable = NewButton("btnEnable", "Enable/Disable", 340, 5, new EventHandler(this.btnEnable_Click));
-            this.btnUp = NewButton("btnUp", "Up", 420, 6, new EventHandler(this.btnUp_Click));
-            this.btnDown = NewButton("btnDown", "Down", 500, 7, new EventHandler(this.btnDown_Click));
+            this.btnEnable.Size = new Size(95, 23);
+            this.btnUp = NewButton("btnUp", "Up", 440, 6, new EventHandler(this.btnUp_Click));
+            this.btnDown = NewButton("btnDown", "Down", 520, 7, new EventHandler(this.btnDown_Click));
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewTasks)).BeginInit();
             this.SuspendLayout();
             // 

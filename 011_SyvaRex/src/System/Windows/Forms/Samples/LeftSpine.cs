@@ -56,6 +56,7 @@ namespace System.Windows.Forms.Samples
         public void AddItem(string name, string text, Image image)
         {
             ToolStripButton button = _stackStrip.AddStackButton(string.IsNullOrEmpty(text) ? name : text, image, name);
+            button.Click += new EventHandler(OnStackButtonClick);
             _buttons[name] = button;
             _stackPanel.Height = _stackStrip.StackHeight;
         }
@@ -89,17 +90,18 @@ namespace System.Windows.Forms.Samples
             _stackStrip.Width = _stackPanel.ClientSize.Width;
         }
 
-        private void OnStackItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        /// <summary>
+        /// A click on a section button (by the mouse or PerformClick) marks the section and raises
+        /// ItemClicked.
+        /// </summary>
+        private void OnStackButtonClick(object sender, EventArgs e)
         {
-            if (e.ClickedItem.Tag == null)
-            {
-                return;
-            }
-            ClickLeftPanel(e.ClickedItem.Tag.ToString());
+            ToolStripItem item = sender as ToolStripItem;
+            ClickLeftPanel(item.Tag.ToString());
             ToolStripItemClickedEventHandler handler = ItemClicked;
             if (handler != null)
             {
-                handler(this, e);
+                handler(this, new ToolStripItemClickedEventArgs(item));
             }
         }
 
@@ -131,7 +133,6 @@ namespace System.Windows.Forms.Samples
             // 
             this._stackStrip.Name = "_stackStrip";
             this._stackStrip.TabStop = false;
-            this._stackStrip.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnStackItemClicked);
             // 
             // _stackPanel
             // 
