@@ -58,9 +58,8 @@ namespace PopMonger.Tests
             string csv = Path.Combine(folder, "people.csv");
             File.WriteAllText(csv, "Email,Added\r\n");
 
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Actions", "actions", 10110);
                 CheckMailTask task = NewCustomTask(ui, mailbox);
 
@@ -124,7 +123,6 @@ namespace PopMonger.Tests
                 OutBound server = InboundUi.Get<ComboBox>(redirect, "comboBoxMailServer").SelectedItem as OutBound;
                 Assert.NotNull(server);
                 Assert.Equal("127.0.0.1", server.Server);
-                ui.Close();
             });
         }
     }

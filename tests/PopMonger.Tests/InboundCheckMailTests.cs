@@ -30,9 +30,8 @@ namespace PopMonger.Tests
             InboundUi.Deliver(user, "friend@localhost", "Hello", "Hi.");
             Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 2, 20));
 
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Check", user, 10110);
 
                 // Task wizard: message failures, then delete mail.
@@ -80,7 +79,34 @@ namespace PopMonger.Tests
                 Assert.Equal(0, grid.Rows.Count);
                 InboundUi.Click(log, "btnView");
                 Assert.Equal(0, grid.Rows.Count);
-                ui.Close();
+            });
+        }
+
+        [Fact]
+        public void Tree_ChecksAMailboxAndShowsItRunning_AndStopEndsTheCheck()
+        {
+            string user = "tree" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            for (int i = 0; i < 150; i++)
+            {
+                InboundUi.Deliver(user, "friend@localhost", "Message " + i, "Text " + i);
+            }
+            Assert.True(InboundUi.WaitFor(() => InboundUi.Messages(user).Length == 150, 60));
+
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
+            {
+                Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Tree", user, 10110);
+                LeftPane tree = ui.Application.PopMongerUIManager.LeftPane;
+                TreeNode node = (TreeNode)tree.GetType().GetMethod("FindNode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tree, new object[] { mailbox });
+                // The context menu acts on the node it was opened on.
+                tree.GetType().GetField("_selectedNodeForMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(tree, node);
+
+                InboundUi.Get<ToolStripMenuItem>(tree, "runToolStripMenuItem").PerformClick();
+                Assert.True(InboundUi.WaitFor(() => node.ImageKey == "reload", 30));
+                Assert.True(ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo));
+
+                InboundUi.Get<ToolStripMenuItem>(tree, "stopToolStripMenuItem").PerformClick();
+                Assert.True(InboundUi.WaitFor(() => !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 60));
+                Assert.True(InboundUi.WaitFor(() => node.ImageKey == "TreeMailBox_Enable", 10));
             });
         }
     }

@@ -31,9 +31,8 @@ namespace PopMonger.Tests
         public void Filters_ConditionsByAreaAndOperation_CombinedWithAndOr_AndTheBounceFilter_AreSavedInTheTask()
         {
             string project = Path.Combine(Path.GetTempPath(), "pm-filters-" + Guid.NewGuid().ToString("N") + ".PM4");
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Filters", "filters", 10110);
                 CheckMailTask task = InboundActionTests.NewCustomTask(ui, mailbox);
 
@@ -66,7 +65,6 @@ namespace PopMonger.Tests
                 Assert.Equal(new[] { SearchOperation.None, SearchOperation.OR, SearchOperation.AND }, conditions.SearchBlocks.Select(b => b.SearchOperation).ToArray());
                 Assert.Equal(new[] { "*spam*", "*ads*" }, conditions.SearchBlocks[2].Block.SearchStrings);
                 Assert.True(((PopMongerFilterComposite)task.Filters.Single(f => f.Name == "Bounces")).BounceFailure);
-                ui.Close();
             });
         }
     }

@@ -40,9 +40,8 @@ namespace PopMonger.Tests
         [Fact]
         public void Mailboxes_WizardAddsAMailbox_EditDuplicateDelete_AndTheFreeVersionKeepsOne()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 Mailbox mailbox = AddMailboxWithWizard(ui, "Work", "work", 10110);
 
                 Assert.Single(ui.Engine.MailboxService.Mailboxes);
@@ -73,16 +72,14 @@ namespace PopMonger.Tests
                 InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
                 InboundUi.Click(list, "btnDelete");
                 Assert.Empty(ui.Engine.MailboxService.Mailboxes);
-                ui.Close();
             });
         }
 
         [Fact]
         public void Mailboxes_ConnectionTest_SucceedsAgainstDovecotAndFailsWithAWrongPassword()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 ui.Wizard.CurrentObject = null;
                 ui.Wizard.SetPage(SyvaRex.State.States.MailBox);
                 MailboxWizardSummaryPage page = ui.Page<MailboxWizardSummaryPage>();
@@ -104,16 +101,14 @@ namespace PopMonger.Tests
                 InboundUi.Click(page, "buttonTest");
                 Assert.True(InboundUi.WaitFor(() => result.Text != "Connecting...", 60));
                 Assert.Equal("Connection test failed.", result.Text);
-                ui.Close();
             });
         }
 
         [Fact]
         public void Registration_AMadeUpKeyIsRefused()
         {
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 ui.Wizard.SetPage(SyvaRex.State.States.Register);
                 RegisterPage page = ui.Page<RegisterPage>();
                 InboundUi.Type(page, "tbOrderID", "12345");
@@ -125,7 +120,6 @@ namespace PopMonger.Tests
                 Assert.Equal("Registration failed: Key not valid.", errors.GetError(InboundUi.Get<Control>(page, "tbCode")));
                 Assert.Equal(Rensalio.Common.LicenceManager.RegisterType.PM4Free,
                     ((Rensalio.Common.LicenceManager.ILicenceService)ui.Application.GetService(typeof(Rensalio.Common.LicenceManager.ILicenceService))).GetRegisterType());
-                ui.Close();
             });
         }
     }

@@ -40,9 +40,8 @@ namespace PopMonger.Tests
         {
             string list = Path.GetTempFileName() + ".txt";
             File.WriteAllText(list, "");
-            UiRunner.Run(delegate(UiRunner runner)
+            InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                InboundUi ui = new InboundUi();
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Tasks", "tasks", 10110);
                 ui.Edit(SyvaRex.MovementWizardHelper.GetTaskCollection(mailbox));
 
@@ -112,7 +111,6 @@ namespace PopMonger.Tests
                 InboundUi.Click(page, "btnDelete");
                 Assert.DoesNotContain(custom, mailbox.Tasks);
                 Assert.Equal(3, mailbox.Tasks.Count);
-                ui.Close();
             });
         }
     }

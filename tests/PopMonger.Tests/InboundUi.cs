@@ -58,6 +58,26 @@ namespace PopMonger.Tests
             Form.Close();
         }
 
+        /// <summary>
+        /// Runs body on a UI thread with a new main window, which is closed afterwards even when
+        /// the body fails (a window left open would hold up the next test's dialogs).
+        /// </summary>
+        public static void Run(Action<UiRunner, InboundUi> body)
+        {
+            UiRunner.Run(delegate(UiRunner runner)
+            {
+                InboundUi ui = new InboundUi();
+                try
+                {
+                    body(runner, ui);
+                }
+                finally
+                {
+                    ui.Close();
+                }
+            });
+        }
+
         public Rensalio.PopMonger.PopMonger Engine
         {
             get { return Application.PopMongerUIManager.PopMonger; }

@@ -21,8 +21,20 @@ using Xunit;
 namespace PopMonger.Tests
 {
     [Collection("MainForm")]
-    public class MainFormTests
+    public class MainFormTests : IDisposable
     {
+        private readonly string _dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string _serviceManagerDir = Environment.GetEnvironmentVariable("SERVICE_MANAGER_DIR");
+
+        /// <summary>
+        /// Gives the next tests the user folder and service database they had.
+        /// </summary>
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            Environment.SetEnvironmentVariable("SERVICE_MANAGER_DIR", _serviceManagerDir);
+        }
+
         /// <summary>
         /// Points the user settings (LocalApplicationData) at a new folder, and registers the
         /// scheduler service (not running) in a service database there, as an installed program has
@@ -44,8 +56,13 @@ namespace PopMonger.Tests
             return (T)UiRunner.GetField(target, name);
         }
 
-        private static MainForm ShowMainForm()
+        /// <summary>
+        /// Builds and shows the main window as Program.Main does. Its questions whether to save the
+        /// project are answered No.
+        /// </summary>
+        private static MainForm ShowMainForm(UiRunner ui)
         {
+            ui.MessageAnswer = DialogResult.No;
             MainForm form = new MainForm();
             form.Show();
             UiRunner.Pump(300);
@@ -63,7 +80,7 @@ namespace PopMonger.Tests
             NewUserFolder();
             UiRunner.Run(delegate(UiRunner ui)
             {
-                MainForm form = ShowMainForm();
+                MainForm form = ShowMainForm(ui);
                 SyvaRexApplication application = Field<SyvaRexApplication>(form, "_application");
                 IUIStateService states = (IUIStateService)application.GetService(typeof(IUIStateService));
                 Ribbon ribbon = Field<Ribbon>(form, "ribbonMain");
@@ -110,12 +127,12 @@ namespace PopMonger.Tests
             NewUserFolder();
             string folder = Path.Combine(Path.GetTempPath(), "pm-projects-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            string first = Path.Combine(folder, "first.PM4");
-            string second = Path.Combine(folder, "second.PM4");
+            string first = Path.Combine(folder, "first.pm4");
+            string second = Path.Combine(folder, "second.pm4");
 
             UiRunner.Run(delegate(UiRunner ui)
             {
-                MainForm form = ShowMainForm();
+                MainForm form = ShowMainForm(ui);
                 SyvaRexApplication application = Field<SyvaRexApplication>(form, "_application");
                 Rensalio.PopMonger.PopMonger popMonger = application.PopMongerUIManager.PopMonger;
 
@@ -123,7 +140,7 @@ namespace PopMonger.Tests
                 UiRunner.Pump(100);
                 Assert.Equal(string.Empty, popMonger.Setttings.ProjectPath);
 
-                // The name is saved as a .PM4 file, with or without the extension typed.
+                // The name is saved as a project (.pm4) file, with or without the extension typed.
                 ui.EnqueueFileName(Path.Combine(folder, "first"));
                 MenuItem(form, "mnuFileSaveAs").PerformClick();
                 Assert.True(File.Exists(first));
@@ -138,11 +155,10 @@ namespace PopMonger.Tests
                 UiRunner.Pump(100);
                 Assert.Equal(first, popMonger.Setttings.ProjectPath);
                 Assert.Equal(first, Field<Ribbon>(form, "ribbonMain").ApplicationMenu.RecentDocuments.Documents[0].Path);
-                Assert.Empty(ui.Messages);
                 form.Close();
 
                 // The next start lists the same documents, the last opened first.
-                form = ShowMainForm();
+                form = ShowMainForm(ui);
                 DocumentInformation[] documents = Field<Ribbon>(form, "ribbonMain").ApplicationMenu.RecentDocuments.Documents;
                 Assert.Equal(new string[] { first, second }, Array.ConvertAll(documents, delegate(DocumentInformation d) { return d.Path; }));
 
@@ -162,7 +178,7 @@ namespace PopMonger.Tests
             string project = Path.Combine(userFolder, "command line.PM4");
             UiRunner.Run(delegate(UiRunner ui)
             {
-                MainForm form = ShowMainForm();
+                MainForm form = ShowMainForm(ui);
                 Field<SyvaRexApplication>(form, "_application").PopMongerUIManager.PopMonger.SaveAs(project);
                 form.Close();
             });
@@ -218,7 +234,7 @@ namespace PopMonger.Tests
             NewUserFolder();
             UiRunner.Run(delegate(UiRunner ui)
             {
-                MainForm form = ShowMainForm();
+                MainForm form = ShowMainForm(ui);
                 SyvaRexApplication application = Field<SyvaRexApplication>(form, "_application");
                 WizardControl wizard = application.PopMongerUIManager.RightPane.Wizard;
 

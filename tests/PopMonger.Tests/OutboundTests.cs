@@ -81,8 +81,7 @@ namespace PopMonger.Tests
                 SectionUi.Click(list, "btnDelete");
                 Assert.Empty(service.MailBodies);
                 Assert.Equal(0, grid.Rows.Count);
-                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
 
@@ -112,8 +111,7 @@ namespace PopMonger.Tests
                 Assert.Equal("Reply text", handedBack.Name);
                 Assert.Same(handedBack, FindMail(ui.Application.PopMongerUIManager.PopMonger.MailBodiesService, "Reply text"));
                 Assert.Equal(States.Inbound, ui.States.CurrentState.StateName);
-                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
     }

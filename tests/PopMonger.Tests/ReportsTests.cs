@@ -135,8 +135,7 @@ namespace PopMonger.Tests
                 SectionUi.Click(page, "bView");
                 Assert.True(wizard.ErrorMessageLabel.Visible);
                 Assert.Equal(2, grid.Rows.Count);
-                runner.MessageAnswer = DialogResult.No; // the project stays unsaved
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
 
             string[] lines = File.ReadAllLines(csv);

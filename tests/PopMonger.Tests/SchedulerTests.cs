@@ -162,8 +162,7 @@ namespace PopMonger.Tests
                     SectionUi.WaitFor(delegate { return start.Enabled; });
                     Assert.Equal(ServiceControllerStatus.Stopped, new ServiceManager.ServiceController(ServiceName).Status);
                     Assert.False(add.Enabled);
-                    runner.MessageAnswer = DialogResult.No;
-                    ui.Close();
+                    ui.CloseSavingProject(runner);
                 }
                 finally
                 {

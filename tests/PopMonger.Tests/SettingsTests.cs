@@ -177,6 +177,16 @@ namespace PopMonger.Tests
         }
 
         /// <summary>
+        /// Closes the main window of a changed project: asked, the user saves it to a new file.
+        /// </summary>
+        public void CloseSavingProject(UiRunner runner)
+        {
+            runner.MessageAnswer = DialogResult.Yes;
+            runner.EnqueueFileName(Path.Combine(Path.GetTempPath(), "pm-closed-" + Guid.NewGuid().ToString("N") + ".PM4"));
+            Close();
+        }
+
+        /// <summary>
         /// Closes the main window as the user does (its questions answered as the runner answers).
         /// </summary>
         public void Close()
@@ -244,8 +254,7 @@ namespace PopMonger.Tests
                 SectionUi.Apply(wizard);
                 Assert.True(wizard.ErrorMessageLabel.Visible);
                 Assert.Equal(timeout, SectionUi.SavedSettings().OperationTimeOut);
-                runner.MessageAnswer = DialogResult.Yes; // leave the page unapplied
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
 
@@ -264,7 +273,7 @@ namespace PopMonger.Tests
 
                 Assert.Equal(new string[] { "Undeliverable: *", "Delivery Status Notification", "Returned mail" },
                              SectionUi.SavedSettings().FailuresList.ToArray());
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
 
@@ -314,7 +323,7 @@ namespace PopMonger.Tests
                 SectionUi.SelectRow(grid, delegate(object tag) { return ((Rensalio.ProjectSettings.Proxy)tag).Server == host; });
                 SectionUi.Click(list, "btnDelete");
                 Assert.Null(FindProxy(host));
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
 
@@ -369,7 +378,7 @@ namespace PopMonger.Tests
                 }
                 Assert.NotNull(added);
                 Assert.Contains(SectionUi.SavedSettings().InBoundPool, delegate(Inbound i) { return i.Id == added.Id && i.Port == TestMailServer.Pop3Port; });
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
 
@@ -423,7 +432,7 @@ namespace PopMonger.Tests
                 Assert.Equal(TestMailServer.SmtpPort, saved.Port);
                 Assert.Equal(AuthType.Login, saved.AuthType);
                 Assert.Equal(TestMailServer.Password, saved.Credential.Password);
-                ui.Close();
+                ui.CloseSavingProject(runner);
             });
         }
     }

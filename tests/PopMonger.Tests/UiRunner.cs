@@ -90,7 +90,6 @@ namespace PopMonger.Tests
 
         private void AnswerDialogs()
         {
-            System.IO.File.AppendAllText("/tmp/h9dbg.txt", System.Diagnostics.Process.GetCurrentProcess().Id + " " + DateTime.Now.ToString("HH:mm:ss.fff") + " forms=" + string.Join(",", new List<Form>(EnumerateForms()).ConvertAll(delegate(Form f) { return f.GetType().Name + (f.Visible ? "+" : "-") + (f.Modal ? "M" : ""); }).ToArray()) + "\n");
             foreach (Form form in new List<Form>(EnumerateForms()))
             {
                 if (!form.Visible || !form.Modal)
@@ -100,7 +99,6 @@ namespace PopMonger.Tests
                 if (form.GetType().FullName.Contains("MessageBox"))
                 {
                     _messages.Add(form.Text + ": " + MessageText(form));
-                    System.IO.File.AppendAllText("/tmp/h9dbg.txt", "  MSG " + form.Text + ": " + MessageText(form) + "\n");
                     PressButton(form, _messageAnswer);
                 }
             }
@@ -108,7 +106,6 @@ namespace PopMonger.Tests
             {
                 ComboBox name = GetField(dialog, "fileNameComboBox") as ComboBox;
                 Button ok = GetField(dialog, "openSaveButton") as Button;
-                System.IO.File.AppendAllText("/tmp/h9dbg.txt", "  dialog " + dialog.GetType().Name + " name=" + (name != null) + " ok=" + (ok != null ? ok.Visible.ToString() : "null") + " q=" + _fileNames.Count + "\n");
                 if (name != null && ok != null && ok.Visible && _fileNames.Count > 0)
                 {
                     name.Text = _fileNames.Dequeue();
@@ -153,34 +150,36 @@ namespace PopMonger.Tests
             return text == null ? "" : text.ToString();
         }
 
+        /// <summary>
+        /// Closes a message box with answer when it has that button, else with its first button.
+        /// </summary>
         private static void PressButton(Form form, DialogResult answer)
         {
-            Button fallback = null;
-            foreach (Control control in form.Controls)
+            object kind = GetField(form, "msgbox_buttons");
+            MessageBoxButtons buttons = kind == null ? MessageBoxButtons.OK : (MessageBoxButtons)kind;
+            DialogResult[] allowed;
+            switch (buttons)
             {
-                Button button = control as Button;
-                if (button == null)
-                {
-                    continue;
-                }
-                if (button.DialogResult == answer)
-                {
-                    button.PerformClick();
-                    return;
-                }
-                if (button.DialogResult == DialogResult.OK || fallback == null)
-                {
-                    fallback = button;
-                }
+                case MessageBoxButtons.OKCancel:
+                    allowed = new DialogResult[] { DialogResult.OK, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.YesNo:
+                    allowed = new DialogResult[] { DialogResult.Yes, DialogResult.No };
+                    break;
+                case MessageBoxButtons.YesNoCancel:
+                    allowed = new DialogResult[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.RetryCancel:
+                    allowed = new DialogResult[] { DialogResult.Retry, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.AbortRetryIgnore:
+                    allowed = new DialogResult[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
+                    break;
+                default:
+                    allowed = new DialogResult[] { DialogResult.OK };
+                    break;
             }
-            if (fallback != null)
-            {
-                fallback.PerformClick();
-            }
-            else
-            {
-                form.DialogResult = answer;
-            }
+            form.DialogResult = Array.IndexOf(allowed, answer) >= 0 ? answer : allowed[0];
         }
 
         internal static object GetField(object target, string name)
