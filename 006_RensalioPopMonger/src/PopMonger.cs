@@ -71,12 +71,12 @@ namespace Rensalio.PopMonger
                 RegisterMailboxType();
 
                 //цикл, только первый раз инициализируются инстанции
-                if (Factory<IAction>.FactoryCount != 0)
-                    return;
+                if (Factory<IAction>.FactoryCount == 0)
+                {
+                    InitPopMonger();
 
-                InitPopMonger();
-
-                LoadFactories();
+                    LoadFactories();
+                }
 
                 InitDefaultProject();
 

@@ -96,10 +96,11 @@ namespace PopMonger.Tests
                     DataGridView grid = SectionUi.Field<DataGridView>(page, "dataGridViewTasks");
                     Button add = SectionUi.Field<Button>(page, "btnAdd");
                     Button start = SectionUi.Field<Button>(page, "btnStart");
-                    SectionUi.WaitFor(delegate { return start.Enabled; });
-                    Assert.False(add.Enabled);
+                    // The page follows the service's state: stopped, it offers Start only.
+                    SectionUi.WaitFor(delegate { return !add.Enabled; });
+                    Assert.True(start.Enabled);
 
-                    SectionUi.Click(page, "btnStart");
+                    SectionUi.ClickThroughMessageLoop(page, "btnStart");
                     SectionUi.WaitFor(delegate { return add.Enabled && (bool)UiRunner.GetField(page, "_isEventsActive"); });
                     Assert.Equal(ServiceControllerStatus.Running, new ServiceManager.ServiceController(ServiceName).Status);
 

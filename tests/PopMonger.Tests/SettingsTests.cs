@@ -6,6 +6,7 @@
  */
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Rensalio.Mail.Auth;
 using Rensalio.ProjectSettings;
@@ -93,6 +94,53 @@ namespace PopMonger.Tests
         {
             Field<Button>(page, button).PerformClick();
             UiRunner.Pump(50);
+        }
+
+        /// <summary>
+        /// Clicks a button through the window's message loop, as a user's click comes: an error
+        /// of its handler goes to the program's handler of thread exceptions.
+        /// </summary>
+        public static void ClickThroughMessageLoop(object page, string button)
+        {
+            Button target = Field<Button>(page, button);
+            target.BeginInvoke(new MethodInvoker(target.PerformClick));
+            UiRunner.Pump(200);
+        }
+
+        /// <summary>
+        /// Clicks a button whose work runs in the background and ends on the UI thread. Mono's
+        /// WinForms synchronization context hands every completion to the first UI thread of the
+        /// process, and each test has a UI thread of its own: the completion is handed to this one.
+        /// </summary>
+        public static void ClickRunningInBackground(Control page, string button)
+        {
+            SynchronizationContext.SetSynchronizationContext(new ThisThreadContext(page));
+            Click(page, button);
+        }
+
+        private sealed class ThisThreadContext : SynchronizationContext
+        {
+            private readonly Control _control;
+
+            public ThisThreadContext(Control control)
+            {
+                _control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _control.BeginInvoke(d, new object[] { state });
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                _control.Invoke(d, new object[] { state });
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return new ThisThreadContext(_control);
+            }
         }
 
         public static void Apply(WizardControl wizard)
@@ -355,13 +403,13 @@ namespace PopMonger.Tests
                 Label result = SectionUi.Field<Label>(page, "labelConnection");
                 SectionUi.Field<TextBox>(page, "textBoxServerName").Text = TestMailServer.Host;
                 SectionUi.Field<TextBox>(page, "textBoxPort").Text = TestMailServer.Pop3Port.ToString();
-                SectionUi.Click(page, "buttonTest");
+                SectionUi.ClickRunningInBackground((Control)page, "buttonTest");
                 SectionUi.WaitFor(delegate { return result.Text != "Connecting..."; });
                 Assert.Equal("Connection OK.", result.Text);
 
                 // Nothing listens on port 1.
                 SectionUi.Field<TextBox>(page, "textBoxPort").Text = "1";
-                SectionUi.Click(page, "buttonTest");
+                SectionUi.ClickRunningInBackground((Control)page, "buttonTest");
                 SectionUi.WaitFor(delegate { return result.Text != "Connecting..."; });
                 Assert.Equal("Connection test failed.", result.Text);
 
@@ -397,7 +445,7 @@ namespace PopMonger.Tests
 
                 SectionUi.Field<TextBox>(page, "textBoxServerName").Text = TestMailServer.Host;
                 SectionUi.Field<TextBox>(page, "textBoxPort").Text = TestMailServer.SmtpPort.ToString();
-                SectionUi.Click(page, "buttonTest");
+                SectionUi.ClickRunningInBackground((Control)page, "buttonTest");
                 SectionUi.WaitFor(delegate { return result.Text != "Connecting..."; });
                 Assert.Equal("Connection OK.", result.Text);
 
@@ -408,12 +456,12 @@ namespace PopMonger.Tests
                 SectionUi.Field<RadioButton>(page, "rbESMTP").Checked = true;
                 SectionUi.Field<TextBox>(page, "textBoxUserName").Text = user;
                 SectionUi.Field<TextBox>(page, "textBoxPassword").Text = "wrong";
-                SectionUi.Click(page, "buttonTest");
+                SectionUi.ClickRunningInBackground((Control)page, "buttonTest");
                 SectionUi.WaitFor(delegate { return result.Text != "Connecting..."; });
                 Assert.Equal("Connection test failed.", result.Text);
 
                 SectionUi.Field<TextBox>(page, "textBoxPassword").Text = TestMailServer.Password;
-                SectionUi.Click(page, "buttonTest");
+                SectionUi.ClickRunningInBackground((Control)page, "buttonTest");
                 SectionUi.WaitFor(delegate { return result.Text != "Connecting..."; });
                 Assert.Equal("Connection OK.", result.Text);
 

@@ -399,9 +399,11 @@ namespace SyvaRex.Components
             {
                 return;
             }
-            if (_currentItem.BackAction() && !string.IsNullOrEmpty(_currentItem.Back))
+            // The page's action may move the wizard itself; only then is its Back not followed.
+            IWizardItem item = _currentItem;
+            if (item.BackAction() && _currentItem == item && !string.IsNullOrEmpty(item.Back))
             {
-                SetPage(_currentItem.Back);
+                SetPage(item.Back);
             }
         }
 
@@ -411,9 +413,11 @@ namespace SyvaRex.Components
             {
                 return;
             }
-            if (_currentItem.NextAction() && !string.IsNullOrEmpty(_currentItem.Next))
+            // The page's action may move the wizard itself; only then is its Next not followed.
+            IWizardItem item = _currentItem;
+            if (item.NextAction() && _currentItem == item && !string.IsNullOrEmpty(item.Next))
             {
-                SetPage(_currentItem.Next);
+                SetPage(item.Next);
             }
         }
 

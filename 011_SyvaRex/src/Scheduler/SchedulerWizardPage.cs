@@ -1097,7 +1097,8 @@ namespace SyvaRex.Scheduler
 
 					SetVisibleButtons(true);
 
-					if (_status == ServiceControllerStatus.Stopped)
+					// the service manager reports Running before the service answers: retry until it does
+					if (_status == ServiceControllerStatus.Stopped || !_isEventsActive)
 					{
 						AddEvents();
 						UpdateContent();
