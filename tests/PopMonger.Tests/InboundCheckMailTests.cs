@@ -32,6 +32,10 @@ namespace PopMonger.Tests
 
             InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
+                // The failure subjects are the settings of the machine's file, which the settings
+                // tests change: the check runs with the program's default list.
+                ui.Application.ApplicationSettings.FailuresList.Clear();
+                ui.Application.ApplicationSettings.FailuresList.AddRange(new Rensalio.ProjectSettings.ApplicationSettings().FailuresList);
                 Mailbox mailbox = InboundMailboxTests.AddMailboxWithWizard(ui, "Check", user, 10110);
 
                 // Task wizard: message failures, then delete mail.
