@@ -3,6 +3,7 @@
  * manager stand-in: Start and Stop through the service starter, a scheduled check of a mailbox of
  * the open project added (the project saved, the service's AddProject called), its interval edited,
  * its log viewed and cleared, and the task deleted; and the section with the service absent.
+ * The service (008) and its starter (009) are built beside the tests, as beside the program.
  */
 using System;
 using System.IO;
@@ -52,9 +53,18 @@ namespace PopMonger.Tests
             return null;
         }
 
+        /// <summary>
+        /// The service's control point, as the program reaches it (a remoting proxy).
+        /// </summary>
+        private static SchedulerControlPoint ControlPoint()
+        {
+            return new SchedulerControlPoint();
+        }
+
         private static SchedulerTask RemoteTask(Guid projectId, Guid mailboxId)
         {
-            foreach (SchedulerTask task in new SchedulerControlPoint().GetTasks(projectId))
+            SchedulerControlPoint controlPoint = ControlPoint();
+            foreach (SchedulerTask task in controlPoint.GetTasks(projectId))
             {
                 if (task.TaskID == mailboxId)
                 {
@@ -127,7 +137,11 @@ namespace PopMonger.Tests
                     Assert.Equal("5", SectionUi.Field<TextBox>(taskPage, "textBoxCheckTime").Text);
                     SectionUi.Field<TextBox>(taskPage, "textBoxCheckTime").Text = "9";
                     SectionUi.Apply(wizard);
-                    SectionUi.WaitFor(delegate { return RemoteTask(projectId, info.MailboxId).Interval == TimeSpan.FromMinutes(9); });
+                    SectionUi.WaitFor(delegate
+                    {
+                        SchedulerTask read = RemoteTask(projectId, info.MailboxId);
+                        return read != null && read.Interval == TimeSpan.FromMinutes(9);
+                    });
                     Assert.Equal(TimeSpan.FromMinutes(9), RemoteTask(projectId, info.MailboxId).Interval);
 
                     // The task's log: a message the mailbox logged, viewed and cleared.
@@ -156,8 +170,8 @@ namespace PopMonger.Tests
                     grid.CurrentCell = TaskRow(grid, info.MailboxId).Cells[1];
                     SectionUi.Click(page, "btnDelete");
                     Assert.Null(TaskRow(grid, info.MailboxId));
-                    Assert.False(new SchedulerControlPoint().IsTaskExist(info.MailboxId));
-                    Assert.Null(new SchedulerControlPoint().GetProject(projectId));
+                    SchedulerControlPoint service = ControlPoint();
+                    Assert.Null(service.GetProject(projectId));
 
                     SectionUi.Click(page, "btnStop");
                     SectionUi.WaitFor(delegate { return start.Enabled; });

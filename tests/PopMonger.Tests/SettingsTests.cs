@@ -218,7 +218,14 @@ namespace PopMonger.Tests
                 {
                     if (!ui._form.IsDisposed)
                     {
-                        ui._form.Dispose();
+                        try
+                        {
+                            ui._form.Dispose();
+                        }
+                        catch (Exception)
+                        {
+                            // the test's own failure is the one to report
+                        }
                     }
                 }
             });
@@ -426,6 +433,11 @@ namespace PopMonger.Tests
                 }
                 Assert.NotNull(added);
                 Assert.Contains(SectionUi.SavedSettings().InBoundPool, delegate(Inbound i) { return i.Id == added.Id && i.Port == TestMailServer.Pop3Port; });
+
+                runner.MessageAnswer = DialogResult.Yes;
+                SectionUi.SelectRow(SectionUi.Field<DataGridView>(list, "dataGridViewInboundSetting"), delegate(object tag) { return tag == added; });
+                SectionUi.Click(list, "btnDelete");
+                Assert.DoesNotContain(SectionUi.SavedSettings().InBoundPool, delegate(Inbound i) { return i.Id == added.Id; });
                 ui.CloseSavingProject(runner);
             });
         }
@@ -480,6 +492,11 @@ namespace PopMonger.Tests
                 Assert.Equal(TestMailServer.SmtpPort, saved.Port);
                 Assert.Equal(AuthType.Login, saved.AuthType);
                 Assert.Equal(TestMailServer.Password, saved.Credential.Password);
+
+                runner.MessageAnswer = DialogResult.Yes;
+                SectionUi.SelectRow(SectionUi.Field<DataGridView>(list, "dataGridViewMailServers"), delegate(object tag) { return ((OutBound)tag).Id == saved.Id; });
+                SectionUi.Click(list, "btnDelete");
+                Assert.DoesNotContain(SectionUi.SavedSettings().OutBoundPool, delegate(OutBound o) { return o.Id == saved.Id; });
                 ui.CloseSavingProject(runner);
             });
         }

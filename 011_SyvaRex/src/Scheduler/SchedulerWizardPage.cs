@@ -1214,7 +1214,7 @@ namespace SyvaRex.Scheduler
 			proc.UseShellExecute = true;
 		    proc.WindowStyle = ProcessWindowStyle.Hidden;
 			proc.WorkingDirectory = Environment.CurrentDirectory;
-            proc.FileName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Rensalio.SchedullerServiceUACStarter.exe");
+            proc.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rensalio.SchedullerServiceUACStarter.exe");
 
 			proc.Arguments = actionType;
 			try
