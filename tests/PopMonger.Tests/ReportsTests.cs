@@ -135,6 +135,8 @@ namespace PopMonger.Tests
                 SectionUi.Click(page, "bView");
                 Assert.True(wizard.ErrorMessageLabel.Visible);
                 Assert.Equal(2, grid.Rows.Count);
+                ui.Application.LogKeper.DeleteMailBoxFromDataBase(first.MailboxInfo.MailboxId);
+                ui.Application.LogKeper.DeleteMailBoxFromDataBase(second.MailboxInfo.MailboxId);
                 ui.CloseSavingProject(runner);
             });
 

@@ -64,7 +64,8 @@ namespace PopMonger.Tests
         private static SchedulerTask RemoteTask(Guid projectId, Guid mailboxId)
         {
             SchedulerControlPoint controlPoint = ControlPoint();
-            foreach (SchedulerTask task in controlPoint.GetTasks(projectId))
+            SchedulerTask[] tasks = controlPoint.GetTasks(projectId);
+            foreach (SchedulerTask task in tasks ?? new SchedulerTask[0])
             {
                 if (task.TaskID == mailboxId)
                 {

@@ -41,6 +41,10 @@ namespace SyvaRex.SchedulerHelper
                 {
                 return false;
                 }
+            catch (System.Runtime.Remoting.RemotingException)
+                {
+                return false;
+                }
             return true;
             }
 
