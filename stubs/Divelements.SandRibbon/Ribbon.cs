@@ -299,6 +299,12 @@ namespace Divelements.SandRibbon
                 }
             }
             _panel.ResumeLayout(true);
+            // Mono lays out a strip built while its tab is hidden with stale item bounds: lay each out again once placed.
+            foreach (Control group in _panel.Controls)
+            {
+                group.Controls[0].PerformLayout();
+                group.Controls[0].Invalidate(true);
+            }
         }
 
         private Control CreateChunkView(RibbonChunk chunk)
@@ -341,7 +347,13 @@ namespace Divelements.SandRibbon
             group.Margin = new Padding(2);
             group.Controls.Add(strip);
             group.Controls.Add(caption);
-            int width = Math.Max(strip.PreferredSize.Width, TextRenderer.MeasureText(chunk.Text, caption.Font).Width) + 6;
+            // Measured from the buttons themselves: a strip not yet shown reports no width of its own.
+            int itemsWidth = strip.Padding.Horizontal;
+            foreach (ToolStripItem item in strip.Items)
+            {
+                itemsWidth += item.GetPreferredSize(Size.Empty).Width + item.Margin.Horizontal;
+            }
+            int width = Math.Max(itemsWidth, TextRenderer.MeasureText(chunk.Text, caption.Font).Width) + 6;
             group.Size = new Size(width, Math.Max(60, Height - 10));
             return group;
         }
