@@ -149,7 +149,15 @@ namespace PopMonger.Tests
                     MailBoxLoggerService mailboxLog = new MailBoxLoggerService((ILoggerService)ui.Application.GetService(typeof(ILoggerService)));
                     mailboxLog.MailBoxID = info.MailboxId;
                     mailboxLog.GetLogger().Write(new LogMes(LogMessageType.Error, "scheduled check failed"));
-                    SectionUi.WaitFor(delegate { return TaskRow(grid, info.MailboxId) != null; });
+                    // The list shows what the service held when the page opened, which may have been
+                    // while it was reading the saved project again: choosing "All" lists it afresh.
+                    ComboBox projects = SectionUi.Field<ComboBox>(page, "cbProject");
+                    SectionUi.WaitFor(delegate
+                    {
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(projects, new object[] { EventArgs.Empty });
+                        return TaskRow(grid, info.MailboxId) != null;
+                    });
                     row = TaskRow(grid, info.MailboxId);
                     grid.CurrentCell = row.Cells["colLog"];
                     typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
