@@ -355,6 +355,7 @@ namespace Rensalio.PopMonger
             {
                 //если имя пути сменилось прешёл ификатор на новый
                 this._projectSettings.ProjectID = Guid.NewGuid();
+                (this._loggerService as PopMongerLoggerService).ProjecId = _projectSettings.ProjectID;
                 _mailboxService.ChangeMailBoxesID();
             }
             this.Save(pathToProject);

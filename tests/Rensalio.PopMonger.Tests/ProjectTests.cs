@@ -61,6 +61,24 @@ namespace Rensalio.PopMonger.Tests
         }
 
         [Fact]
+        public void ChecksAfterSaveAsAreLoggedUnderTheSavedProjectAndMailboxIds()
+        {
+            PopMonger engine = App.NewEngine();
+            engine.CreateNewProject();
+            Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), TestMailServer.NewMailbox("saveas")));
+            Guid oldMailboxId = mailbox.MailboxInfo.MailboxId;
+
+            engine.SaveAs(Build.TempFile("saved-as.PM4"));
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.NotEqual(oldMailboxId, mailbox.MailboxInfo.MailboxId);
+            Assert.Equal(1, TestApplication.CountRows("SELECT COUNT(*) FROM Sessions WHERE mailboxId = @p0 AND projectId = @p1",
+                mailbox.MailboxInfo.MailboxId, engine.Setttings.ProjectID));
+        }
+
+        [Fact]
         public void OldProjectOpensConvertedWithoutAPath()
         {
             string list = "/tmp/old-senders.txt";

@@ -323,6 +323,7 @@ namespace Rensalio.PopMonger.Mailboxes
             //Writes to log table for received groups in Rensalio Mailer log 
             protected void SendNewSessionInLog()
             {
+                (_loggerService as MailBoxLoggerService).MailBoxID = _mailboxInfo.MailboxId;
                 LogMes lm = new LogMes();
                 lm.TableName = "Sessions";
                 lm.Time = DateTime.Now;
