@@ -67,6 +67,18 @@ namespace PopMonger.Tests
                 ui.Apply();
                 Assert.Equal("Work mail", mailbox.MailboxInfo.Name);
 
+                // Another protocol: the running mailbox becomes one of that kind, on the same settings.
+                ui.Edit(mailbox);
+                MailboxWizardSummaryPage page = ui.Page<MailboxWizardSummaryPage>();
+                InboundUi.Get<ComboBox>(page, "comboBoxProtocol").SelectedItem = "IMAP";
+                InboundUi.Tick(page, "rbAddNew", true);
+                InboundUi.Type(page, "textBoxServer", "127.0.0.1");
+                InboundUi.Type(page, "textBoxPort", "10143");
+                ui.Apply();
+                Mailbox imap = Assert.IsType<IMAPMailbox>(ui.Engine.MailboxService.Mailboxes.Single());
+                Assert.Same(mailbox.MailboxInfo, imap.MailboxInfo);
+                mailbox = imap;
+
                 // Delete from the list, after the user agrees.
                 runner.MessageAnswer = DialogResult.Yes;
                 InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);

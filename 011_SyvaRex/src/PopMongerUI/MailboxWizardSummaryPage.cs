@@ -134,11 +134,18 @@ namespace SyvaRex.PopMongerUI
             }
 
             MailboxInfo info = _edit || _mbInfo != null ? _mbInfo : new MailboxInfo();
+            string oldProtocol = info.Protocol;
             UpdateMailboxInfo(info);
 
             IMailboxService mailboxService = ((SyvaRexApplication)_serviceProvider).PopMongerUIManager.PopMonger.MailboxService;
             Mailbox mailbox;
-            if (_edit)
+            if (_edit && info.Protocol != oldProtocol)
+            {
+                // another protocol needs a mailbox of its kind: made anew from the info, with its tasks
+                mailboxService.DeleteMailbox(_mailbox);
+                mailbox = mailboxService.AddMailbox(info);
+            }
+            else if (_edit)
             {
                 mailbox = mailboxService.ChangeMailBox(info);
             }
