@@ -35,11 +35,11 @@ namespace SubscriberServer
         }
 
         /// <summary>
-        /// Starts on 127.0.0.1 on a free port.
+        /// Starts on 127.0.0.1 on the port (0: a free one).
         /// </summary>
-        public void Start()
+        public void Start(int port = 0)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
             _port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();

@@ -34,12 +34,12 @@ namespace WebDavServer
         }
 
         /// <summary>
-        /// Starts on 127.0.0.1 on a free port.
+        /// Starts on 127.0.0.1 on the port (0: a free one).
         /// </summary>
-        public void Start()
+        public void Start(int port = 0)
         {
             Directory.CreateDirectory(_root);
-            _http.Start(0);
+            _http.Start(port);
         }
 
         public int Port
