@@ -67,7 +67,12 @@ namespace PopMonger.Tests
                 ui.Apply();
                 Assert.Equal("Work mail", mailbox.MailboxInfo.Name);
 
-                // Another protocol: the running mailbox becomes one of that kind, on the same settings.
+                // Another protocol: the running mailbox becomes one of that kind, on the same settings,
+                // and keeps the log of its earlier checks.
+                Guid id = mailbox.MailboxInfo.MailboxId;
+                InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
+                InboundUi.Click(list, "btnCheckCurrent");
+                Assert.True(InboundUi.WaitFor(() => ui.Application.LogKeper.GetMailBoxLog(id).Count > 0 && !ui.Engine.MailboxService.IsRunningMailBox(mailbox.MailboxInfo), 90));
                 ui.Edit(mailbox);
                 MailboxWizardSummaryPage page = ui.Page<MailboxWizardSummaryPage>();
                 InboundUi.Get<ComboBox>(page, "comboBoxProtocol").SelectedItem = "IMAP";
@@ -78,12 +83,14 @@ namespace PopMonger.Tests
                 Mailbox imap = Assert.IsType<IMAPMailbox>(ui.Engine.MailboxService.Mailboxes.Single());
                 Assert.Same(mailbox.MailboxInfo, imap.MailboxInfo);
                 mailbox = imap;
+                Assert.NotEmpty(ui.Application.LogKeper.GetMailBoxLog(id));
 
-                // Delete from the list, after the user agrees.
+                // Delete from the list, after the user agrees: its log goes with it.
                 runner.MessageAnswer = DialogResult.Yes;
                 InboundUi.Select(list, "dataGridViewMailBoxes", mailbox);
                 InboundUi.Click(list, "btnDelete");
                 Assert.Empty(ui.Engine.MailboxService.Mailboxes);
+                Assert.Empty(ui.Application.LogKeper.GetMailBoxLog(id));
             });
         }
 

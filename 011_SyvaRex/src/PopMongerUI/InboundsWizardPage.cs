@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using SyvaRex.Components;
 using Rensalio.PopMonger;
@@ -662,7 +663,9 @@ namespace SyvaRex.PopMongerUI
         if (row.Tag.Equals(e.Mailbox))
         {
           this.dataGridViewMailBoxes.Rows.Remove(row);
-          (_serviceProvider as SyvaRexApplication).LogKeper.DeleteMailBoxFromDataBase(e.Mailbox.MailboxInfo.MailboxId);
+          // a mailbox replaced by one of another protocol (same id) keeps its log
+          if (!(sender as IMailboxService).Mailboxes.Any(m => m.MailboxInfo.MailboxId == e.Mailbox.MailboxInfo.MailboxId))
+            (_serviceProvider as SyvaRexApplication).LogKeper.DeleteMailBoxFromDataBase(e.Mailbox.MailboxInfo.MailboxId);
 
           ReactivateNextButton();
           return;

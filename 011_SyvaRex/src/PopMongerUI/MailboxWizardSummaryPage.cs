@@ -141,9 +141,10 @@ namespace SyvaRex.PopMongerUI
             Mailbox mailbox;
             if (_edit && info.Protocol != oldProtocol)
             {
-                // another protocol needs a mailbox of its kind: made anew from the info, with its tasks
-                mailboxService.DeleteMailbox(_mailbox);
+                // another protocol needs a mailbox of its kind: made anew from the info, with its tasks,
+                // before the old one goes, so that the mailbox id keeps its log
                 mailbox = mailboxService.AddMailbox(info);
+                mailboxService.DeleteMailbox(_mailbox);
             }
             else if (_edit)
             {
