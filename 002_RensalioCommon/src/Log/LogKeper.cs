@@ -211,20 +211,24 @@ namespace Rensalio.Common.Log
                 try
                 {
                     _connection.Open();
-                    var cmd = new SQLiteCommand(_connection);
-                    cmd.CommandText = selectQuery;
-
-                    var reader = cmd.ExecuteReader();
-                    while (reader.Read())
+                    using (var cmd = new SQLiteCommand(_connection))
                     {
-                        var mes = new LogMes(reader["information"].ToString());
-                        mes.MailboxId = (Guid)reader["mailboxId"];
-                        mes.ProjectID = (Guid)reader["projectId"];
-                        mes.LogMessageType = ConvertMessageType((string)reader["type"]);
-                        mes.Detail = ConvertLogDetailType((string)reader["detail"]);
-                        mes.Time = reader.GetDateTime(2);
+                        cmd.CommandText = selectQuery;
 
-                        retList.Add(mes);
+                        using (var reader = cmd.ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                var mes = new LogMes(reader["information"].ToString());
+                                mes.MailboxId = (Guid)reader["mailboxId"];
+                                mes.ProjectID = (Guid)reader["projectId"];
+                                mes.LogMessageType = ConvertMessageType((string)reader["type"]);
+                                mes.Detail = ConvertLogDetailType((string)reader["detail"]);
+                                mes.Time = reader.GetDateTime(2);
+
+                                retList.Add(mes);
+                            }
+                        }
                     }
                 }
                 catch (InvalidOperationException)
@@ -551,7 +555,7 @@ namespace Rensalio.Common.Log
         private object _checkLocker = new object();
         public void CheckMailboxLogName(string name, Guid id)
         {
-            lock (_checkLocker)
+            lock (_connection)
             {
                 bool isNeedToclose = false;
                 try
@@ -616,7 +620,7 @@ namespace Rensalio.Common.Log
 
         public void UpdateMailboxName(string newName, string mailboxId)
         {
-            lock (_updateLocker)
+            lock (_connection)
             { 
                 bool isNeedToclose = false;
                 try
