@@ -108,7 +108,7 @@ namespace Rensalio.Common.Log.Report
                 Rensalio.Common.Log.enums.ReportParameterType.Label));
 
             _parametrs.Add(new ReportParameter(
-                "Subject:",
+                "Sender email:",
                 new TextBox(),
                 Rensalio.Common.Log.enums.ReportParameterType.Text));
 
@@ -132,12 +132,14 @@ namespace Rensalio.Common.Log.Report
 
                 List<Sessions> sessionsList = new List<Sessions>();
                 List<Mails> result = new List<Mails>();
+                SQLiteCommand command = null;
+                SQLiteDataReader dataReader = null;
 
                 try
                 {
                     #region Find sessions.
                     _connection.Open();
-                    SQLiteCommand command = new SQLiteCommand(_connection);
+                    command = new SQLiteCommand(_connection);
 
                     SQLiteParameter mailBoxParameter = new SQLiteParameter();
                     mailBoxParameter.ParameterName = "mailID";
@@ -167,14 +169,14 @@ namespace Rensalio.Common.Log.Report
                     query.Append(" = ");
                     query.Append(string.Concat("Mails", ".", "sessionId"));
                     query.Append(" AND ");
-                    query.Append(string.Concat("Sessions", ".", "mailboxId", " = ", "@mailID", " AND "));
+                    query.Append(string.Concat("Sessions", ".", "mailboxId", " = ", "@mailID"));
                     query.Append(" WHERE ");
                     query.Append(string.Concat("time", " >= ", "@dateFrom", " AND "));
                     query.Append(string.Concat("time", " <= ", "@dateTo"));
 
                     command.CommandText = query.ToString();
 
-                    SQLiteDataReader dataReader = command.ExecuteReader();
+                    dataReader = command.ExecuteReader();
                     while (dataReader.Read())
                     {
                         Sessions sessRec = new Sessions();
@@ -198,9 +200,11 @@ namespace Rensalio.Common.Log.Report
                     }
 
                 }
-                catch (System.Exception) { }
+                catch (System.Exception) { throw; }
                 finally
                 {
+                    if (dataReader != null) dataReader.Dispose();
+                    if (command != null) command.Dispose();
                     _connection.Close();
                 }
 
