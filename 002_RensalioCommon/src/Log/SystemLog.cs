@@ -12,9 +12,11 @@ namespace Rensalio.Common.Log
         { 
             try
             {
-                System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application");
-                log.Source = SOURSE;
-                log.WriteEntry(str, System.Diagnostics.EventLogEntryType.Error);
+                using (System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application"))
+                {
+                    log.Source = SOURSE;
+                    log.WriteEntry(str, System.Diagnostics.EventLogEntryType.Error);
+                }
             }
 
             catch (Exception){}
@@ -27,9 +29,11 @@ namespace Rensalio.Common.Log
         {
             try
             {
-                System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application");
-                log.Source = SOURSE;
-                log.WriteEntry(ex.Message + Environment.NewLine +  "Stack trace:" + Environment.NewLine + ex.StackTrace, System.Diagnostics.EventLogEntryType.Error);
+                using (System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application"))
+                {
+                    log.Source = SOURSE;
+                    log.WriteEntry(ex.Message + Environment.NewLine +  "Stack trace:" + Environment.NewLine + ex.StackTrace, System.Diagnostics.EventLogEntryType.Error);
+                }
             }
             catch (Exception) { }
         }
