@@ -90,6 +90,8 @@ namespace Rensalio.PopMonger.Commands
         public void Stop()
         {
             _workerThread.Abort();
+            _workerThread = new Thread(new ThreadStart(WorkerMethod));
+            _workerThread.IsBackground = true;
         }
         /// <summary>
         /// Приостанавливает службу
