@@ -103,7 +103,11 @@ namespace Rensalio.Data
                 }
                 else if (cls.FieldType != cls.FieldTypeOriginal)
                 {
-                    _dataTable.Columns[cls.NameOriginal].DataType = cls.FieldType;
+                    DataTable converted = _dataTable.Clone();
+                    converted.Columns[cls.NameOriginal].DataType = cls.FieldType;
+                    foreach (DataRow row in _dataTable.Rows)
+                        converted.ImportRow(row);
+                    _dataTable = converted;
                 }
             }
 
@@ -151,12 +155,8 @@ namespace Rensalio.Data
         [FileIOPermission(SecurityAction.Demand)]
         private void SaveDataTableToFile()
         {
-            if (File.Exists(_conectionData.ConnectionString))
-                File.Delete(_conectionData.ConnectionString);
-
-            using (StreamWriter strWr = new StreamWriter(_conectionData.ConnectionString))
+            StringBuilder strBld = new StringBuilder();
             {
-                StringBuilder strBld = new StringBuilder();
 
                 if (_conectionData.UseFirstRowAsHeader)
                 {
@@ -185,6 +185,13 @@ namespace Rensalio.Data
                         [_dataTable.Columns.Count - 1].ToString(), _conectionData.CSVDelimeter));
                 }
 
+            }
+
+            if (File.Exists(_conectionData.ConnectionString))
+                File.Delete(_conectionData.ConnectionString);
+
+            using (StreamWriter strWr = new StreamWriter(_conectionData.ConnectionString))
+            {
                 strWr.Write(strBld.ToString());
             }
         }
