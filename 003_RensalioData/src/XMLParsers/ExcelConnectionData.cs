@@ -144,7 +144,7 @@ namespace Rensalio.Data.XMLParsers
             }
             set
             {
-                _readOnly = false;
+                _readOnly = value;
             }
         }
         #endregion
