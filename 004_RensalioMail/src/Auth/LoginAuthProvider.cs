@@ -88,6 +88,7 @@ namespace Rensalio.Mail.Auth
 
             #endregion
 
+            popAuthDelay = _code1 == _code2;
             connection.Append(_command);
             connection.Append(Space);
             connection.Append(Login);
