@@ -516,7 +516,7 @@ namespace Rensalio.Mail
 				charTable[x] = patternLength;
 			}
 
-			for(int x = patternLength-1;x >= 0; x--){
+			for(int x = 0;x < patternLength; x++){
 				if(charTable[bstr[x]] == patternLength){
 					charTable[bstr[x]] = x;
 				}
@@ -739,7 +739,9 @@ namespace Rensalio.Mail
 		/// </summary>
 		public object Clone()
 		{
-			return new ByteString(_string);
+			ByteString clone = new ByteString(_string);
+			clone._encoding = _encoding;
+			return clone;
 		}
 
 		#endregion
@@ -871,13 +873,13 @@ namespace Rensalio.Mail
 			int lastSplitter = 0;
 			for(int i=0;i<Length;i++){
 				if(_string[i] == bt){					
+					if(splitted.Count >= (count-1)){
+						break;
+					}
 					byte[] part = new byte[i - lastSplitter];
 					Buffer.BlockCopy(_string,lastSplitter,part,0,part.Length);
 					splitted.Add(part);
 					lastSplitter = i + 1;
-					if(splitted.Count >= (count-1)){
-						break;
-					}
 				}
 			}
 
