@@ -26,6 +26,11 @@ namespace Rensalio.Mail
                 this._array = new byte[this.Count];
                 Buffer.BlockCopy( (byte[])bstr, 0, this._array, 0, this.Count);
             }
+            else
+            {
+                this._length = 0;
+                this._array = new byte[0];
+            }
         }
 
         public ByteStringBuilder(int count)
