@@ -151,7 +151,9 @@ namespace Rensalio.Mail.Express
 				}
 			}
 			catch (WebException) // Server not responding no ionternet connection, URI is invalid, or request timed out.
-			{ }
+			{
+				return false;
+			}
 			catch (UriFormatException) // Using stub uri - silently execut without error.
 			{ }
 			return true;
@@ -232,7 +234,7 @@ namespace Rensalio.Mail.Express
 				{
 					throw new MailException("Failed to establish Internet connection with Express server");
 				}
-				Byte[] reqVal = Encoding.Default.GetBytes("Account=" + _login + "&Password=" + _password + "&Express=1");
+				Byte[] reqVal = Encoding.Default.GetBytes("Account=" + Uri.EscapeDataString(_login) + "&Password=" + Uri.EscapeDataString(_password) + "&Express=1");
 				//::::::::::Connect to Express server:::::::::
 				request = WebRequest.Create((new System.Uri(URI))) as HttpWebRequest;
 				request.Method = "POST";
@@ -272,7 +274,9 @@ namespace Rensalio.Mail.Express
 				}
 			}
 			catch (WebException)
-			{ }
+			{
+				return false;
+			}
 			catch (UriFormatException)
 			{ }
 			catch (Exception x) { throw new MailException(x.Message, x); }  // Server not responding no ionternet connection, URI is invalid, or request timed out.
