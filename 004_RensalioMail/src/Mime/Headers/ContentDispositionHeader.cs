@@ -104,6 +104,14 @@ namespace Rensalio.Mail.Mime.Headers
 			if(dispositions.ContainsKey("filename"))
             {
                 _filename = dispositions["filename"];
+                foreach (KeyValuePair<string, string> pair in MimeUtils.ParseParametrs(_value))
+                {
+                    if (string.Equals(pair.Key, "filename", StringComparison.OrdinalIgnoreCase))
+                    {
+                        _filename = pair.Value;
+                        break;
+                    }
+                }
 			}
             else
             {
