@@ -135,7 +135,7 @@ namespace Rensalio.Mail.Mime.Headers
             else if (lowStr.Contains("text"))
                 _type = MimeMediaTypes.Text;
             else if (lowStr.Contains("image"))
-                _type = MimeMediaTypes.Text_plain;
+                _type = MimeMediaTypes.Image;
             else if (lowStr.Contains("audio"))
                 _type = MimeMediaTypes.Audio;
             else if (lowStr.Contains("video"))
@@ -151,6 +151,7 @@ namespace Rensalio.Mail.Mime.Headers
 
             System.Collections.Generic.Dictionary<string, string> dict = new System.Collections.Generic.Dictionary<string, string>();
             dict = MimeUtils.ParseParametrs(lowStr);
+
             if ((_type & MimeMediaTypes.Multipart) == MimeMediaTypes.Multipart)
             {
 
