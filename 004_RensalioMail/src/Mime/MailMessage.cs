@@ -474,6 +474,7 @@ namespace Rensalio.Mail.Mime
                 }
                 else
                 {
+                    _mimePartsAlternativeView.Clear();
                     MimePart mimePart = new MimePart();             
                     byte[] bodyArray = ContentType.HeaderEncoding.GetBytes(value);
                     mimePart.RawData = MimeUtils.EncodedData(bodyArray, ContentTransferEncoding.TransferEncod);
@@ -511,7 +512,7 @@ namespace Rensalio.Mail.Mime
                 {
                     if (!mime.IsMultiPart)
                     {
-                        if (mime.ContentType.MediaType == MimeMediaTypes.Text_plain)
+                        if (mime.ContentType != null && mime.ContentType.MediaType == MimeMediaTypes.Text_plain)
                         {
                             textData = mime;
                             break;
@@ -541,7 +542,7 @@ namespace Rensalio.Mail.Mime
             }
             else
             {
-                textPart.RawData = MimeUtils.EncodedData(Encoding.Default.GetBytes(str), TransferEncoding.Base64);
+                textPart.RawData = MimeUtils.EncodedData(_bodyEncoding.GetBytes(str), TransferEncoding.Base64);
             }
             ContentTypeHeader contentType = new ContentTypeHeader();
             contentType.MediaType = MimeMediaTypes.Text_plain;
@@ -613,6 +614,7 @@ namespace Rensalio.Mail.Mime
             message._bodyEncoding = _bodyEncoding;
             message._headersEncoding = _headersEncoding;
             message.RawMessageData = (ByteString)RawMessageData.Clone();
+            message._positionEndOfHeader = _positionEndOfHeader;
             message.AlternativeView.AddRange(_mimePartsAlternativeView);
             message.Attachment.AddRange(_mimePartsAttachments);
             return message;
@@ -620,11 +622,13 @@ namespace Rensalio.Mail.Mime
 
         void ITest.FromFile(string fileName)
         {
-            FileStream fs = File.OpenRead(@fileName);
-            byte[] result = new byte[fs.Length];
-            fs.Read(result, 0, (int)fs.Length);
-            ByteString rByte = new ByteString(result);
-            Parse(rByte);
+            using (FileStream fs = File.OpenRead(@fileName))
+            {
+                byte[] result = new byte[fs.Length];
+                fs.Read(result, 0, (int)fs.Length);
+                ByteString rByte = new ByteString(result);
+                Parse(rByte);
+            }
         }
         private void Parse(System.IO.Stream stream)
         {
@@ -707,6 +711,8 @@ namespace Rensalio.Mail.Mime
         {
             _data = bstr;
             _headers.Clear();
+            AlternativeView.Clear();
+            Attachment.Clear();
             try 
 	        {
                 Parse(new MemoryStream(_data)); 
@@ -825,7 +831,7 @@ namespace Rensalio.Mail.Mime
                  {
                     stream.Write(_mimePartsAlternativeView[0].Data, 0, _mimePartsAlternativeView[0].Data.Length);
                     int dataLength = _mimePartsAlternativeView[0].Data.Length;
-                    if (dataLength < 2 || _mimePartsAlternativeView[0].Data[dataLength - 2] != 13 && _mimePartsAlternativeView[0].Data[dataLength - 1] != 10)
+                    if (dataLength < 2 || _mimePartsAlternativeView[0].Data[dataLength - 2] != 13 || _mimePartsAlternativeView[0].Data[dataLength - 1] != 10)
                     {
                         stream.Write(new byte[] { 13, 10 }, 0, 2);
                     }
