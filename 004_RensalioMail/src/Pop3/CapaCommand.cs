@@ -96,7 +96,7 @@ namespace Rensalio.Mail.Pop3
                         int lastCrLfPosition = newLine.LastIndexOf(POP3Helper.CrLf);
                         int tempValue;
                         // check if the subsequent string is an integer value and if it is so
-                        if (Int32.TryParse((String) newLine.Substring(spacePosition + 1, lastCrLfPosition - spacePosition - 1), out tempValue))
+                        if (Int32.TryParse(((String) newLine.Substring(spacePosition + 1, lastCrLfPosition - spacePosition - 1)).Split(' ')[0], out tempValue))
                         {
                             // initiaite the LoginDellay with the value returned from server.
                             info.LoginDelay = tempValue;
@@ -119,7 +119,7 @@ namespace Rensalio.Mail.Pop3
                         int spaceLocation = newLine.IndexOf(POP3Helper.Space);
                         int lastCrLfLocation = newLine.LastIndexOf(POP3Helper.CrLf);
                         int temp;
-                        if (Int32.TryParse((string) newLine.Substring(spaceLocation + 1, lastCrLfLocation - spaceLocation - 1), out temp))
+                        if (Int32.TryParse(((string) newLine.Substring(spaceLocation + 1, lastCrLfLocation - spaceLocation - 1)).Split(' ')[0], out temp))
                         {
                             info.ExpireTime = temp;
                         }
