@@ -36,6 +36,10 @@ namespace Rensalio.Mail.Pop3
                 {
                     throw new Rensalio.Mail.Common.MailException("Server return error response", str);
                 }
+                catch (FormatException)
+                {
+                    throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+                }
             }
         }
 
