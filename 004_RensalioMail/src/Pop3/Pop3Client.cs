@@ -144,8 +144,15 @@ namespace Rensalio.Mail.Pop3
 
 				if(_pipeline != null && _connection.IsConnected)
 				{
-					_pipeline.AddCommand(new QuitCommand(_connection));
-					_pipeline.Flush();
+					try
+					{
+						_pipeline.AddCommand(new QuitCommand(_connection));
+						_pipeline.Flush();
+					}
+					catch (Exception ex)
+					{
+						_logger.Write(new LogMes(LogMessageType.Warning, LogDetail.Detailed, ex.Message));
+					}
 				}
 
 				_connection.Close();
@@ -213,6 +220,15 @@ namespace Rensalio.Mail.Pop3
                 // Disconnect send QUIT command if connection started.
                 Close();
                 throw ex;
+            }
+            catch (Exception)
+            {
+                // Notify failed connection.
+                ConnectionFailed();
+
+                // Disconnect send QUIT command if connection started.
+                Close();
+                throw;
             }
 
 		    // Notify success connection.
@@ -484,6 +500,8 @@ namespace Rensalio.Mail.Pop3
 				_pipeline.AddCommand(new TopCommand(_connection,messages[i],0,msg));
 			}
 			_stopEvent.Set();
+			// Send TOP pipeline.
+			_pipeline.Flush();
 
 			return new ReadOnlyCollection<MailMessage>(list);
 		}
