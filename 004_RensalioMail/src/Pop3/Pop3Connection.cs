@@ -54,8 +54,8 @@ namespace Rensalio.Mail.Pop3
 			}
 
 			//Start secure connection immediately, no command needed
-			if (_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Ssl2 ||
-				_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Ssl3)
+			if (_securitySettings.SslProtocols != System.Security.Authentication.SslProtocols.None &&
+				_securitySettings.SslProtocols != System.Security.Authentication.SslProtocols.Tls)
 			{
 				// Start secure authentication
 				this.StartSsl(host);
@@ -63,6 +63,7 @@ namespace Rensalio.Mail.Pop3
 			}
 			//Send STLS command to start secure connection
 			else if (_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Tls)
+
 			{
 				ReadTimeStampWithTimeot();
 				try
