@@ -114,11 +114,18 @@ namespace Rensalio.Mail
             {
                 _doStop = false;
 
+                if (_client != null)
+                    _client.Dispose();
+
                 _client = new IMAP_Client();
 
                 ConnectionTo(_host);
 
                 _client.Connect(_host, _port, UseSsl());
+
+                if (_securitySettings.SslProtocols == SslProtocols.Tls)
+                    _client.StartTls();
+
 
                 _client.Authenticate(
                     _credential.UserName,
@@ -131,6 +138,14 @@ namespace Rensalio.Mail
                  if (e.ReadReplyCode == ReadReplyCode.SocketClosed)
                 {
                     isLoginPasswordError = true;
+                }
+                else
+                {
+                    ConnectionFailed();
+
+                    Close();
+
+                    throw new MailException(e.Message, e);
                 }
             }
              catch (Exception ex)
@@ -170,6 +185,8 @@ namespace Rensalio.Mail
 
             _stopEvent.Reset();
 
+            try
+            {
             foreach (var info in infos)
             {
                 if (_doStop)
@@ -214,7 +231,11 @@ namespace Rensalio.Mail
                 }
             }
 
-            _stopEvent.Set();
+            }
+            finally
+            {
+                _stopEvent.Set();
+            }
 
             return new System.Collections.ObjectModel.ReadOnlyCollection<MailMessage>(res);
         }
@@ -260,8 +281,8 @@ namespace Rensalio.Mail
 
         private bool UseSsl()
         {
-            return _securitySettings.SslProtocols == SslProtocols.Ssl2
-                || _securitySettings.SslProtocols == SslProtocols.Ssl3;
+            return _securitySettings.SslProtocols != SslProtocols.None
+                && _securitySettings.SslProtocols != SslProtocols.Tls;
         }
     }
 }

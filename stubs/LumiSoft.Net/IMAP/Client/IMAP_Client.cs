@@ -15,6 +15,8 @@ namespace LumiSoft.Net.IMAP.Client
         private ImapClient _client;
         private IMailFolder _folder;
         private bool _disposed;
+        private string _host;
+        private int _port;
 
         public IMAP_Client()
         {
@@ -43,12 +45,33 @@ namespace LumiSoft.Net.IMAP.Client
             try
             {
                 _client.Connect(host, port, ssl ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.None);
+                _host = host;
+                _port = port;
             }
             catch (Exception x)
             {
                 throw Translate(x);
             }
         }
+
+        /// <summary>
+        /// Starts TLS on the plain connection (STARTTLS). MailKit starts TLS only while connecting,
+        /// so the connection is made again to the same server with STARTTLS.
+        /// </summary>
+        public void StartTls()
+        {
+            CheckConnected();
+            try
+            {
+                _client.Disconnect(true);
+                _client.Connect(_host, _port, SecureSocketOptions.StartTls);
+            }
+            catch (Exception x)
+            {
+                throw Translate(x);
+            }
+        }
+
 
         /// <summary>
         /// Logs in with the user name and password (the LOGIN command, as the old library did).
