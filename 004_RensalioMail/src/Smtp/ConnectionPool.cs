@@ -88,7 +88,10 @@ namespace Rensalio.Mail.Smtp
 			conn.Credential.Password = options.Credential.Password;
 			conn.AuthType = options.AuthType;
 			conn.TimeOut = options.TimeOut;
-			_usesConnections.Add( conn );
+			lock( _syncObject )
+			{
+				_usesConnections.Add( conn );
+			}
 			return conn;
 		}
 
@@ -172,7 +175,7 @@ namespace Rensalio.Mail.Smtp
 						TimeSpan time = ( DateTime.Now - _freeConnections[i].LastFreeTime );
 						if( isError || 
 							!line.StartWith( SmtpResponseCode._250 ) ||
-							time.Minutes > 1)
+							(int)time.TotalMinutes > 1)
 						{
 							SmtpConnection conn = _freeConnections[i];
 							_freeConnections.Remove( conn );
