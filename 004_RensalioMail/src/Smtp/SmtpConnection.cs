@@ -96,7 +96,9 @@ namespace Rensalio.Mail.Smtp
             
             EhloCommand.Send(this, (ByteString)Dns.GetHostName(), _serverInfo);
 
-            if (_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Tls) { 
+            if ((_securitySettings.SslProtocols & (System.Security.Authentication.SslProtocols.Tls
+                | System.Security.Authentication.SslProtocols.Tls11
+                | System.Security.Authentication.SslProtocols.Tls12)) != 0) { 
                
                 StartTlsCommand.Send(this);
                 StartSsl(host);
@@ -106,7 +108,8 @@ namespace Rensalio.Mail.Smtp
             }
             else
             {
-                _isEncryptConnection = false;
+                _isEncryptConnection = _securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Ssl2
+                    || _securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Ssl3;
             }
           
             return true;
