@@ -162,7 +162,7 @@ namespace Rensalio.Mailer.Install
 
                 FileSystemAccessRule newRule = new FileSystemAccessRule(
                     identityReference,
-                    FileSystemRights.FullControl,
+                    FileSystemRights.Modify,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.None,
                     AccessControlType.Allow);
@@ -243,12 +243,13 @@ namespace Rensalio.Mailer.Install
         {
             try
             {
-                ServiceController installedSc = new ServiceController(_serviceName);
-
-                if (installedSc != null && installedSc.Status != ServiceControllerStatus.Stopped)
+                using (ServiceController installedSc = new ServiceController(_serviceName))
                 {
-                    installedSc.Stop();
-                    installedSc.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
+                    if (installedSc != null && installedSc.Status != ServiceControllerStatus.Stopped)
+                    {
+                        installedSc.Stop();
+                        installedSc.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
+                    }
                 }
             }
             catch (System.ServiceProcess.TimeoutException) { }
@@ -260,11 +261,12 @@ namespace Rensalio.Mailer.Install
         {
             try
             {
-                ServiceController installedSc = new ServiceController(_serviceName);
-
-                if (installedSc != null && installedSc.Status != ServiceControllerStatus.Running)
+                using (ServiceController installedSc = new ServiceController(_serviceName))
                 {
-                    installedSc.Start();
+                    if (installedSc != null && installedSc.Status != ServiceControllerStatus.Running)
+                    {
+                        installedSc.Start();
+                    }
                 }
             }
             catch (System.ComponentModel.Win32Exception) { }

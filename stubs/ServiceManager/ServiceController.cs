@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace ServiceManager
 {
-    public class ServiceController
+    public class ServiceController : Component
     {
         #region Constants
         private const int SIGTERM = 15;
