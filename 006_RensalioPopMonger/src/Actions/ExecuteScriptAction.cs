@@ -178,7 +178,7 @@ namespace Rensalio.PopMonger.Actions
                 _bad_format_address = nBadAddress == null ? "" : nBadAddress.InnerText;
 
                 XmlNode nForwardBadFormat = nAction.SelectSingleNode(SettingsHelper.l9_forward_badformat);
-                _forward_badformat = Convert.ToBoolean(Convert.ToInt32(nForwardBadFormat.InnerText));
+                _forward_badformat = (nForwardBadFormat != null) && Convert.ToBoolean(Convert.ToInt32(nForwardBadFormat.InnerText));
 
                 XmlNode nParseFeedback = nAction.SelectSingleNode(SettingsHelper.l9_parse_feedback);
                 _parse_feedback = (nParseFeedback != null) && Convert.ToBoolean(Convert.ToInt32(nParseFeedback.InnerText));
@@ -419,6 +419,7 @@ namespace Rensalio.PopMonger.Actions
             int indBegin = 0;
             int indEnd = 0;
             bool parseError = false;
+            if (_delimeter_1.Length == 0 && _delimeter_2.Length == 0) return result;
 
             while (((indBegin = str.IndexOf(_delimeter_1, indEnd))) != -1 && !parseError)
             {
@@ -450,6 +451,7 @@ namespace Rensalio.PopMonger.Actions
                     _name = _name,
                     _site = _site,
                     _skipRemainingAction = _skipRemainingAction,
+                    _searchInBodyTextOnly = _searchInBodyTextOnly,
                     _xmlDoc = (XmlDocument)_xmlDoc.Clone()
                 };
             return result;
