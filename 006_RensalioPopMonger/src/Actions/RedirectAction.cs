@@ -97,6 +97,7 @@ namespace Rensalio.PopMonger.Actions
       }
       catch (XmlException)
       {
+        throw;
       }
     }
 
