@@ -375,7 +375,7 @@ namespace Rensalio.PopMonger.Actions
 
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                if ((string)table.Rows[i][colname] == value)
+                if ((table.Rows[i][colname] as string) == value)
                 {
                     retVal = true;
                     break;
@@ -440,7 +440,7 @@ namespace Rensalio.PopMonger.Actions
                                 {
                                     for (int i = 0; i < dataMapper.Table.Rows.Count; i++)
                                     {
-                                        if ((string)dataMapper.Table.Rows[i][_addPart.SenderField] == _addPart.SenderValue)
+                                        if ((dataMapper.Table.Rows[i][_addPart.SenderField] as string) == _addPart.SenderValue)
                                         {
                                             if (_addPart.AddDate)
                                             {
@@ -454,7 +454,7 @@ namespace Rensalio.PopMonger.Actions
                         case ActionTypeDatabase.Update:
                             for (int i = 0; i < dataMapper.Table.Rows.Count; i++)
                             {
-                                if ((string)dataMapper.Table.Rows[i][_updatePart.SenderField] == _updatePart.SenderValue)
+                                if ((dataMapper.Table.Rows[i][_updatePart.SenderField] as string) == _updatePart.SenderValue)
                                 {
                                     if (_updatePart.SetField)
                                     {
@@ -511,12 +511,12 @@ namespace Rensalio.PopMonger.Actions
                         }
                         else
                         {
-                            string query_string_1 = "Select * FROM " + _tableName + " WHERE " + DataBaseHelper.FiledWrap(_addPart.SenderField) + " = " + DataBaseHelper.ValueWrap(_addPart.SenderValue);
+                            string query_string_1 = "Select * FROM " + DataBaseHelper.FiledWrap(_tableName) + " WHERE " + DataBaseHelper.FiledWrap(_addPart.SenderField) + " = " + DataBaseHelper.ValueWrap(_addPart.SenderValue);
                             if (data.ExecuteSelect(query_string_1))
                             {
                                 if (_addPart.AddDate)
                                 { 
-                                    string query_string_2 = "UPDATE " + _tableName + " SET " + DataBaseHelper.FiledWrap(_addPart.DateField) + " = " + DataBaseHelper.ValueWrap(DateTime.Now.ToString()) + " WHERE " + DataBaseHelper.FiledWrap(_addPart.SenderField) + " = " + DataBaseHelper.ValueWrap(_addPart.SenderValue);
+                                    string query_string_2 = "UPDATE " + DataBaseHelper.FiledWrap(_tableName) + " SET " + DataBaseHelper.FiledWrap(_addPart.DateField) + " = " + DataBaseHelper.ValueWrap(DateTime.Now.ToString()) + " WHERE " + DataBaseHelper.FiledWrap(_addPart.SenderField) + " = " + DataBaseHelper.ValueWrap(_addPart.SenderValue);
                                     data.ExecuteUpdate(query_string_2);
                                 }
                             }
@@ -927,6 +927,7 @@ namespace Rensalio.PopMonger.Actions
             }
             catch (Exception e)
             {
+                dataMapper.Close();
                 throw new M5DataException("Can't load database schema.", e);
             }
         }
