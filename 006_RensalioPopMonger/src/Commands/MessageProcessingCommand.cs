@@ -103,7 +103,7 @@ namespace Rensalio.PopMonger.Commands
 					}
 				}
 				logger.Write(new LogMes(@"Task " + MessageProcessingCommand.QuotedString(task.Name) + @" was ended."));
-				if (task.SkipRemaningTasks)
+				if (res && task.SkipRemaningTasks)
 				{
 					break;
 				}
