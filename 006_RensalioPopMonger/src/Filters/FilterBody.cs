@@ -27,6 +27,7 @@ namespace Rensalio.PopMonger.Filters
             filter._filterName = _filterName;
             filter._caseInsensitive = _caseInsensitive;
             filter._useCsvSepatator = _useCsvSepatator;
+            filter._searchType = _searchType;
             filter._searchStrings.AddRange(_searchStrings);
             filter._xmlDoc = (XmlDocument)_xmlDoc.Clone();
             return filter;
