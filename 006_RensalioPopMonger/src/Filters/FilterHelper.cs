@@ -43,11 +43,12 @@ namespace Rensalio.PopMonger.Filters
                     }
                     break;
                 case SearchType.NotContains:
+                    result = true;
                     for (int i = 0; i < temp.Count; i++)
                     {
-                        if (!sourse.Contains(temp[i]))
+                        if (sourse.Contains(temp[i]))
                         {
-                            result = true;
+                            result = false;
                             break;
                         }
                     }
