@@ -580,8 +580,15 @@ namespace Rensalio.PopMonger.Filters
 
 			if (_bounce_failure)
 			{
-				_searchBlocks = ConvertFromBouncedFaileredFilter();
-				return this.PassCompositeBounceFailure(msg, _searchBlocks);
+				bool caseInsensitive = _caseInsensitive;
+				try
+				{
+					return this.PassCompositeBounceFailure(msg, ConvertFromBouncedFaileredFilter());
+				}
+				finally
+				{
+					_caseInsensitive = caseInsensitive;
+				}
 			}
 			return this.PassComposite(msg, _searchBlocks);
 		}
@@ -673,8 +680,28 @@ namespace Rensalio.PopMonger.Filters
 					_useCsvSepatator = _useCsvSepatator,
 					_xmlDoc = (XmlDocument)_xmlDoc.Clone(),
 				};
-			post._searchBlocks.AddRange(_searchBlocks);
+			post._searchBlocks.AddRange(CopyBlocks(_searchBlocks));
 			return post;
+		}
+
+		private BlockComposite CopyBlocks(BlockComposite source)
+		{
+			BlockComposite ret = new BlockComposite();
+			foreach (BlockCompositeElem elem in source)
+			{
+				BlockCompositeElem copy = elem.BlockType == BlockType.Composite
+					? new BlockCompositeElem(CopyBlocks(elem.Composite))
+					: new BlockCompositeElem(new SearchBlock
+						{
+							SearchArea = elem.Block.SearchArea,
+							SearchType = elem.Block.SearchType,
+							CustomHeader = elem.Block.CustomHeader,
+							SearchStrings = new List<string>(elem.Block.SearchStrings)
+						});
+				copy.SearchOperation = elem.SearchOperation;
+				ret.Add(copy);
+			}
+			return ret;
 		}
 
 		public bool IsXmlEqual(PopMongerFilterComposite filter)
