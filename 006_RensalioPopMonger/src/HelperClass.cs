@@ -32,7 +32,7 @@ namespace Rensalio.PopMonger
             set
             {
                 if (value < 0)
-                    throw new ArgumentNullException();
+                    throw new ArgumentOutOfRangeException();
 
                 this._port = value;
             }
