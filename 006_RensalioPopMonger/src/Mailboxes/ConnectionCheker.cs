@@ -60,8 +60,11 @@ namespace Rensalio.PopMonger.Mailboxes
       {
         res = Connect();
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        ILoggerService loggerService = _serviceProvider == null ? null : GetLoggerService();
+        if (loggerService != null)
+          WriteToLog(loggerService, ex);
       }
       e.Result = res;
     }
