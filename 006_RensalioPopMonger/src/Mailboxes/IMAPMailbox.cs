@@ -288,7 +288,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			
 			mb._doNotReceiveAlreadyRecived = _doNotReceiveAlreadyRecived;
 			mb._state = this._state;
-			mb._imapClient = this._imapClient;
+			mb._imapClient.TimeOut = this._imapClient.TimeOut;
 			
 			return mb;
 		}
