@@ -259,7 +259,7 @@ namespace Rensalio.PopMonger.Mailboxes
 		{
             MAPIMailbox obj = new MAPIMailbox(this._site, (MailboxInfo)this._mailboxInfo.Clone());
 			obj._doNotReceiveAlreadyRecived = this._doNotReceiveAlreadyRecived;
-			obj._state = this._state;
+			obj._state = this._state == TaskState.Started ? TaskState.Stopped : this._state;
 			return obj;
 		}
 		#endregion
