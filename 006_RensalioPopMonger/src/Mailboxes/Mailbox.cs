@@ -235,7 +235,7 @@ namespace Rensalio.PopMonger.Mailboxes
                 _tasks.Insert(indexOfTaskMoved, taskToMove);
 
                 //remove current
-                _tasks.RemoveAt(indexOfTaskToMove + 1);
+                _tasks.RemoveAt(indexOfTaskMoved > indexOfTaskToMove ? indexOfTaskToMove : indexOfTaskToMove + 1);
 
                 this.OnMailBoxChanged(this);
             }
@@ -257,7 +257,7 @@ namespace Rensalio.PopMonger.Mailboxes
                     int indexOfFilterMoved = checkMailTask.Filters.IndexOf(filterMoved);
 
                     checkMailTask.Filters.Insert(indexOfFilterMoved, filterToMove);
-                    checkMailTask.Filters.RemoveAt(indexOfFilterToMove + 1);
+                    checkMailTask.Filters.RemoveAt(indexOfFilterMoved > indexOfFilterToMove ? indexOfFilterToMove : indexOfFilterToMove + 1);
                 }
                 this.OnMailBoxChanged(this);
             }
@@ -281,7 +281,7 @@ namespace Rensalio.PopMonger.Mailboxes
                     int indexOfFilterMoved = checkMailTask.Actions.IndexOf(actionMoved);
 
                     checkMailTask.Actions.Insert(indexOfFilterMoved, actionToMove);
-                    checkMailTask.Actions.RemoveAt(indexOfFilterToMove + 1);
+                    checkMailTask.Actions.RemoveAt(indexOfFilterMoved > indexOfFilterToMove ? indexOfFilterToMove : indexOfFilterToMove + 1);
                 }
                 this.OnMailBoxChanged(this);
             }
@@ -500,7 +500,13 @@ namespace Rensalio.PopMonger.Mailboxes
                         ApplicationSettings settings = appService.ApplicationSettings;
 
                         this.WaitBeforeReConnect(settings);
-                        this.RetryConnect(settings, this.ReceiveClient, CompleteConnect);
+                        if (this._stopCommand)
+                        {
+                            OnMailBoxStatusChanged(this, TaskState.Stopped);
+                            return;
+                        }
+                        this.RetryConnect(
+settings, this.ReceiveClient, CompleteConnect);
 
                     }
                 }
