@@ -260,8 +260,9 @@ namespace Rensalio.PopMonger.Mailboxes
       _info._lastCheckTime = _lastCheckTime;
       _info._leaveMessagesOnServer = _leaveMessagesOnServer;
       _info._resetTime = _resetTime;
-      _info._checkTime = _checkTime;
+      _info._checkScheduleEnable = _checkScheduleEnable;
       _info._checkMode = _checkMode;
+
       for (int i = 0; i < _tasks.Count; i++)
       {
         _info._tasks.Add((CheckMailTask)_tasks[i].Clone());
