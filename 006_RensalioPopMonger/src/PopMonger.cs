@@ -316,7 +316,9 @@ namespace Rensalio.PopMonger
                 for (int i = 0; i < mailBodySettings.MailBodies.Count; i++)
                     _mailBodiesService.AddMailBody(mailBodySettings.MailBodies[i]);
 
-                (this._loggerService as PopMongerLoggerService).ProjecId = _projectSettings.ProjectID;
+                PopMongerLoggerService log = this._loggerService as PopMongerLoggerService;
+                if (log != null)
+                    log.ProjecId = _projectSettings.ProjectID;
             }
             catch (SettingsException)
             {
