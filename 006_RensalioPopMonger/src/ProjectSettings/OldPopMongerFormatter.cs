@@ -103,14 +103,16 @@ namespace Rensalio.PopMonger.ProjectSettings
             //Inbound creating
             Inbound bound = new Inbound(true);
 
-            bound.Port = node.SelectSingleNode(SettingsHelper.l5_port) == null ? 110 : 
+            bound.Port = node.SelectSingleNode(SettingsHelper.l5_port) == null ? 0 : 
                                                 Convert.ToInt32(node.SelectSingleNode(SettingsHelper.l5_port).InnerText);
 
             XmlNode ssl = node.SelectSingleNode(SettingsHelper.l5_usessl);
             bound.SecuritySettings.SslProtocols = ssl == null ? SslProtocols.None : ProjectSettingsHelper.ConvertSslProtocols(ssl.InnerText);
 
             if (bound.Port == 0)
-                bound.Port = (int) bound.SecuritySettings.SslProtocols == 0 ? 110 : 995;
+                bound.Port = typeTag.InnerText == "IMAP"
+                                 ? ((int) bound.SecuritySettings.SslProtocols == 0 ? 143 : 993)
+                                 : ((int) bound.SecuritySettings.SslProtocols == 0 ? 110 : 995);
 
 
             XmlElement serverTag;
