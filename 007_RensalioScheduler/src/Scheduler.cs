@@ -103,7 +103,10 @@ namespace Rensalio.Scheduler
 
     public void StopTasks()
     {
-      foreach (Thread thread in _threads)
+      Thread[] threads;
+      lock (_threads)
+        threads = _threads.ToArray();
+      foreach (Thread thread in threads)
         thread.Abort();
     }
 
