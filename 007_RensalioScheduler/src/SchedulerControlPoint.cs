@@ -168,11 +168,16 @@ namespace Rensalio.Scheduler
       switch (e.ChangeType)
       {
         case WatcherChangeTypes.Renamed:
-          _projects[projectID].ProjectFilePath = e.FullPath;
-          _watchers[projectID].EnableRaisingEvents = false;
-          _watchers[projectID].Path = Path.GetDirectoryName(e.FullPath);
-          _watchers[projectID].Filter = Path.GetFileName(e.FullPath);
-          _watchers[projectID].EnableRaisingEvents = true;
+          lock (_syncObject)
+          {
+            if (!_projects.ContainsKey(projectID) || !_watchers.ContainsKey(projectID))
+              break;
+            _projects[projectID].ProjectFilePath = e.FullPath;
+            _watchers[projectID].EnableRaisingEvents = false;
+            _watchers[projectID].Path = Path.GetDirectoryName(e.FullPath);
+            _watchers[projectID].Filter = Path.GetFileName(e.FullPath);
+            _watchers[projectID].EnableRaisingEvents = true;
+          }
           break;
 
         case WatcherChangeTypes.Deleted:
@@ -267,6 +272,7 @@ namespace Rensalio.Scheduler
           _scheduler.Remove(_projects[projectId].Tasks[i].TaskID);
 
         _watchers[projectId].EnableRaisingEvents = false;
+        _watchers[projectId].Dispose();
         _watchers.Remove(projectId);
         _projects.Remove(projectId);
         OnProjectDeleted(new SchedulerProjectEventArgs(projectId));
@@ -300,7 +306,7 @@ namespace Rensalio.Scheduler
     {
       bool isComplete = false;
 
-      foreach (SchedulerProject project in _projects.Values)
+      foreach (SchedulerProject project in Projects)
       {
         if (isComplete)
           break;
