@@ -148,6 +148,7 @@ namespace Rensalio.Scheduler
             {
                 _popMonger = new PopMonger.PopMonger(_serviceProvider);
                 _popMonger.IsService = true;
+                _popMonger.MailboxService.MailboxStatusChanged += MailboxStatusChanged;
             }
             _popMonger.LoggerService = _serviceProvider.GetService(typeof(ILoggerService)) as ILoggerService;
         }
