@@ -79,6 +79,7 @@ namespace Rensalio.SchedullerService
             catch (Exception ex)
             {
                 SystemLog.WriteToLog(ex);
+                throw;
             }
            
         }
@@ -92,6 +93,10 @@ namespace Rensalio.SchedullerService
         {
             try
             {
+                if (_scheduler == null)
+                {
+                    return;
+                }
                 _scheduler.Stop();
                 SaveConfigFile();
             }
