@@ -11,7 +11,7 @@ namespace Rensalio.Scripting.Interop
         void SetScriptSite([In] IActiveScriptSite pass);
 
         [PreserveSig]
-        void GetScriptSite([In] Guid reffId, [Out, MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
+        void GetScriptSite([In, MarshalAs(UnmanagedType.LPStruct)] Guid reffId, [Out, MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
 
         [PreserveSig]
         void SetScriptState([In] SCRIPTSTATE ss);
