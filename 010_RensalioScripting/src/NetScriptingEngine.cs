@@ -69,7 +69,6 @@ namespace Rensalio.Scripting
                 foreach (Type i in interfaces)
                 {
                     netAssemblies.Add(i.Assembly.Location);
-                    errorOffset++;
                 }
             }
 
