@@ -95,6 +95,21 @@ namespace Rensalio.Scripting
         /// <param name="context"></param>
         protected ScriptException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            List<CompileError> errors = (List<CompileError>)info.GetValue("Errors", typeof(List<CompileError>));
+            if (errors != null)
+                _errors = errors;
+        }
+
+        /// <summary>
+        /// Stores the exception data, including the error list
+        /// </summary>
+        /// <param name="info"></param>
+        /// <param name="context"></param>
+        [SecurityCritical]
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Errors", _errors, typeof(List<CompileError>));
         }
 
         
