@@ -62,12 +62,15 @@ namespace Rensalio.Scripting
 
             FactoryItem fi = new FactoryItem(th, name);
 
-            if (_engines.ContainsKey(fi))
-                return _engines[fi];
+            lock (_engines)
+            {
+                if (_engines.ContainsKey(fi))
+                    return _engines[fi];
 
-            IScriptEngine engine = _creators[name].Create();
-            _engines[fi] = engine;
-            return engine;
+                IScriptEngine engine = _creators[name].Create();
+                _engines[fi] = engine;
+                return engine;
+            }
         }
 
         
