@@ -92,7 +92,10 @@ namespace Rensalio.Scripting
                         
                         {
                             if ( script[c] == '\n') // count new line
+                            {
                                 j++;
+                                nl = (uint)c;
+                            }
 
                             else if (StartHere(script, c, beginDel) == true)  // invalid script
                                 throw new ScriptException("Unnexpexted delimiter: " + beginDel, 
