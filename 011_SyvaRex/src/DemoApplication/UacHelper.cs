@@ -75,8 +75,10 @@ namespace DemoApplication
         /// </summary>
         public static Bitmap GetUacShieldImage2(int wight, int height)
         {
-            Icon ShieldIcon = new Icon(Images.Shield, wight, height);
-            return Bitmap.FromHicon(ShieldIcon.Handle);
+            using (Icon ShieldIcon = new Icon(Images.Shield, wight, height))
+            {
+                return Bitmap.FromHicon(ShieldIcon.Handle);
+            }
         }
 
 
@@ -118,6 +120,7 @@ namespace DemoApplication
                 Bitmap bitmap = new Bitmap(WID, HGT);
                 tempButton.Refresh();
                 tempButton.DrawToBitmap(bitmap, new Rectangle(0, 0, WID, HGT));
+                tempButton.Dispose();
                 // time to find the bounding rect, to clip the button background to get the shield.
                 int minX = WID;
                 int minY = HGT;
@@ -152,9 +155,15 @@ namespace DemoApplication
                 // - 17 + 1 = 16.
                 int widthX = maxX - minX + 1;
                 int heightY = maxY - minY + 1;
-                shield_bm = new Bitmap(widthX, heightY);
-                Graphics graphics = Graphics.FromImage(shield_bm);
-                graphics.DrawImage(bitmap, 0, 0, new Rectangle(minX, minY, widthX, heightY), GraphicsUnit.Pixel);
+                if (widthX > 0 && heightY > 0)
+                {
+                    shield_bm = new Bitmap(widthX, heightY);
+                    using (Graphics graphics = Graphics.FromImage(shield_bm))
+                    {
+                        graphics.DrawImage(bitmap, 0, 0, new Rectangle(minX, minY, widthX, heightY), GraphicsUnit.Pixel);
+                    }
+                }
+                bitmap.Dispose();
 
             }
             return shield_bm;
