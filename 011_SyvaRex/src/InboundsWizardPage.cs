@@ -487,7 +487,7 @@ namespace SyvaRex
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.Button == MouseButtons.Right)
             {
-                dataGridViewInboundSetting.CurrentRow.Selected = false;
+                dataGridViewInboundSetting.CurrentCell = dataGridViewInboundSetting.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 dataGridViewInboundSetting.Rows[e.RowIndex].Selected = true;
                 _selectedRow = dataGridViewInboundSetting.Rows[e.RowIndex];
 
