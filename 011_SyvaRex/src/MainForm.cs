@@ -68,7 +68,7 @@ namespace SyvaRex
         {
             leftSpine1.AddItem(States.Inbound, LocaleManager.GetLocalizedString(States.Inbound), Images.Inbound);
             leftSpine1.AddItem(States.Scheduler, LocaleManager.GetLocalizedString(States.Scheduler), Images.Scheduler);
-            leftSpine1.AddItem(States.Outbound, States.Outbound, Images.OutBoundMail);
+            leftSpine1.AddItem(States.Outbound, LocaleManager.GetLocalizedString(States.Outbound), Images.OutBoundMail);
             leftSpine1.AddItem(States.Reports, LocaleManager.GetLocalizedString(States.Reports), Images.Reports);
             leftSpine1.AddItem(States.Settings, LocaleManager.GetLocalizedString(States.Settings), Images.Settings1);
 
@@ -147,6 +147,7 @@ namespace SyvaRex
                             catch (Exception exception)
                             {
                                 LogExeptionAndGoTOLogPanel(exception);
+                                return;
                             }
 
                             break;
@@ -477,10 +478,12 @@ namespace SyvaRex
                         catch (UnauthorizedAccessException exception)
                         {
                             LogExeptionAndGoTOLogPanel(exception);
+                            return;
                         }
                         catch (Exception exception)
                         {
                             LogExeptionAndGoTOLogPanel(exception);
+                            return;
                         }
                         break;
                     case DialogResult.Cancel:
