@@ -160,7 +160,7 @@ namespace SyvaRex.OutBounds
             {
                 _outBound.Type = OutBoundType.Express;
                 _outBound.Credential.UserName = textBoxExpressLogin.Text.Trim();
-                _outBound.Credential.Password = textBoxExpressPassword.Text.Trim();
+                _outBound.Credential.Password = textBoxExpressPassword.Text;
                 return;
             }
 
@@ -175,7 +175,7 @@ namespace SyvaRex.OutBounds
             if (checkBoxShowAuth.Checked)
             {
                 _outBound.Credential.UserName = textBoxUserName.Text.Trim();
-                _outBound.Credential.Password = textBoxPassword.Text.Trim();
+                _outBound.Credential.Password = textBoxPassword.Text;
                 if (checkBoxForseAuth.Checked)
                 {
                     if (rbPOPBeforeSMTP.Checked)
@@ -472,7 +472,7 @@ namespace SyvaRex.OutBounds
                 if (checkBoxShowAuth.Checked)
                 {
                     userName = textBoxUserName.Text.Trim();
-                    password = textBoxPassword.Text.Trim();
+                    password = textBoxPassword.Text;
 
                     if (checkBoxForseAuth.Checked)
                     {
