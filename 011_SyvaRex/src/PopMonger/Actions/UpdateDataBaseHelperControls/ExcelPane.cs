@@ -75,8 +75,10 @@ namespace SyvaRex.PopMonger.Actions.UpdateDataBaseHelperControls
                 tbEndingColumn.Text = "B";
                 tbRow.Text = "1";
             }
-            catch (M5DataException)
+            catch (M5DataException ex)
             {
+                MessageBox.Show(ex.Message, "Warning",
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             finally
             {
