@@ -474,11 +474,13 @@ namespace SyvaRex.PopMonger.FilterControl
             {
                 tlCustomHeader.Enabled = true;
                 tlCustomHeader.Visible = true;
+                _hasCustomHeader = true;
             }
             else
             {
                 tlCustomHeader.Visible = false;
                 tlCustomHeader.Enabled = false;
+                _hasCustomHeader = false;
             }
             toolStripSearch.Refresh();
             ReSize();
