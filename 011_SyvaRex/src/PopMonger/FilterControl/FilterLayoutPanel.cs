@@ -61,6 +61,8 @@ namespace SyvaRex.PopMonger.FilterControl
             {
             CombineFilterControl filterControl = CreateFirstCombineFilterControl();
             Controls.Clear();
+            if (Embedded)
+                Height = 0;
             AddControlToEnd(filterControl);
             if (Embedded)
                 ResizeAfterAdd(filterControl);
@@ -73,6 +75,8 @@ namespace SyvaRex.PopMonger.FilterControl
         public void UpdateContent(BlockComposite composite)
             {
             Controls.Clear();
+            if (Embedded)
+                Height = 0;
             CombineFilterControl filterControl = CreateFirstCombineFilterControl();
 
             AddControlToEnd(filterControl);
@@ -154,6 +158,7 @@ namespace SyvaRex.PopMonger.FilterControl
         private void AddCriteria(object obj, EventArgs e)
             {
             RemoveControl(_addControl);
+            DisposeLater(_addControl);
             CombineFilterControl filterControl = CreateCommonCombineFilterControl();
             AddControlToEnd(filterControl);
             if (Embedded)
@@ -183,12 +188,15 @@ namespace SyvaRex.PopMonger.FilterControl
 
         private void DeleteCriteria(object obj, EventArgs e)
             {
-            if (Controls.Count == MINCONTROLCOUNT)
+            if (Controls.Count <= MINCONTROLCOUNT + 1)
                 return;
             RemoveControl(_addControl);
+            DisposeLater(_addControl);
             if (Embedded)
                 ResizeAfterRemove(Controls[Controls.Count - 1]);
+            Control removed = Controls[Controls.Count - 1];
             Controls.RemoveAt(Controls.Count - 1);
+            removed.Dispose();
             _addControl = CreateAddControl();
             _addControl.EnableDelete = EnableDelete();
             AddControlToEnd(_addControl);
@@ -215,6 +223,14 @@ namespace SyvaRex.PopMonger.FilterControl
             Controls.Remove(control);
             }
 
+        private void DisposeLater(Control control)
+            {
+            if (IsHandleCreated)
+                BeginInvoke(new MethodInvoker(control.Dispose));
+            else
+                control.Dispose();
+            }
+
         private void DeleteControl(object sender, NextFilterControlEventArgs e)
             {
             if (e.NetxFilterControl == null)
@@ -222,6 +238,7 @@ namespace SyvaRex.PopMonger.FilterControl
             if (Embedded)
                 ResizeAfterRemove(e.NetxFilterControl);
             RemoveControl(e.NetxFilterControl);
+            DisposeLater(e.NetxFilterControl);
             OnControlStateChange();
             }
 
