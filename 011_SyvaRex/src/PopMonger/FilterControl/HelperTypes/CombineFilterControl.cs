@@ -227,6 +227,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
                 var panel = CreateGroup();
                 panel.SetDefaultValues();
                 OnControlStateChange();
+                OnContentResized();
             }
             if( tlOperation.Text != "OR" ) {
                 OnControlStateChange();
@@ -239,6 +240,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
                 var panel = CreateGroup();
                 panel.SetDefaultValues();
                 OnControlStateChange();
+                OnContentResized();
             }
         }
 
