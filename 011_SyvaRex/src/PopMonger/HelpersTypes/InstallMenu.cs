@@ -143,7 +143,7 @@ namespace SyvaRex.PopMonger.HelpersTypes
             for (int i = 0; i < proxies.Count; i++)
             {
                 infoItem.Commands.Add(new CommandWraper(proxies[i].Server,
-                    States.SettingPageInbound, CommandType.View, proxies[i]));
+                    States.Proxy, CommandType.View, proxies[i]));
             }
             infoItem.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
 
@@ -159,7 +159,7 @@ namespace SyvaRex.PopMonger.HelpersTypes
            for (int i = 0; i < proxies.Count; i++)
            {
                child.Commands.Add(new CommandWraper(proxies[i].Server,
-                   States.SettingPageInbound, CommandType.View, proxies[i]));
+                   States.Proxy, CommandType.View, proxies[i]));
            }
            child.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
 
