@@ -96,7 +96,7 @@ namespace SyvaRex.PopMonger.HelpersTypes
         {
 
             var copyObject = new TaskWizardWraper(_edit, _editedTask, _editedConfirmationTask) { MovType = _moveMovementType,
-                FromPage = _fromPage, Task = _task, ConfirmationTask = _confirmationTask, GuiWizardTaskType = GuiWizardTaskType};
+                FromPage = _fromPage, _task = _task, ConfirmationTask = _confirmationTask, GuiWizardTaskType = GuiWizardTaskType};
             return copyObject;
         }
 
