@@ -80,6 +80,7 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
         private void cbWorksheet_SelectionChangeCommitted(object sender, EventArgs e)
         {
             ClearUpdatePart();
+            ClearAddColums();
             OnControlChange();
         }
 
@@ -301,7 +302,7 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
                     dataMaper.Load();
                     dataMaper.Close();
                 }
-                catch (M5DataException)
+                catch (Exception)
                 {
                     dataMaper.Close();
                     throw;
@@ -632,18 +633,21 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
         private void tbRow_TextChanged(object sender, EventArgs e)
         {
             ClearUpdatePart();
+            ClearAddColums();
             OnControlChange();
         }
 
         private void tbStartingColumn_TextChanged(object sender, EventArgs e)
         {
             ClearUpdatePart();
+            ClearAddColums();
             OnControlChange();
         }
 
         private void tbEndingColumn_TextChanged(object sender, EventArgs e)
         {
             ClearUpdatePart();
+            ClearAddColums();
             OnControlChange();
         }
 
