@@ -180,6 +180,7 @@ namespace SyvaRex.PopMongerUI
             ActiveControl = ActionNameTextBox;
             //Subscribe to controls events
             SubscribeToRedirectEvents();
+            SubscribeToRedirectSikpErrorEvents();
             SubscribeToControlChangeEvent();
             SubscribeToRetranlator();
             SubscribeToReactivate();
@@ -504,7 +505,7 @@ namespace SyvaRex.PopMongerUI
 
         private bool DetectAddSenderAction()
         {
-            if (_action == null)
+            if (_action == null || (!_edit && !(_action is AddSenderToListAction)))
             {
                 _action = new AddSenderToListAction();
             }           
@@ -651,7 +652,7 @@ namespace SyvaRex.PopMongerUI
 
         private bool DetectDeleteAction()
         {
-            if (_action == null)
+            if (_action == null || (!_edit && !(_action is DeleteWhenDoneAction)))
             {
                 _action = new DeleteWhenDoneAction();
             }
@@ -703,7 +704,7 @@ namespace SyvaRex.PopMongerUI
 
         public bool DetectUpdateDataBaseAction()
         {
-            if (_action == null)
+            if (_action == null || (!_edit && !(_action is UpdateDataBaseAction)))
             {
                 _action = new UpdateDataBaseAction();
             }
