@@ -180,14 +180,11 @@ namespace SyvaRex.PopMongerUI
 
         private bool FilterWithNameExists(string filterName)
         {
-            if (!_edit)
+            if (_task.Filters.Find(filter => filter.Name == filterName && !(_edit && filter == _filter)) != null)
             {
-                if (_task.Filters.Find(filter => filter.Name == filterName) != null)
-                {
-                    ShowError(textBoxFilterName, "Enter another filter name, filter with such name already exist.");
-                    textBoxFilterName.Focus();
-                    return true;
-                }
+                ShowError(textBoxFilterName, "Enter another filter name, filter with such name already exist.");
+                textBoxFilterName.Focus();
+                return true;
             }
             return false;
         }
