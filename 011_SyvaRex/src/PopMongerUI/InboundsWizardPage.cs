@@ -702,7 +702,6 @@ namespace SyvaRex.PopMongerUI
         if ((row.Tag as Mailbox).MailboxInfo.InboundID == ((Bound)e.Inbound).Id)
         {
           row.Cells["colServer"].Value = ((Bound)e.Inbound).Server;          
-          return;
         }
       }
     }
@@ -714,7 +713,6 @@ namespace SyvaRex.PopMongerUI
         if ((row.Tag as Mailbox).MailboxInfo.InboundID == ((Bound)e.Inbound).Id)
         {
           row.Cells["colServer"].Value = "Not install";
-          return;
         }
       }
     }
