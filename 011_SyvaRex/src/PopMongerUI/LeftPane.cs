@@ -458,6 +458,14 @@ namespace SyvaRex.PopMongerUI
                 new Point(x - 4, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 - 1),
                 new Point(x, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 - 5)};
             graphics.FillPolygon(Brushes.Black, myPoints);
+            graphics.Dispose();
+        }
+
+        private static bool IsSameOrDescendant(TreeNode node, TreeNode ancestor)
+        {
+            for (TreeNode n = node; n != null; n = n.Parent)
+                if (n == ancestor) return true;
+            return false;
         }
 
         private void SelectItem(object obj, string path)
@@ -832,7 +840,7 @@ namespace SyvaRex.PopMongerUI
                     return;
                 }
             }
-            bool currentNodeIsDeleted = oldTreeNode == _selectedNodeForMenu;
+            bool currentNodeIsDeleted = IsSameOrDescendant(oldTreeNode, _selectedNodeForMenu);
             GetMailboxService().DeleteMailbox(mbox);
             if (currentNodeIsDeleted)
                 wcontrol.SetPage(States.Inbound);
@@ -922,7 +930,7 @@ namespace SyvaRex.PopMongerUI
                 return;
             }
 
-            bool currentNodeIsDeleted = oldTreeNode == _selectedNodeForMenu
+            bool currentNodeIsDeleted = IsSameOrDescendant(oldTreeNode, _selectedNodeForMenu)
                                         || oldTreeNode != null
                                         && oldTreeNode.Parent != null
                                         && oldTreeNode.Parent.Tag is Mailbox;
