@@ -483,7 +483,7 @@ namespace SyvaRex.PopMongerUI
                         ShowError(textBoxPort, "Enter correct port number");
                         return false;
                     }
-                    if (port < 0)
+                    if (port < 1 || port > 65535)
                     {
                         ShowError(textBoxPort, "Enter correct port number");
                         return false;
