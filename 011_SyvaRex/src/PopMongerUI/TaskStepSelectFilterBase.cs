@@ -188,10 +188,11 @@ using System.ComponentModel;
 
     public bool BackAction()
     {
-      _state.BackAction();
-      // The state steps back first. The exit prompt runs only when Change is true, and its answer
-      // decides whether leaving is allowed.
-      return !Change || UserApprove.UserAproveWizardExit(this);
+      // The exit prompt runs only when Change is true, and its answer decides whether leaving is
+      // allowed; the state steps back only when it is.
+      var approved = !Change || UserApprove.UserAproveWizardExit(this);
+      if (approved) _state.BackAction();
+      return approved;
     }
     #endregion
 
@@ -359,9 +360,9 @@ using System.ComponentModel;
     protected  bool CheckValidBlockCount(FilterCollection collection)
     {
       // Returns true when the collection is unusable: anything other than exactly one filter, or a
-      // first filter whose block count is not 3. For example, two filters give true, and
+      // first filter that is not a composite with 3 blocks. For example, two filters give true, and
       // UpdateData returns without reading anything.
-      return collection.Count != 1 || !(collection[0] as PopMongerFilterComposite).SearchBlocks.Count.Equals(3);
+      return collection.Count != 1 || !(collection[0] is PopMongerFilterComposite) || !(collection[0] as PopMongerFilterComposite).SearchBlocks.Count.Equals(3);
     }
 
     /// <summary>
