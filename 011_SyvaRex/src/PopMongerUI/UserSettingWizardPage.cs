@@ -204,7 +204,8 @@ namespace SyvaRex.PopMongerUI
 
         private bool ValidateData()
         {
-            if (string.IsNullOrEmpty(textBoxMailBoxName.Text.Trim()))
+            if (string.IsNullOrEmpty(textBoxMailBoxName.Text.Trim()) ||
+                (_isFirstTimeShow && textBoxMailBoxName.Text == DEFAULTMAILBOXNAME))
             {
                 ShowError(textBoxMailBoxName, "Enter mailbox name");
                 return false;
