@@ -108,7 +108,7 @@ namespace SyvaRex.Reports
             // 
             // saveFileDialog
             // 
-            this.saveFileDialog.DefaultExt = "(*.csv)|*.csv";
+            this.saveFileDialog.DefaultExt = "csv";
             this.saveFileDialog.FileName = "Report";
             this.saveFileDialog.Filter = "(*.csv)|*.csv";
             // 
