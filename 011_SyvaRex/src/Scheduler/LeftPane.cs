@@ -207,14 +207,8 @@ namespace SyvaRex.Scheduler
             if ((!(e.Node.Tag is SchedulerTask) && e.Node.Parent != null) || !IsUserApproveNextAction())
             {
                 _cancelSelect = true;
-                mainTreeView.BeforeSelect += (sender2, e2) =>
-                {
-                    if (_cancelSelect)
-                    {
-                        e2.Cancel = true;
-                        _cancelSelect = false;
-                    }
-                };
+                mainTreeView.BeforeSelect -= mainTreeView_CancelBeforeSelect;
+                mainTreeView.BeforeSelect += mainTreeView_CancelBeforeSelect;
                 return;
             }
 
@@ -230,6 +224,15 @@ namespace SyvaRex.Scheduler
             if (mainTreeView.SelectedNode.Tag is SchedulerTask)
             {
                 _stateService.CurrentState.DoEdit(mainTreeView.SelectedNode.Tag as SchedulerTask);
+            }
+        }
+
+        private void mainTreeView_CancelBeforeSelect(object sender, TreeViewCancelEventArgs e)
+        {
+            if (_cancelSelect)
+            {
+                e.Cancel = true;
+                _cancelSelect = false;
             }
         }
 
