@@ -1219,9 +1219,12 @@ namespace SyvaRex.Scheduler
 			proc.Arguments = actionType;
 			try
 			{
-				Process p = System.Diagnostics.Process.Start(proc);
-				p.WaitForExit();
-				return p.ExitCode == 0;
+				using (Process p = System.Diagnostics.Process.Start(proc))
+				{
+					p.WaitForExit();
+					return p.ExitCode == 0;
+				}
+
 			}
 			catch (System.ComponentModel.Win32Exception )
 			{
