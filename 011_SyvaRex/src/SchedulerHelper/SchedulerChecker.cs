@@ -108,8 +108,8 @@ namespace SyvaRex.SchedulerHelper
             {
             try
                 {
-                ServiceController sc = new ServiceController(ServiceHelper.ServiceName());
-                return sc.Status;
+                using (ServiceController sc = new ServiceController(ServiceHelper.ServiceName()))
+                    return sc.Status;
                 }
             catch (InvalidOperationException)
                 {
