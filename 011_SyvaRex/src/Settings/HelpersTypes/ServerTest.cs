@@ -80,10 +80,12 @@ namespace SyvaRex.Settings.HelpersTypes
       mailConnection.SecuritySettings.SslProtocols = _ssl;
 
       bool result = false;
+      bool connected = false;
       try
       {
         ConnectionTo(mailConnection.MailConnectionLog, _host);
         mailConnection.Connect(_host, _port);
+        connected = true;
         // For any protocol other than None, a plain connection is opened first and then upgraded
         // with StartSsl using the same host name.
         if (_ssl != SslProtocols.None)
@@ -101,7 +103,7 @@ namespace SyvaRex.Settings.HelpersTypes
       }
       finally
       {
-        if (result) {
+        if (connected) {
           mailConnection.Close();
         }
         ConnectionClosed(mailConnection.MailConnectionLog);
