@@ -99,7 +99,14 @@ namespace Rensalio.Data
                 else if (!cls.Name.Equals(cls.NameOriginal))
                 {
                     _dataTable.Columns[cls.NameOriginal].ColumnName = cls.Name;
-                    _dataTable.Columns[cls.Name].DataType = cls.FieldType;
+                    if (_dataTable.Columns[cls.Name].DataType != cls.FieldType)
+                    {
+                        DataTable converted = _dataTable.Clone();
+                        converted.Columns[cls.Name].DataType = cls.FieldType;
+                        foreach (DataRow row in _dataTable.Rows)
+                            converted.ImportRow(row);
+                        _dataTable = converted;
+                    }
                 }
                 else if (cls.FieldType != cls.FieldTypeOriginal)
                 {

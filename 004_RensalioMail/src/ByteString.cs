@@ -272,12 +272,12 @@ namespace Rensalio.Mail
 				if(this[i] != (byte)' '){
 					byte[] buf = new byte[Length - i];
 					Buffer.BlockCopy(_string,i,buf,0,Length - i);
-					return new ByteString(buf);
+					return new ByteString(buf) { _encoding = _encoding };
 				}				
 			}
 
 			// Since there are all space-chars.
-			return new ByteString("");
+			return new ByteString("") { _encoding = _encoding };
 		}
 
 		/// <summary>
@@ -289,12 +289,12 @@ namespace Rensalio.Mail
 				if(this[i] != (byte)' '){
 					byte[] buf = new byte[i+1];
 					Buffer.BlockCopy(_string,0,buf,0,i+1);
-					return new ByteString(buf);
+					return new ByteString(buf) { _encoding = _encoding };
 				}
 			}
 
 			// Since there are all space-chars.
-			return new ByteString("");
+			return new ByteString("") { _encoding = _encoding };
 		}
 
 		/// <summary>
@@ -315,12 +315,12 @@ namespace Rensalio.Mail
 				if(buf[i] != (byte)' '){
 					byte[] buf2 = new byte[i+1];
 					Buffer.BlockCopy(buf,0,buf2,0,i+1);
-					return new ByteString(buf2);
+					return new ByteString(buf2) { _encoding = _encoding };
 				}
 			}
 
 			// Since there are all space-chars.
-			return new ByteString("");
+			return new ByteString("") { _encoding = _encoding };
 		}
 
 		/// <summary>
@@ -334,7 +334,7 @@ namespace Rensalio.Mail
 					collection.Add(this[i]);
 				}				
 			}
-			return new ByteString((byte[])collection.ToArray());
+			return new ByteString((byte[])collection.ToArray()) { _encoding = _encoding };
 		}
 
 		/// <summary>
@@ -561,7 +561,7 @@ namespace Rensalio.Mail
 			byte[] buf = new byte[length];
 			Buffer.BlockCopy(_string,index,buf,0,length);
 
-			return new ByteString(buf);
+			return new ByteString(buf) { _encoding = _encoding };
 		}
 
 		public ByteString Substring(int index)
@@ -573,7 +573,7 @@ namespace Rensalio.Mail
 			byte[] buf = new byte[Length - index];
 			Buffer.BlockCopy(_string,index,buf,0,buf.Length);
 
-			return new ByteString(buf);
+			return new ByteString(buf) { _encoding = _encoding };
 		}
 
 		#endregion
@@ -634,17 +634,17 @@ namespace Rensalio.Mail
 				return new ByteString("");
 			}
 			if(bstr1 == null){
-				return new ByteString((byte[])bstr2);
+				return new ByteString((byte[])bstr2) { _encoding = bstr2._encoding };
 			}
 			if(bstr2 == null){
-				return new ByteString((byte[])bstr1);
+				return new ByteString((byte[])bstr1) { _encoding = bstr1._encoding };
 			}
 
 			byte[] buf = new byte[bstr1._string.Length + bstr2._string.Length];
 			Buffer.BlockCopy(bstr1._string,0,buf,0,bstr1._string.Length);
 			Buffer.BlockCopy(bstr2._string,0,buf,bstr1._string.Length,bstr2._string.Length);
 
-			return new ByteString(buf);
+			return new ByteString(buf) { _encoding = bstr1._encoding };
 		}            
 
 		/// <summary>

@@ -13,56 +13,60 @@ namespace Rensalio.SchedullerServiceUacStarter
 
         public static void StartService()
         {
-            var service = new ServiceController(ServiceHelper.ServiceName());
-            if (service.Status == ServiceControllerStatus.Running)
+            using (var service = new ServiceController(ServiceHelper.ServiceName()))
             {
-                return;
-            }
+                if (service.Status == ServiceControllerStatus.Running)
+                {
+                    return;
+                }
 
-            try
-            {
-                service.Start();
-                service.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 10));
-            }
-            catch (System.ServiceProcess.TimeoutException ex)
-            {
-                throw new UacStarterException(ex.Message, ex);
-            }
-            catch (InvalidOperationException ex)
-            {
-                throw new UacStarterException(ex.Message, ex);
-            }
+                try
+                {
+                    service.Start();
+                    service.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 10));
+                }
+                catch (System.ServiceProcess.TimeoutException ex)
+                {
+                    throw new UacStarterException(ex.Message, ex);
+                }
+                catch (InvalidOperationException ex)
+                {
+                    throw new UacStarterException(ex.Message, ex);
+                }
 
-            if (service.Status != ServiceControllerStatus.Running)
-            {
-                throw new UacStarterException();
+                if (service.Status != ServiceControllerStatus.Running)
+                {
+                    throw new UacStarterException();
+                }
             }
         }
 
         public static void StopService()
         {
-            ServiceController service = new ServiceController(ServiceHelper.ServiceName());
-            if (service.Status == ServiceControllerStatus.Stopped)
+            using (ServiceController service = new ServiceController(ServiceHelper.ServiceName()))
             {
-                return;
-            }
+                if (service.Status == ServiceControllerStatus.Stopped)
+                {
+                    return;
+                }
 
-            try
-            {
-                service.Stop();
-                service.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
-            }
-            catch (System.ServiceProcess.TimeoutException ex)
-            {
-                throw new UacStarterException(ex.Message, ex);
-            }
-            catch (InvalidOperationException ex)
-            {
-                throw new UacStarterException(ex.Message, ex);
-            }
-            if (service.Status != ServiceControllerStatus.Stopped)
-            {
-                throw new UacStarterException();
+                try
+                {
+                    service.Stop();
+                    service.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
+                }
+                catch (System.ServiceProcess.TimeoutException ex)
+                {
+                    throw new UacStarterException(ex.Message, ex);
+                }
+                catch (InvalidOperationException ex)
+                {
+                    throw new UacStarterException(ex.Message, ex);
+                }
+                if (service.Status != ServiceControllerStatus.Stopped)
+                {
+                    throw new UacStarterException();
+                }
             }
         }
 

@@ -571,26 +571,29 @@ namespace Rensalio.Common.Log
                     var param = new SQLiteParameter(CreateParam("mailboxId"), DbType.AnsiString);
                     param.Value = id.ToString();
 
-                    var commandForCheck = new SQLiteCommand(sb.ToString(), _connection);
-                    commandForCheck.Parameters.Add(param);
-
-                    var reader = commandForCheck.ExecuteReader();
-
-                    while (reader.Read())
+                    using (var commandForCheck = new SQLiteCommand(sb.ToString(), _connection))
                     {
-                        var pname = reader["mailboxname"].GetType() == typeof(DBNull) ? "" : (string)reader["mailboxname"];
-                        reader.Close();
-                        if (pname != name)
+                        commandForCheck.Parameters.Add(param);
+
+                        using (var reader = commandForCheck.ExecuteReader())
                         {
-                            UpdateMailboxName(name, id.ToString());
-                            return;
-                        }
-                        else
-                        {
-                            return;
+                            while (reader.Read())
+                            {
+                                var pname = reader["mailboxname"].GetType() == typeof(DBNull) ? "" : (string)reader["mailboxname"];
+                                reader.Close();
+                                if (pname != name)
+                                {
+                                    UpdateMailboxName(name, id.ToString());
+                                    return;
+                                }
+                                else
+                                {
+                                    return;
+                                }
+                            }
+                            reader.Close();
                         }
                     }
-                    reader.Close();
                     CreateNewMailboxLog(name, id);
 
                 }

@@ -63,7 +63,7 @@ namespace Rensalio.Data.XMLParsers
         {
             set
             {
-                this._loadAllByRange = true;
+                this._loadAllByRange = value;
             }
             get
             {
@@ -118,7 +118,7 @@ namespace Rensalio.Data.XMLParsers
         {
             set
             {
-                _isSpec = false;
+                _isSpec = value;
             }
             get
             {

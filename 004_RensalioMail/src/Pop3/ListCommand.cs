@@ -57,7 +57,18 @@ namespace Rensalio.Mail.Pop3
             }
             int index = str.IndexOf(POP3Helper.Space, 4);
             int num2 = str.IndexOf(POP3Helper.CrLf);
-            return Convert.ToInt32((string) str.Substring(index + 1, (num2 - index) - 1));
+            try
+            {
+                return Convert.ToInt32((string) str.Substring(index + 1, (num2 - index) - 1));
+            }
+            catch (InvalidCastException)
+            {
+                throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+            }
+            catch (FormatException)
+            {
+                throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+            }
         }
     }
 }

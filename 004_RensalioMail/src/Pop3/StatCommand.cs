@@ -45,6 +45,10 @@ namespace Rensalio.Mail.Pop3
 			{
 				throw new MailException("Server return error response", response);
 			}
+			catch (FormatException)
+			{
+				throw new MailException("Server return error response", response);
+			}
 			return messagesInfo;
 		}
 	}

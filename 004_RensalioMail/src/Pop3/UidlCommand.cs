@@ -62,6 +62,10 @@ namespace Rensalio.Mail.Pop3
                 {
                     throw new MailException("Server return error response", line);
                 }
+                catch (FormatException)
+                {
+                    throw new MailException("Server return error response", line);
+                }
 
             }
             return _UIDs;

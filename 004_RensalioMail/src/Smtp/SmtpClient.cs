@@ -148,6 +148,8 @@ namespace Rensalio.Mail.Smtp
             }
             catch (Exception ex)
             {
+                this._pipeline = null;
+                this.Close();
                 throw new Rensalio.Mail.Common.MailException(ex.Message, ex);
             }
             this._logger.Write(new LogMes(Rensalio.Common.LogDetail.Detailed, "Connected to SMTP server successfully"));
@@ -204,10 +206,20 @@ namespace Rensalio.Mail.Smtp
         {
             try
             {
-                QuitCommand command = new QuitCommand();
-                command.Send(this._connection);
-                this._pipeline.AddCommand(command);
-                this._pipeline.Flush();
+                if ((this._pipeline != null) && this._connection.IsConnected)
+                {
+                    try
+                    {
+                        QuitCommand command = new QuitCommand();
+                        command.Send(this._connection);
+                        this._pipeline.AddCommand(command);
+                        this._pipeline.Flush();
+                    }
+                    catch (Exception ex)
+                    {
+                        this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Warning, Rensalio.Common.LogDetail.Detailed, ex.Message));
+                    }
+                }
                 this._connection.Close();
             }
             catch (Exception)
