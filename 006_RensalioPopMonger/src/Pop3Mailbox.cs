@@ -300,7 +300,7 @@ namespace Rensalio.PopMonger
 			Pop3Mailbox mb = new Pop3Mailbox(_site, mbInfo);
 			
 			mb._doNotReceiveAlreadyRecived = _doNotReceiveAlreadyRecived;
-			mb._state = this._state;
+			mb._state = this._state == TaskState.Started ? TaskState.Stopped : this._state;
 			
 			return mb;
 		}

@@ -357,7 +357,9 @@ namespace Rensalio.PopMonger
             {
                 //если имя пути сменилось прешёл ификатор на новый
                 this._projectSettings.ProjectID = Guid.NewGuid();
-                (this._loggerService as PopMongerLoggerService).ProjecId = _projectSettings.ProjectID;
+                PopMongerLoggerService log = this._loggerService as PopMongerLoggerService;
+                if (log != null)
+                    log.ProjecId = _projectSettings.ProjectID;
                 _mailboxService.ChangeMailBoxesID();
             }
             this.Save(pathToProject);

@@ -120,6 +120,8 @@ namespace Rensalio.Scheduler
             for (int i = 0; i < project.Tasks.Length; i++)
               _scheduler.Remove(project.Tasks[i].TaskID);
             _projects.Remove(project.ProjectId);
+            if (_watchers.ContainsKey(project.ProjectId))
+              _watchers[project.ProjectId].Dispose();
             _watchers.Remove(project.ProjectId);
 
             response = e.Message;
@@ -311,11 +313,13 @@ namespace Rensalio.Scheduler
         if (isComplete)
           break;
 
-        for (int i = 0; i < project.Tasks.Length; i++)
+        SchedulerTask[] tasks;
+        lock (_syncObject) tasks = project.Tasks;
+        for (int i = 0; i < tasks.Length; i++)
         {
-          if (project.Tasks[i].TaskID == taskId)
+          if (tasks[i].TaskID == taskId)
           {
-            project.Tasks[i].Run();
+            tasks[i].Run();
             isComplete = true;
             break;
           }

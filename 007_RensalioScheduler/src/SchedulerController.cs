@@ -6,7 +6,7 @@ using Rensalio.Scheduler.HelperTypes;
 
 namespace Rensalio.Scheduler
 {
-    public class SchedulerController : ISchedulerController
+    public class SchedulerController : ISchedulerController, IDisposable
     {
         private ServiceController _serviceController;
         private SchedulerControlPoint _schedulerPoint;
@@ -70,6 +70,12 @@ namespace Rensalio.Scheduler
         public ServiceControllerStatus ServiceControllerStatus
         {
             get { return _serviceController.Status; }
+        }
+
+        public void Dispose()
+        {
+            if (_serviceController != null)
+                _serviceController.Dispose();
         }
     }
 }

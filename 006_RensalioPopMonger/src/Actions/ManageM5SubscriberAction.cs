@@ -179,7 +179,7 @@ namespace Rensalio.PopMonger.Actions
                 node = root.SelectSingleNode(SettingsHelper.l9_m5_prefs);
                 _m5_prefs = node == null ? "" : node.InnerText;
                 node = root.SelectSingleNode(SettingsHelper.l9_skip_remaining);
-                _skipRemainingAction = Convert.ToBoolean(Convert.ToInt32(node.InnerText));
+                _skipRemainingAction = (node != null) && Convert.ToBoolean(Convert.ToInt32(node.InnerText));
                 node = root.SelectSingleNode(SettingsHelper.l7_description);
                 _name = node == null ? SettingsHelper.default_ManageWithSubscriberActionName : node.InnerText;
             }

@@ -127,7 +127,7 @@ namespace Rensalio.PopMonger.Actions
                     To = filterNode.InnerText;
                 }
                 filterNode = node.SelectSingleNode(SettingsHelper.l9_skip_remaining);
-                _skipRemainingAction = Convert.ToInt32(filterNode.InnerText) > 0 ? true : false;
+                _skipRemainingAction = (filterNode != null) && Convert.ToInt32(filterNode.InnerText) > 0;
                 filterNode = node.SelectSingleNode(SettingsHelper.l7_description);
                 _name = filterNode == null ? SettingsHelper.default_MapName : filterNode.InnerText;
             }

@@ -89,7 +89,7 @@ namespace Rensalio.PopMonger.Actions
           }
         }
         rl = actionNode.SelectSingleNode(SettingsHelper.l9_skip_remaining);
-        _skipRemainingAction = Convert.ToBoolean(Convert.ToInt32(rl.InnerText));
+        _skipRemainingAction = (rl != null) && Convert.ToBoolean(Convert.ToInt32(rl.InnerText));
         rl = actionNode.SelectSingleNode(SettingsHelper.l9_mailserver_id);
         _outBoundId = (rl == null) ? Guid.Empty : HelperAction.CreateGuid(rl.InnerText);
         rl = actionNode.SelectSingleNode(SettingsHelper.l7_description);

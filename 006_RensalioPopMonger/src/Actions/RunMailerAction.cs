@@ -260,19 +260,20 @@ namespace Rensalio.PopMonger.Actions
 
       try
       {
-        Process pr = new Process();
-
-        pr.StartInfo.FileName = Path.Combine(mailerPath, MAILEREXE);
-        pr.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-        pr.StartInfo.WorkingDirectory = Path.GetDirectoryName(mailerPath);
-
-        if (_projectPath != "")
+        using (Process pr = new Process())
         {
-          pr.StartInfo.Arguments = "-s \"" + _projectPath + "\"";
-        }
+          pr.StartInfo.FileName = Path.Combine(mailerPath, MAILEREXE);
+          pr.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+          pr.StartInfo.WorkingDirectory = Path.GetDirectoryName(mailerPath);
 
-        pr.Start();
-        pr.WaitForExit();
+          if (_projectPath != "")
+          {
+            pr.StartInfo.Arguments = "-s \"" + _projectPath + "\"";
+          }
+
+          pr.Start();
+          pr.WaitForExit();
+        }
        
       }
       catch (System.ComponentModel.Win32Exception)

@@ -287,7 +287,7 @@ namespace Rensalio.PopMonger.Mailboxes
 			IMAPMailbox mb = new IMAPMailbox(_site, mbInfo);
 			
 			mb._doNotReceiveAlreadyRecived = _doNotReceiveAlreadyRecived;
-			mb._state = this._state;
+			mb._state = this._state == TaskState.Started ? TaskState.Stopped : this._state;
 			mb._imapClient.TimeOut = this._imapClient.TimeOut;
 			
 			return mb;

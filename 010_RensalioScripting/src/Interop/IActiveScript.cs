@@ -28,7 +28,7 @@ namespace Rensalio.Scripting.Interop
         
         [PreserveSig]
         void AddTypeLib(
-            Guid rguidTypeLib, int dwMajor, int dwMinor, int dwFlags);
+            [In, MarshalAs(UnmanagedType.LPStruct)] Guid rguidTypeLib, int dwMajor, int dwMinor, int dwFlags);
 
         [PreserveSig]
         void GetScriptDispatch(

@@ -145,16 +145,19 @@ namespace Rensalio.Scripting.PhpScripting
                 string arguments = "-q -c " + QuotedString(_PHPPath) + " -f " + QuotedString(path);
 
                 // start php and get the output
-                Process p = new Process();
-                p.StartInfo.CreateNoWindow = true;
-                p.StartInfo.UseShellExecute = false;
-                p.StartInfo.RedirectStandardOutput = true;
-                p.StartInfo.FileName = Path.Combine(_PHPPath, _PHPEXE);
-                p.StartInfo.WorkingDirectory = _PHPPath;
-                p.StartInfo.Arguments = arguments;
-                p.Start();
-                StreamReader sOut = p.StandardOutput;
-                string result = sOut.ReadToEnd();
+                string result;
+                using (Process p = new Process())
+                {
+                    p.StartInfo.CreateNoWindow = true;
+                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.FileName = Path.Combine(_PHPPath, _PHPEXE);
+                    p.StartInfo.WorkingDirectory = _PHPPath;
+                    p.StartInfo.Arguments = arguments;
+                    p.Start();
+                    StreamReader sOut = p.StandardOutput;
+                    result = sOut.ReadToEnd();
+                }
 				
 				if (result.Contains("<br />\n"))
 				{
@@ -278,7 +281,6 @@ namespace Rensalio.Scripting.PhpScripting
                     }
 
                 }
-                p.Close();
             }
             catch (Exception ex)
             {
