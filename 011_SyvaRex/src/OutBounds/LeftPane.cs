@@ -115,11 +115,8 @@ namespace SyvaRex.OutBounds
             if (!IsUserApproveNextAction())
              {
                 _cancelSelect = true;
-                    mainTreeView.BeforeSelect += (sender2, e2) => {
-                        if (_cancelSelect) { 
-                            e2.Cancel = true; 
-                            _cancelSelect = false; };
-                };
+                mainTreeView.BeforeSelect -= mainTreeView_CancelBeforeSelect;
+                mainTreeView.BeforeSelect += mainTreeView_CancelBeforeSelect;
                 return;
 
              }
@@ -136,6 +133,15 @@ namespace SyvaRex.OutBounds
             }
             
             mainTreeView.SelectedNode = selectedNode;
+        }
+
+        private void mainTreeView_CancelBeforeSelect(object sender, TreeViewCancelEventArgs e)
+        {
+            if (_cancelSelect)
+            {
+                e.Cancel = true;
+                _cancelSelect = false;
+            }
         }
 
         void mainTreeView_MouseLeave(object sender, EventArgs e)

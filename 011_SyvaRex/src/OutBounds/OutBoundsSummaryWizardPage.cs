@@ -648,7 +648,7 @@ namespace SyvaRex.OutBounds
                     }
                     else
                     {
-                        if (port < 0 || port > 65535)
+                        if (port < 1 || port > 65535)
                         {
                             ShowError(labelPort, "Enter correct port number");
                             return false;

@@ -341,7 +341,7 @@ namespace SyvaRex.OutBounds
         {
             if (((e.RowIndex >= 0) && (e.ColumnIndex >= 0)) && (e.Button == MouseButtons.Right))
             {
-                this.dataGridViewMailServers.CurrentRow.Selected = false;
+                this.dataGridViewMailServers.CurrentCell = this.dataGridViewMailServers.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 this.dataGridViewMailServers.Rows[e.RowIndex].Selected = true;
                 this._selectedRow = this.dataGridViewMailServers.Rows[e.RowIndex];
                 Rectangle cellDisplayRectangle = this.dataGridViewMailServers.GetCellDisplayRectangle(e.ColumnIndex, this.dataGridViewMailServers.SelectedRows[0].Index, true);

@@ -367,13 +367,9 @@ namespace SyvaRex.PopMonger
 
         public bool BackAction()
         {
-            _state.BackAction();
-
-            if (Change)
-            {
-                return UserApprove.UserAproveChangesDiscarding();
-            }
-            return true;
+            var approved = !Change || UserApprove.UserAproveChangesDiscarding();
+            if (approved) _state.BackAction();
+            return approved;
         }
 
         #endregion

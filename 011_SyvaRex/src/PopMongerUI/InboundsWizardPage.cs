@@ -1108,7 +1108,7 @@ namespace SyvaRex.PopMongerUI
     {
       if ((e.RowIndex >= 0) && (e.ColumnIndex >= 0) && (MouseButtons.Right == e.Button))
       {
-        this.dataGridViewMailBoxes.CurrentRow.Selected = false;
+        this.dataGridViewMailBoxes.CurrentCell = this.dataGridViewMailBoxes.Rows[e.RowIndex].Cells[e.ColumnIndex];
         this.dataGridViewMailBoxes.Rows[e.RowIndex].Selected = true;
         _selectedRow = this.dataGridViewMailBoxes.Rows[e.RowIndex];
         SetupContextMenuItems(_selectedRow.Tag as Mailbox);

@@ -464,7 +464,7 @@ namespace SyvaRex.PopMongerUI
                         return false;
                     }
                     int port;
-                    if (!int.TryParse(textBoxPort.Text.Trim(), out port) || port < 0)
+                    if (!int.TryParse(textBoxPort.Text.Trim(), out port) || port < 1 || port > 65535)
                     {
                         ShowError(textBoxPort, "Enter correct port number");
                         return false;

@@ -388,9 +388,9 @@ namespace SyvaRex.PopMongerUI
 
         public bool BackAction()
         {
-            _state.BackAction();
-
-            return !Change || UserApprove.UserAproveChangesDiscarding();
+            var approved = !Change || UserApprove.UserAproveChangesDiscarding();
+            if (approved) _state.BackAction();
+            return approved;
         }
 
         private void ClearActions()

@@ -230,7 +230,8 @@ namespace SyvaRex.PopMongerUI
                 ShowError(textBoxUserName, "Enter correct user name");
                 return false;
             }
-            if (string.IsNullOrEmpty(textBoxPassword.Text.Trim()))
+            if (string.IsNullOrEmpty(textBoxPassword.Text.Trim()) ||
+                (_isFirstTimeShow && textBoxPassword.Text == DEFAULTEPASSWORD))
             {
                 ShowError(textBoxPassword, "Enter password");
                 return false;

@@ -133,7 +133,7 @@ namespace SyvaRex.Proxy
             if (this.checkBoxAuthentification.Checked && (_proxy.Type == ProxyType.Socks5 || _proxy.Type == ProxyType.HTTP))
             {
                 _proxy.Credential.UserName = this.textBoxProxyUser.Text.Trim();
-                _proxy.Credential.Password = this.textBoxPassword.Text.Trim();
+                _proxy.Credential.Password = this.textBoxPassword.Text;
             }
             else
             {

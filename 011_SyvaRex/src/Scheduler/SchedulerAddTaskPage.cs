@@ -404,18 +404,21 @@ namespace SyvaRex.Scheduler
         /// </summary>
         private void UpdateContentandInstallMenu(WizardPageInfo info)
         {
-            SchedulerController controller=new SchedulerController();
-            if(!controller.ServiceInstalled)
+            using (SchedulerController controller=new SchedulerController())
             {
-                SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, null);    
-                return;
+                if(!controller.ServiceInstalled)
+                {
+                    SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, null);    
+                    return;
+                }
+
+                if(controller.ServiceControllerStatus!=ServiceControllerStatus.Running)
+                {
+                    SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, null);  
+                    return;
+                }
             }
 
-            if(controller.ServiceControllerStatus!=ServiceControllerStatus.Running)
-            {
-                SyvaRex.PopMonger.HelpersTypes.InstallMenu.InstallScheduler(info, null);  
-                return;
-            }
 
             SchedulerControlPoint controlPoint=new SchedulerControlPoint();
 

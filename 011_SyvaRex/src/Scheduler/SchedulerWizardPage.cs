@@ -1060,6 +1060,7 @@ namespace SyvaRex.Scheduler
 		private void timer_Tick(object sender, EventArgs e)
 		{
 
+			if (_controller != null) _controller.Dispose();
 			_controller = new SchedulerController();
 			if (!_controller.ServiceInstalled)
 			{
@@ -1349,7 +1350,7 @@ namespace SyvaRex.Scheduler
 				if (e.Button == MouseButtons.Right)
 				{
 					//Select row
-					dataGridViewTasks.CurrentRow.Selected = false;
+					dataGridViewTasks.CurrentCell = dataGridViewTasks.Rows[e.RowIndex].Cells[e.ColumnIndex];
 					dataGridViewTasks.Rows[e.RowIndex].Selected = true;
 					_selectedRow = dataGridViewTasks.Rows[e.RowIndex];
 					Rectangle rect = dataGridViewTasks.GetCellDisplayRectangle(e.ColumnIndex, dataGridViewTasks.SelectedRows[0].Index, true);

@@ -20,17 +20,19 @@ namespace SyvaRex.SchedulerHelper
         public static bool IsServiceInstalled()
             {
 
-            SchedulerController schedulerC = new SchedulerController();
-            return schedulerC.ServiceInstalled;
+            using (SchedulerController schedulerC = new SchedulerController())
+                return schedulerC.ServiceInstalled;
             }
 
         public static bool IsSchedulerActive()
             {
-            SchedulerController schedulerC = new SchedulerController();
-            if (!schedulerC.ServiceInstalled)
-                return false;
-            if (schedulerC.ServiceControllerStatus != ServiceControllerStatus.Running)
-                return false;
+            using (SchedulerController schedulerC = new SchedulerController())
+                {
+                if (!schedulerC.ServiceInstalled)
+                    return false;
+                if (schedulerC.ServiceControllerStatus != ServiceControllerStatus.Running)
+                    return false;
+                }
 
             SchedulerControlPoint schedulerCP = new SchedulerControlPoint();
             try

@@ -405,8 +405,8 @@ namespace SyvaRex.Settings
         {            
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.Button == MouseButtons.Right)
             {
-                // Unselect current row
-                dataGridViewProxys.CurrentRow.Selected = false;
+                // Make the clicked row the current one
+                dataGridViewProxys.CurrentCell = dataGridViewProxys.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
                 // Let's select row
                 dataGridViewProxys.Rows[e.RowIndex].Selected = true;

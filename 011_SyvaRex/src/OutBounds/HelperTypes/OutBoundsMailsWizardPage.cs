@@ -572,7 +572,7 @@ namespace SyvaRex.OutBounds.HelperTypes
 			if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
 				if (e.Button == MouseButtons.Right)
 				{
-					dataGridViewOutBoundMail.CurrentRow.Selected = false;
+					dataGridViewOutBoundMail.CurrentCell = dataGridViewOutBoundMail.Rows[e.RowIndex].Cells[e.ColumnIndex];
 					dataGridViewOutBoundMail.Rows[e.RowIndex].Selected = true;
 					_selectedRow = dataGridViewOutBoundMail.Rows[e.RowIndex];
 					var location = dataGridViewOutBoundMail.GetCellDisplayRectangle(e.ColumnIndex, dataGridViewOutBoundMail.SelectedRows[0].Index, true);

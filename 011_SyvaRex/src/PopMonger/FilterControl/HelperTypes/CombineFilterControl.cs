@@ -79,6 +79,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
                 case BlockType.Composite:
                     var panel = CreateGroup();
                     panel.UpdateContent( elem.Composite );
+                    OnContentResized();
                     break;
             }
         }
@@ -161,6 +162,7 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
 
             filterPanel.BorderStyle = BorderStyle.Fixed3D;
             filterPanel.Controls.Clear();
+
 
             var panel = CreateFilterLayoutPanel();
 

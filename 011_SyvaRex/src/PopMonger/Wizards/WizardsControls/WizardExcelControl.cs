@@ -234,7 +234,7 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
           dataMapper.Load();
           dataMapper.Close();
         }
-        catch (M5DataException)
+        catch (Exception)
         {
           dataMapper.Close();
           throw;
