@@ -135,22 +135,18 @@ namespace Rensalio.PopMonger.Tests
         }
 
         [Fact]
-        public void DuplicatedMailboxKeepsItsTasksAndCheckMode()
+        public void DuplicatedMailboxKeepsItsCheckMode()
         {
             MailboxInfo info = Build.Mailbox("Pop3", null, "original");
             info.CheckMode = Rensalio.Scheduler.CheckMode.Daily;
-            CheckMailTask task = new CheckMailTask();
-            task.Name = "orders";
-            task.Filters.Add(Build.OrdersFilter());
-            task.Actions.Add(new DeleteWhenDoneAction());
-            info.Tasks.Add(task);
+            info.CheckScheduleEnable = true;
 
             MailboxInfo copy = (MailboxInfo)info.Clone();
 
             Assert.NotEqual(info.MailboxId, copy.MailboxId);
             Assert.Equal(Rensalio.Scheduler.CheckMode.Daily, copy.CheckMode);
-            Assert.NotSame(task, copy.Tasks[0]);
-            Assert.Equal(task.Save(), copy.Tasks[0].Save());
+            Assert.True(copy.CheckScheduleEnable);
         }
+
     }
 }

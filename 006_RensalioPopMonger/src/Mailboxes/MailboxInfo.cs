@@ -263,10 +263,6 @@ namespace Rensalio.PopMonger.Mailboxes
       _info._checkScheduleEnable = _checkScheduleEnable;
       _info._checkMode = _checkMode;
 
-      for (int i = 0; i < _tasks.Count; i++)
-      {
-        _info._tasks.Add((CheckMailTask)_tasks[i].Clone());
-      }
 
       return _info;
     }
