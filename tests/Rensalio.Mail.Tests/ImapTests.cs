@@ -83,14 +83,18 @@ namespace Rensalio.Mail.Tests
             Assert.False(client.IsConnected);
         }
 
-        [Fact]
-        public void Ssl3SettingConnectsOverImaps()
+        [Theory]
+        [InlineData(SslProtocols.Ssl3, TestMailServer.ImapSslPort)]
+        [InlineData(SslProtocols.Tls12, TestMailServer.ImapSslPort)]
+        [InlineData(SslProtocols.Tls, TestMailServer.ImapPort)]
+        public void SecureSettingsConnectOverImapsAndStartTls(SslProtocols protocols, int port)
         {
             string user = TestMailServer.NewMailbox("imaps");
             TestMailServer.Deliver(user, Eml("secure"));
 
-            IMAPClient client = NewClient(user, TestMailServer.Password, TestMailServer.ImapSslPort);
-            client.SecuritySettings.SslProtocols = SslProtocols.Ssl3;
+            IMAPClient client = NewClient(user, TestMailServer.Password, port);
+            client.SecuritySettings.SslProtocols = protocols;
+
             Assert.True(client.Connect());
             try
             {

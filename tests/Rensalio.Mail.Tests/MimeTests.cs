@@ -71,7 +71,19 @@ namespace Rensalio.Mail.Tests
         }
 
         [Fact]
+        public void ImagePartBeforeTheTextIsNotTakenForTheBody()
+        {
+            MailMessage msg = MailTestHelper.Parse(
+                "From: ann@localhost\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"b\"\r\n\r\n" +
+                "--b\r\nContent-Type: image/png\r\nContent-Transfer-Encoding: base64\r\n\r\n" + Convert.ToBase64String(Attachment) + "\r\n" +
+                "--b\r\nContent-Type: text/plain\r\n\r\nHello\r\n--b--\r\n");
+
+            Assert.Equal("Hello", msg.BodyText.TrimEnd('\r', '\n'));
+        }
+
+        [Fact]
         public void QuotedPrintablePartKeepsItsText()
+
         {
             MimePart part = new MimePart();
             ContentTransferEncodingHeader encoding = new ContentTransferEncodingHeader();

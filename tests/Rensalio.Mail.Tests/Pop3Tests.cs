@@ -106,7 +106,9 @@ namespace Rensalio.Mail.Tests
         [Theory]
         [InlineData(SslProtocols.Tls)]
         [InlineData(SslProtocols.Ssl3)]
+        [InlineData(SslProtocols.Tls12)]
         public void ReceivesOverStlsAndSsl(SslProtocols protocols)
+
         {
             string user = TestMailServer.NewMailbox("pops");
             TestMailServer.Deliver(user, Plain);

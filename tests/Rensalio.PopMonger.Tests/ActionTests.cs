@@ -65,16 +65,18 @@ namespace Rensalio.PopMonger.Tests
         public void UpdateDatabaseAddsTheSenderToACsvFileAndSetsItsField()
         {
             string csv = Build.TempFile("list.csv");
-            File.WriteAllText(csv, "email,status\r\nold@example.com,new\r\n");
+            // the second row has no email yet
+            File.WriteAllText(csv, "status,email\r\nnew,old@example.com\r\nnew\r\n");
 
             CheckWith("kim@example.com",
                 DatabaseAction(ProviderType.CSV, csv, "", ActionTypeDatabase.Add),
                 DatabaseAction(ProviderType.CSV, csv, "", ActionTypeDatabase.Update));
 
             string[] lines = File.ReadAllLines(csv);
-            Assert.Equal(3, lines.Length);
-            Assert.Equal("old@example.com,new", lines[1].Replace("\"", ""));
-            Assert.Equal("kim@example.com,subscribed", lines[2].Replace("\"", ""));
+            Assert.Equal(4, lines.Length);
+            Assert.Equal("new,old@example.com", lines[1].Replace("\"", ""));
+            Assert.Equal("subscribed,kim@example.com", lines[3].Replace("\"", ""));
+
         }
 
         [Fact]

@@ -49,7 +49,35 @@ namespace Rensalio.PopMonger.Tests
         }
 
         [Fact]
+        public void SkipRemainingTasksOnlyForMatchedMessagesAndNotContainsRefusesEachString()
+        {
+            string user = TestMailServer.NewMailbox("skip");
+            TestMailServer.Deliver(user, Build.Eml("alice@example.com", "order 1", "a"));
+            TestMailServer.Deliver(user, Build.Eml("xavier@example.com", "casino night", "x"));
+            TestMailServer.Deliver(user, Build.Eml("yvonne@example.com", "Hello", "y"));
+            string orders = Build.TempFile("orders.txt");
+            string others = Build.TempFile("others.txt");
+
+            PopMonger engine = App.NewEngine();
+            Mailbox mailbox = engine.MailboxService.AddMailbox(Build.Mailbox("Pop3", Build.Inbound(TestMailServer.Pop3Port), user));
+            Build.Task(engine, mailbox, "orders", Build.OrdersFilter(), Build.AddToList(orders)).SkipRemaningTasks = true;
+            SearchBlock notSpam = Build.Block(SearchArea.Subject, SearchType.NotContains, "spam");
+            notSpam.SearchStrings.Add("casino");
+            PopMongerFilterComposite filter = new PopMongerFilterComposite();
+            filter.SearchBlocks.Add(new BlockCompositeElem(notSpam));
+            Build.Task(engine, mailbox, "others", filter, Build.AddToList(others));
+
+            engine.CheckAllMailboxes();
+            TestApplication.WaitChecked(engine);
+            engine.Close();
+
+            Assert.Equal(new string[] { "alice@example.com" }, File.ReadAllLines(orders));
+            Assert.Equal(new string[] { "yvonne@example.com" }, File.ReadAllLines(others));
+        }
+
+        [Fact]
         public void MapiMailboxIsCheckedOverWebDav()
+
         {
             using (ExchangeWebDavServer server = new ExchangeWebDavServer(Build.TempFile("exchange"), TestMailServer.Password))
             {
