@@ -33,26 +33,26 @@ namespace Rensalio.Data
         public CsvConnectionData(string xmlString)
         {
             if (xmlString == null) throw new ArgumentNullException();
-            Boolean late = false;
+            Boolean skipRead = false;
 
             using (XmlReader xmlread = XmlReader.Create(new StringReader(xmlString)))
-                while (late || xmlread.Read())
+                while (skipRead || xmlread.Read())
                 {
-                    late = false;
+                    skipRead = false;
                     if (xmlread.NodeType == XmlNodeType.Element)
                         switch (xmlread.Name)
                         {
                             case "connectionString":
                                 _connectionString = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "delimeter":
                                 _csvDelimeter = xmlread.ReadElementContentAsString().ToCharArray()[0];
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "firstRowHeader":
                                 _firstRowHeader = xmlread.ReadElementContentAsBoolean();
-                                late = true;
+                                skipRead = true;
                                 break;
                         }
                 }

@@ -82,36 +82,36 @@ namespace Rensalio.Data
             if (_dataSchema == null)
                 throw new ArgumentNullException();
 
-            foreach (DataSchemaColumn cls in _dataSchema.Columns)
+            foreach (DataSchemaColumn schemaColumn in _dataSchema.Columns)
             {
-                if (string.IsNullOrEmpty(cls.Name))
+                if (string.IsNullOrEmpty(schemaColumn.Name))
                 {
-                    if (_dataTable.Columns.Contains(cls.NameOriginal))
-                        _dataTable.Columns.Remove(cls.NameOriginal);
+                    if (_dataTable.Columns.Contains(schemaColumn.NameOriginal))
+                        _dataTable.Columns.Remove(schemaColumn.NameOriginal);
                 }
-                else if (string.IsNullOrEmpty(cls.NameOriginal))
+                else if (string.IsNullOrEmpty(schemaColumn.NameOriginal))
                 {
                     DataColumn column = new DataColumn();
-                    column.ColumnName = cls.Name;
-                    column.DataType = cls.FieldType;
+                    column.ColumnName = schemaColumn.Name;
+                    column.DataType = schemaColumn.FieldType;
                     _dataTable.Columns.Add(column);
                 }
-                else if (!cls.Name.Equals(cls.NameOriginal))
+                else if (!schemaColumn.Name.Equals(schemaColumn.NameOriginal))
                 {
-                    _dataTable.Columns[cls.NameOriginal].ColumnName = cls.Name;
-                    if (_dataTable.Columns[cls.Name].DataType != cls.FieldType)
+                    _dataTable.Columns[schemaColumn.NameOriginal].ColumnName = schemaColumn.Name;
+                    if (_dataTable.Columns[schemaColumn.Name].DataType != schemaColumn.FieldType)
                     {
                         DataTable converted = _dataTable.Clone();
-                        converted.Columns[cls.Name].DataType = cls.FieldType;
+                        converted.Columns[schemaColumn.Name].DataType = schemaColumn.FieldType;
                         foreach (DataRow row in _dataTable.Rows)
                             converted.ImportRow(row);
                         _dataTable = converted;
                     }
                 }
-                else if (cls.FieldType != cls.FieldTypeOriginal)
+                else if (schemaColumn.FieldType != schemaColumn.FieldTypeOriginal)
                 {
                     DataTable converted = _dataTable.Clone();
-                    converted.Columns[cls.NameOriginal].DataType = cls.FieldType;
+                    converted.Columns[schemaColumn.NameOriginal].DataType = schemaColumn.FieldType;
                     foreach (DataRow row in _dataTable.Rows)
                         converted.ImportRow(row);
                     _dataTable = converted;

@@ -26,11 +26,11 @@ namespace Rensalio.Data
             }
             
             XmlNodeList nodeList = xmlParse.SelectNodes("//type");
-            if (nodeList.Count == 0) throw new M5DataException("Type element not found in xml.", (Exception)null);
+            if (nodeList.Count == 0) throw new M5DataException("Type element not found in xml.", null);
             _type = nodeList[0].InnerText;
             
             nodeList =  xmlParse.SelectNodes("//connectionData");
-            if (nodeList.Count == 0) throw new M5DataException("Connection data element not found in xml.", (Exception)null);
+            if (nodeList.Count == 0) throw new M5DataException("Connection data element not found in xml.", null);
             _conectionData = nodeList[0].OuterXml;            
         }
         public string Type

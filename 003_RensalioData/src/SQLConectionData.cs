@@ -37,34 +37,34 @@ namespace Rensalio.Data
         public SQLConectionData(string xmlString)
         {
             if (xmlString == null) throw new ArgumentNullException();
-            Boolean late = false;
+            Boolean skipRead = false;
 
             using (XmlReader xmlread = XmlReader.Create(new StringReader(xmlString)))
-                while (late || xmlread.Read())
+                while (skipRead || xmlread.Read())
                 {
-                    late = false;
+                    skipRead = false;
                     if (xmlread.NodeType == XmlNodeType.Element)
                         switch (xmlread.Name)
                         {
                             case "connectionString":
                                 _connectionString = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "selectCommand":
                                 _select = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "updateCommand":
                                 _update = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "deleteCommand":
                                 _delete = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                             case "insertCommand":
                                 _insert = xmlread.ReadElementContentAsString();
-                                late = true;
+                                skipRead = true;
                                 break;
                         }
                 }

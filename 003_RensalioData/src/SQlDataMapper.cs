@@ -103,8 +103,7 @@ namespace Rensalio.Data
                 _sqlConnection.Open();
                 SqlCommand cmd = new SqlCommand(selectCommand, _sqlConnection);
                 SqlDataReader rdr = cmd.ExecuteReader();
-                bool rowExist = rdr.Read(); //return false if not read
-                return rowExist;
+                return rdr.Read(); //return false if not read
 
             }
             catch (InvalidOperationException ex)

@@ -674,13 +674,13 @@ namespace Rensalio.Common.Log
 
         private void CreateNewMailboxLog(string name, Guid id)
         {
-            var param1 = new SQLiteParameter(CreateParam("mailboxId"), DbType.AnsiString);
-            param1.Value = id.ToString();
-            var param2 = new SQLiteParameter(CreateParam("mailboxname"), DbType.String);
-            param2.Value = name;
+            var idParam = new SQLiteParameter(CreateParam("mailboxId"), DbType.AnsiString);
+            idParam.Value = id.ToString();
+            var nameParam = new SQLiteParameter(CreateParam("mailboxname"), DbType.String);
+            nameParam.Value = name;
             var param = new SQLiteParameter[2];
-            param[0] = param1;
-            param[1] = param2;
+            param[0] = idParam;
+            param[1] = nameParam;
 
             StringBuilder sb = new StringBuilder();
             sb.Append("INSERT INTO " + "MailBoxes" + " ( ");

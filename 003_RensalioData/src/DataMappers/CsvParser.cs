@@ -26,14 +26,14 @@ namespace Rensalio.Data.DataMappers
                     line = reader.ReadLine();
                 }
 
-                int maxRowCount = 0;
+                int maxColumnCount = 0;
                 for (int i = 0; i < content.Count; i++)
                 {
-                    if (content[i].Count > maxRowCount)
-                        maxRowCount = content[i].Count;
+                    if (content[i].Count > maxColumnCount)
+                        maxColumnCount = content[i].Count;
                 }
 
-                for (int i = 0; i < maxRowCount; i++)
+                for (int i = 0; i < maxColumnCount; i++)
                 {
                     DataColumn heading = new DataColumn();
                     if (firstRow)

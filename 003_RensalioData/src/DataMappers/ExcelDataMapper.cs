@@ -298,16 +298,16 @@ namespace Rensalio.Data.DataMappers
             for (int columnCounter = 0; columnCounter < _excelRange.Columns.Count; columnCounter++)
             {
                 Microsoft.Office.Interop.Excel.Range firstRow = (Microsoft.Office.Interop.Excel.Range)(_excelRange[1, columnCounter + 1]);
-                string _title = (firstRow.get_Value(System.Type.Missing) == null) ? (string)firstRow.Text : firstRow.get_Value(Type.Missing).ToString();
-                if (!string.IsNullOrEmpty(_title))
+                string title = (firstRow.get_Value(System.Type.Missing) == null) ? (string)firstRow.Text : firstRow.get_Value(Type.Missing).ToString();
+                if (!string.IsNullOrEmpty(title))
                 {
-                    this._nameExisting.Add(_title);
+                    this._nameExisting.Add(title);
                 }
 
-                DataColumn dc = new DataColumn(_title);
-                if (_dataTable.Columns.Contains(_title))
+                DataColumn dc = new DataColumn(title);
+                if (_dataTable.Columns.Contains(title))
                 {
-                    throw new M5DataException("Double column name " + _title);
+                    throw new M5DataException("Double column name " + title);
                 }
                 _dataTable.Columns.Add(dc);
             }
@@ -325,7 +325,7 @@ namespace Rensalio.Data.DataMappers
             while (haveRowsInExcelSheet)
             {
                 DataRow dataRow = _dataTable.NewRow();
-                string strTmp = "";
+                string rowText = "";
                 //loading data from excel to tadlable for each row
                 for (int columnCounter = 0; columnCounter < _excelRange.Columns.Count; columnCounter++)
                 {
@@ -333,9 +333,9 @@ namespace Rensalio.Data.DataMappers
                         (_excelRange[startRowNumber + 1, columnCounter + 1]);
                     string cellValue = (tempRange.get_Value(System.Type.Missing) == null) ? (string)tempRange.Text : tempRange.get_Value(Type.Missing).ToString();
                     dataRow[columnCounter] = cellValue;
-                    strTmp += cellValue;
+                    rowText += cellValue;
                 }
-                if (String.IsNullOrEmpty(strTmp))
+                if (String.IsNullOrEmpty(rowText))
                 {
                     haveRowsInExcelSheet = false;
                 }

@@ -57,13 +57,13 @@ namespace Rensalio.Common.Log.Report
                 fromLabel,
                 Rensalio.Common.Log.enums.ReportParameterType.Label));
 
-            DateTimePicker dt = new DateTimePicker();
-            dt.MaxDate = new DateTime(2050, 12, 31, 0, 0, 0, 0);
-            dt.MinDate = new DateTime(2001, 1, 1, 0, 0, 0, 0);
+            DateTimePicker fromDatePicker = new DateTimePicker();
+            fromDatePicker.MaxDate = new DateTime(2050, 12, 31, 0, 0, 0, 0);
+            fromDatePicker.MinDate = new DateTime(2001, 1, 1, 0, 0, 0, 0);
 
             _parametrs.Add(new ReportParameter(
                 "From:",
-                dt,
+                fromDatePicker,
                 Rensalio.Common.Log.enums.ReportParameterType.Date));
 
             Label toLabel = new Label();
@@ -73,12 +73,12 @@ namespace Rensalio.Common.Log.Report
                 toLabel,
                 Rensalio.Common.Log.enums.ReportParameterType.Label));
 
-            DateTimePicker dt1 = new DateTimePicker();
-            dt1.MaxDate = new DateTime(2050, 12, 31, 0, 0, 0, 0);
-            dt1.MinDate = new DateTime(2001, 1, 1, 0, 0, 0, 0);
+            DateTimePicker toDatePicker = new DateTimePicker();
+            toDatePicker.MaxDate = new DateTime(2050, 12, 31, 0, 0, 0, 0);
+            toDatePicker.MinDate = new DateTime(2001, 1, 1, 0, 0, 0, 0);
             _parametrs.Add(new ReportParameter(
                 "To:",
-                dt1,
+                toDatePicker,
                 Rensalio.Common.Log.enums.ReportParameterType.Date));
 
             Label mailBoxLabel = new Label();
@@ -152,11 +152,11 @@ namespace Rensalio.Common.Log.Report
 
                     while (dataReader.Read())
                     {
-                        Sessions s = new Sessions();
-                        s.SessionID = dataReader[string.Concat("sessionId")].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader[string.Concat("sessionId")]);
-                        s.MailBoxID = dataReader[string.Concat("mailboxId")].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader[string.Concat("mailboxId")]);
-                        s.CheckTime = dataReader.GetDateTime(3);
-                        sessionsList.Add(s);
+                        Sessions session = new Sessions();
+                        session.SessionID = dataReader["sessionId"].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader["sessionId"]);
+                        session.MailBoxID = dataReader["mailboxId"].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader["mailboxId"]);
+                        session.CheckTime = dataReader.GetDateTime(3);
+                        sessionsList.Add(session);
                     }
                     dataReader.Close();
                     #endregion

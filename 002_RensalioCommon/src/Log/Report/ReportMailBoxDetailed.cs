@@ -180,8 +180,8 @@ namespace Rensalio.Common.Log.Report
                     while (dataReader.Read())
                     {
                         Sessions sessRec = new Sessions();
-                        string mailFrom = (string)(dataReader[string.Concat("subjectField")]);
-                        sessRec.SessionID = dataReader[string.Concat("sessionId")].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader["sessionId"]);
+                        string mailSubject = (string)(dataReader["subjectField"]);
+                        sessRec.SessionID = dataReader["sessionId"].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader["sessionId"]);
                         sessRec.MailBoxID = dataReader["mailboxId"].GetType() == typeof(DBNull) ? Guid.Empty : (Guid)(dataReader["mailboxId"]);
                         sessRec.CheckTime = dataReader.GetDateTime(3);
                         sessionsList.Add(sessRec);
