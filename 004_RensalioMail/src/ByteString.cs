@@ -120,14 +120,14 @@ namespace Rensalio.Mail
 		public void Remove(int index,int length)
 		{
 			if(index >= 0 && length >= 0 && (index + length) <= _string.Length){
-				byte[] tmp1 = new byte[index];
-				byte[] tmp2 = new byte[Length - (index + length)];
+				byte[] head = new byte[index];
+				byte[] tail = new byte[Length - (index + length)];
 
-				Buffer.BlockCopy(_string,0,tmp1,0,index);
-				Buffer.BlockCopy(_string,index + length,tmp2,0,Length - (index + length));
-				_string = new byte[tmp1.Length + tmp2.Length];
-				Buffer.BlockCopy(tmp1,0,_string,0,tmp1.Length);
-				Buffer.BlockCopy(tmp2,0,_string,tmp1.Length,tmp2.Length);
+				Buffer.BlockCopy(_string,0,head,0,index);
+				Buffer.BlockCopy(_string,index + length,tail,0,Length - (index + length));
+				_string = new byte[head.Length + tail.Length];
+				Buffer.BlockCopy(head,0,_string,0,head.Length);
+				Buffer.BlockCopy(tail,0,_string,head.Length,tail.Length);
 			}
 			else{
 				throw new IndexOutOfRangeException();
@@ -248,13 +248,13 @@ namespace Rensalio.Mail
 		/// <returns>An lowercase copy of this instance. </returns>
 		public ByteString ToLower()
 		{
-			byte charsToUpper = (byte)(97-65);
+			byte charsToLower = (byte)(97-65);
 			byte[] buf = new byte[Length];
 			for (int i=0;i<Length;i++)
 			{
 				if(this[i]>=65 && this[i]<=90)
 				{
-					buf[i] = (byte) (this[i] + charsToUpper);
+					buf[i] = (byte) (this[i] + charsToLower);
 				}
 				else
 				{
@@ -334,7 +334,7 @@ namespace Rensalio.Mail
 					collection.Add(this[i]);
 				}				
 			}
-			return new ByteString((byte[])collection.ToArray()) { _encoding = _encoding };
+			return new ByteString(collection.ToArray()) { _encoding = _encoding };
 		}
 
 		/// <summary>

@@ -39,7 +39,7 @@ namespace Rensalio.Mail
             this._array = new byte[count];
         }
 
-        public void Append(byte bstr)
+        public void Append(byte value)
         {
             // A full buffer doubles in size, starting from one byte, so single appends grow the
             // capacity to 1, 2, 4, 8.
@@ -54,7 +54,7 @@ namespace Rensalio.Mail
                     Array.Resize<byte>(ref this._array, 2 * this.Count);
                 }
             }
-            this._array[this.Count] = bstr;
+            this._array[this.Count] = value;
             this._length++;
         }
 
@@ -66,7 +66,7 @@ namespace Rensalio.Mail
                 // capacity 4 holding 3 bytes plus 10 new bytes grows to 13.
                 if ((this.Capacity - this.Count) < bstr.Length)
                 {
-                    Array.Resize<byte>(ref this._array, Math.Max((int) (2 * this.Capacity), (int) (bstr.Length + this.Count)));
+                    Array.Resize<byte>(ref this._array, Math.Max(2 * this.Capacity, bstr.Length + this.Count));
                 }
                 Buffer.BlockCopy((byte[])bstr, 0, this._array, this._length, bstr.Length);
                 this._length += bstr.Length;
@@ -85,7 +85,7 @@ namespace Rensalio.Mail
                     {
                         // Growth uses the whole source length, which is at least count, so the
                         // slice always fits.
-                        Array.Resize<byte>(ref this._array, Math.Max((int) (2 * this.Capacity), (int) (bstr.Length + this.Count)));
+                        Array.Resize<byte>(ref this._array, Math.Max(2 * this.Capacity, bstr.Length + this.Count));
                     }
                     Buffer.BlockCopy((byte[])bstr, offset, this._array, this.Count, count);
                     this._length += count;

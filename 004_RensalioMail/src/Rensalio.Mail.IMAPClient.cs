@@ -202,11 +202,11 @@ namespace Rensalio.Mail
 
                 using (var stream = new MemoryStream())
                 {
-                    int continueLoop;
+                    int uid;
 
-                    if (!int.TryParse(info.Value.Uidl, out continueLoop)) continue;
+                    if (!int.TryParse(info.Value.Uidl, out uid)) continue;
                     
-                    _client.FetchMessage(continueLoop, stream);
+                    _client.FetchMessage(uid, stream);
                     
                     stream.Position = 0;
 
@@ -225,7 +225,7 @@ namespace Rensalio.Mail
                     }
 
                     mes.ActionInfo.NumberInMailBox = (info.Key + 1).ToString();
-                    mes.ActionInfo.UidlInMailBox = continueLoop.ToString();
+                    mes.ActionInfo.UidlInMailBox = uid.ToString();
 
                     OnMessageReceived(mes);
                 }

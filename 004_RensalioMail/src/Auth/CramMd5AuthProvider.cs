@@ -61,38 +61,38 @@ namespace Rensalio.Mail.Auth
             connection.Append(CramMd5);
             connection.Append(CrLf);
             connection.Flush();
-            ByteString str = connection.ReadLine();
-            if (!str.Contains(this._code1))
+            ByteString response = connection.ReadLine();
+            if (!response.Contains(this._code1))
             {
-                throw new MailException("CRAM-MD5 authenticatation error.", str);
+                throw new MailException("CRAM-MD5 authenticatation error.", response);
             }
-            int index = str.IndexOf(Space);
-            int num2 = str.LastIndexOf(CrLf);
+            int spaceIndex = response.IndexOf(Space);
+            int crLfIndex = response.LastIndexOf(CrLf);
             // The challenge is the Base64 text between the first space and the last CRLF of the
             // reply.
-            ByteString source = ByteString.FromBase64(str.Substring(index + 1, (num2 - index) - 1));
+            ByteString source = ByteString.FromBase64(response.Substring(spaceIndex + 1, (crLfIndex - spaceIndex) - 1));
             // The password bytes are the HMAC key and the decoded challenge is the hashed message.
-            HMACMD5 hmacmd = new HMACMD5((byte[]) new ByteString(credentials.Password));
-            source = (ByteString) hmacmd.ComputeHash((byte[]) source);
+            HMACMD5 hmac = new HMACMD5((byte[]) new ByteString(credentials.Password));
+            source = (ByteString) hmac.ComputeHash((byte[]) source);
             // The digest is written as lowercase hex, two digits per byte, so 16 MD5 bytes give 32
-            // characters, matching the 0x20 capacity.
-            StringBuilder buffer = new StringBuilder(0x20);
+            // characters, matching the 32 capacity.
+            StringBuilder buffer = new StringBuilder(32);
             Array.ForEach<byte>((byte[]) source, delegate (byte b) {
                 buffer.Append(b.ToString("x2"));
             });
             source = buffer.ToString();
-            ByteStringBuilder builder2 = new ByteStringBuilder();
-            builder2.Append(new ByteString(credentials.UserName));
-            builder2.Append(Space);
-            builder2.Append(source);
+            ByteStringBuilder builder = new ByteStringBuilder();
+            builder.Append(new ByteString(credentials.UserName));
+            builder.Append(Space);
+            builder.Append(source);
             // The answer is "user digest" sent as one Base64 line ending in CRLF.
-            connection.Append(builder2.ToByteString().ToBase64());
+            connection.Append(builder.ToByteString().ToBase64());
             connection.Append(CrLf);
             connection.Flush();
-            str = connection.ReadLine();
-            if (!str.Contains(this._code2))
+            response = connection.ReadLine();
+            if (!response.Contains(this._code2))
             {
-                throw new MailException("CRAM-MD5 authenticatation error.", str);
+                throw new MailException("CRAM-MD5 authenticatation error.", response);
             }
         }
     }

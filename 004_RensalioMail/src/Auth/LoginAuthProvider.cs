@@ -113,10 +113,10 @@ namespace Rensalio.Mail.Auth
                 // The prompt is the text between the first space and the last CRLF. For example,
                 // with the space at index 3 and CRLF at index 16, the substring starts at 4 and is
                 // 12 characters long.
-                int _firstspaceIndex = responce.IndexOf(Space);
-                int _lastcfIndex = responce.LastIndexOf(CrLf);
+                int firstSpaceIndex = responce.IndexOf(Space);
+                int lastCrLfIndex = responce.LastIndexOf(CrLf);
 
-                ByteString request = ByteString.FromBase64(responce.Substring(_firstspaceIndex + 1, _lastcfIndex - _firstspaceIndex - 1));
+                ByteString request = ByteString.FromBase64(responce.Substring(firstSpaceIndex + 1, lastCrLfIndex - firstSpaceIndex - 1));
                 ByteString commandresponse;
                 if (request == Username)
                 {

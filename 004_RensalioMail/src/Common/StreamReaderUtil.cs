@@ -19,18 +19,18 @@ namespace Rensalio.Mail.Common
         public ByteString ReadLine()
         {
             MemoryStream ms = new MemoryStream();
-            byte num = 0;
-            int val = this._str.ReadByte();
-            while (val > -1)
+            byte previous = 0;
+            int current = this._str.ReadByte();
+            while (current > -1)
             {
-                ms.WriteByte((byte) val);
-                if ((num == 13) && (((byte) val) == 10))
+                ms.WriteByte((byte) current);
+                if ((previous == 13) && (((byte) current) == 10))
                 {
                     ms.SetLength(ms.Length - 2L);
                     return new ByteString(ms.ToArray());
                 }
-                num = (byte) val;
-                val = this._str.ReadByte();
+                previous = (byte) current;
+                current = this._str.ReadByte();
             }
             if (ms.Length > 0L)
             {

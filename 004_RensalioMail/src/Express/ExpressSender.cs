@@ -137,16 +137,16 @@ namespace Rensalio.Mail.Express
 				}
 
 				HttpWebResponse hwresp = post.GetResponse() as HttpWebResponse;
-				StreamReader str = new StreamReader(hwresp.GetResponseStream());
+				StreamReader reader = new StreamReader(hwresp.GetResponseStream());
 				try
 				{
-					str.ReadToEnd();
+					reader.ReadToEnd();
 				}
 				finally
 				{
-					if (str != null)
+					if (reader != null)
 					{
-						((IDisposable)str).Dispose();
+						reader.Dispose();
 					}
 				}
 			}
@@ -250,26 +250,26 @@ namespace Rensalio.Mail.Express
 				{
 					if (stream != null)
 					{
-						((IDisposable)stream).Dispose();
+						stream.Dispose();
 					}
 				}
 				HttpWebResponse hwresp = request.GetResponse() as HttpWebResponse;
-				StreamReader str = new StreamReader(hwresp.GetResponseStream());
-				String googlestr;
+				StreamReader reader = new StreamReader(hwresp.GetResponseStream());
+				String responseText;
 				try
 				{
-					googlestr = str.ReadToEnd();
+					responseText = reader.ReadToEnd();
 					ClearTemporaryFields();
-					if (!ParseFirstResponse(googlestr))
+					if (!ParseFirstResponse(responseText))
 					{
 						return false;
 					}
 				}
 				finally
 				{
-					if (str != null)
+					if (reader != null)
 					{
-						((IDisposable)str).Dispose();
+						reader.Dispose();
 					}
 				}
 			}

@@ -170,22 +170,22 @@ namespace Rensalio.Mail.MapiWebDav
 
                     _response = _request.GetResponse();
 
-                    var sm = "";
+                    var messageText = "";
 
                     using (var sr = new StreamReader(_response.GetResponseStream()))
                     {
-                        sm = sr.ReadToEnd();
+                        messageText = sr.ReadToEnd();
                     }
 
-                    var smInCol = new MailMessage();
+                    var message = new MailMessage();
 
                     try
                     {
-                        smInCol.Parse(new ByteString(sm));
-                        res.Add(smInCol);
-                        smInCol.ActionInfo.NumberInMailBox = (info.Key + 1).ToString();
-                        smInCol.ActionInfo.UidlInMailBox = info.Value.Uidl;
-                        OnMessageReceived(smInCol);
+                        message.Parse(new ByteString(messageText));
+                        res.Add(message);
+                        message.ActionInfo.NumberInMailBox = (info.Key + 1).ToString();
+                        message.ActionInfo.UidlInMailBox = info.Value.Uidl;
+                        OnMessageReceived(message);
                     }
                     catch (ParsingException)
                     {

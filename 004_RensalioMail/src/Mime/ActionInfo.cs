@@ -8,8 +8,8 @@ namespace Rensalio.Mail.Mime
 	public sealed class ActionInfo
 	{
 		private bool _markForDelete;
-		private string _numberForDelete;
-		private string _uidlForDelete;
+		private string _numberInMailBox;
+		private string _uidlInMailBox;
 
 		/// <summary>
 		/// If true message will be marked as deleted from POP3 server.
@@ -26,8 +26,8 @@ namespace Rensalio.Mail.Mime
 		/// </summary>
 		public string NumberInMailBox
 		{
-			get { return _numberForDelete; }
-			set { _numberForDelete = value; }
+			get { return _numberInMailBox; }
+			set { _numberInMailBox = value; }
 		}
 
 		/// <summary>
@@ -35,8 +35,8 @@ namespace Rensalio.Mail.Mime
 		/// </summary>
 		public string UidlInMailBox
 		{
-			get { return _uidlForDelete; }
-			set { _uidlForDelete = value; }
+			get { return _uidlInMailBox; }
+			set { _uidlInMailBox = value; }
 		}
 	}
 }

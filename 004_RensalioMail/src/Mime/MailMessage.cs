@@ -435,9 +435,8 @@ namespace Rensalio.Mail.Mime
                     }
                     if (ContentType != null && ContentTransferEncoding != null)
                     {
-                        string decodedBodyText = ContentType.HeaderEncoding.GetString(
+                        return ContentType.HeaderEncoding.GetString(
                             MimeUtils.DecodeData(_mimePartsAlternativeView[0].RawData, ContentTransferEncoding.TransferEncod));
-                        return decodedBodyText;
                     }
                     return _mimePartsAlternativeView[0].DataText;
                 }

@@ -559,8 +559,8 @@ namespace Rensalio.Mail.Mime
                 // --boundary; each line is lower-cased before the comparison.
                 while (line != null)
                 {
-                    string b = System.Text.Encoding.Default.GetString(line);
-                    if (b.ToLower().StartsWith("--" + boundary))
+                    string current = System.Text.Encoding.Default.GetString(line);
+                    if (current.ToLower().StartsWith("--" + boundary))
                     {
                         break;
                     }
@@ -607,7 +607,7 @@ namespace Rensalio.Mail.Mime
                     // keeps its leading space. Lines with no colon are discarded.
                     if (args.Length == 2)
                     {
-                        // Add header replaces any existing header in collection.
+                        // Adds the header to any already stored under the same name.
                         this._headers.Add(args[0].Trim().ToLower(), args[1]);
                     }
                 }
@@ -664,8 +664,8 @@ namespace Rensalio.Mail.Mime
                     ByteString line = reader.ReadLine();
                     while (line != null)
                     {
-                        string l = System.Text.Encoding.Default.GetString(line);
-                        if (l.ToLower().StartsWith("--" + boundary))
+                        string current = System.Text.Encoding.Default.GetString(line);
+                        if (current.ToLower().StartsWith("--" + boundary))
                         {
                             // Stepping back the length of --, the boundary and CRLF puts the
                             // boundary line back for the next sibling's scan; for boundary abc

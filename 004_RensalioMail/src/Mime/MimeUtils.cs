@@ -261,7 +261,7 @@ namespace Rensalio.Mail.Mime
 			}
             // The same encoding turns the Base64 text into bytes and turns the decoded bytes back
             // into a string, so it has to write the Base64 alphabet one byte per character.
-            return enc.GetString(Base64DecodeData(enc.GetBytes((string)str)));
+            return enc.GetString(Base64DecodeData(enc.GetBytes(str)));
 		}
 
 		#endregion
@@ -281,14 +281,14 @@ namespace Rensalio.Mail.Mime
             else if (data.Length % 4 != 0)
             {
                 // Padd missing bytes with "="
-                ByteStringBuilder str = new ByteStringBuilder((ByteString)data);
+                ByteStringBuilder padded = new ByteStringBuilder((ByteString)data);
                 // Appends '=' until the length is a multiple of four, so the transform sees whole
                 // four-character groups; e.g. 6 bytes get two '=' to make 8.
-                while (str.Count % 4 != 0)
+                while (padded.Count % 4 != 0)
                 {
-                    str.Append((byte)'=');
+                    padded.Append((byte)'=');
                 }
-                data = (byte[])str.ToByteString();
+                data = (byte[])padded.ToByteString();
             }
 
 
@@ -451,7 +451,7 @@ namespace Rensalio.Mail.Mime
                 // The encoded text is read back in chunks of at most 76 bytes, and each chunk is
                 // written followed by CRLF, so the last line also ends with CRLF; e.g. 120 input
                 // bytes give 160 characters as lines of 76, 76 and 8.
-                MemoryStream str = new MemoryStream();
+                MemoryStream output = new MemoryStream();
 
 
                 while (true)
@@ -462,12 +462,12 @@ namespace Rensalio.Mail.Mime
                     {
                         break;
                     }
-                    str.Write(tmp, 0, count);
-                    str.Write(new byte[] { (byte)'\r', (byte)'\n' }, 0, 2);
+                    output.Write(tmp, 0, count);
+                    output.Write(new byte[] { (byte)'\r', (byte)'\n' }, 0, 2);
                 }
 
 
-                return str.ToArray();
+                return output.ToArray();
 			}
 		}
 
@@ -601,15 +601,15 @@ namespace Rensalio.Mail.Mime
 								parts[2] = decode.ToByteString();
 							}
 					     
-							MemoryStream retVal2 = new MemoryStream();
+							MemoryStream decoded = new MemoryStream();
 							System.Security.Cryptography.FromBase64Transform decoder = new System.Security.Cryptography.FromBase64Transform();
 
-							using(CryptoStream decodeStream = new CryptoStream(retVal2,decoder,CryptoStreamMode.Write)){
+							using(CryptoStream decodeStream = new CryptoStream(decoded,decoder,CryptoStreamMode.Write)){
 								decodeStream.Write((byte[])parts[2],0,parts[2].Length);
 								decodeStream.Flush();
-								retVal2.Position = 0;
+								decoded.Position = 0;
 							
-								retVal.Append(enc.GetString(retVal2.ToArray()));
+								retVal.Append(enc.GetString(decoded.ToArray()));
 
 								decodeStream.Close();
 							}
@@ -825,7 +825,7 @@ namespace Rensalio.Mail.Mime
 					// Get display name
 					screenName = mailbox.Substring(mailbox.IndexOf("\"") + 1,(mailbox.LastIndexOf("\"") - mailbox.IndexOf("\"")) - 1);
 				}
-					// There is no display name
+					// There is a display name without quotes
 				else if(mailbox.IndexOf("<") > 0){
 					// Without a leading quote, everything before '<' is the display name, so "Name
 					// <box>" gives "Name" after trimming and the address "box".

@@ -95,38 +95,38 @@ namespace Rensalio.Mail.Mime
 				return;
 			}
             StringBuilder builder = new StringBuilder();
-            string str2 = MimeUtils.EncodeHeaderField(_value, _enc);
-            str2 = str2.Replace("\r\n", "\n");
-            string[] strArray = str2.Split(new char[] { ';' });
-            if (strArray.Length > 1)
+            string encodedValue = MimeUtils.EncodeHeaderField(_value, _enc);
+            encodedValue = encodedValue.Replace("\r\n", "\n");
+            string[] parts = encodedValue.Split(new char[] { ';' });
+            if (parts.Length > 1)
             {
-                for (int i = 0; i < (strArray.Length - 1); i++)
+                for (int i = 0; i < (parts.Length - 1); i++)
                 {
                     if (i == 0)
                     {
-                        builder.Append(strArray[i] + ";\r\n");
+                        builder.Append(parts[i] + ";\r\n");
                     }
-                    else if (!strArray[i].StartsWith("\t"))
+                    else if (!parts[i].StartsWith("\t"))
                     {
-                        builder.Append("\t" + strArray[i] + ";\r\n");
+                        builder.Append("\t" + parts[i] + ";\r\n");
                     }
                     else
                     {
-                        builder.Append(strArray[i] + ";\r\n");
+                        builder.Append(parts[i] + ";\r\n");
                     }
                 }
-                if (!strArray[strArray.Length - 1].StartsWith("\t"))
+                if (!parts[parts.Length - 1].StartsWith("\t"))
                 {
-                    builder.Append("\t" + strArray[strArray.Length - 1]);
+                    builder.Append("\t" + parts[parts.Length - 1]);
                 }
                 else
                 {
-                    builder.Append(strArray[strArray.Length - 1]);
+                    builder.Append(parts[parts.Length - 1]);
                 }
             }
             else
             {
-                builder.Append(strArray[0]);
+                builder.Append(parts[0]);
             }
             ByteString buf = new ByteString(_name + ": " + MimeUtils.FoldingHeader(builder.ToString()) + "\r\n", _enc);
             str.Write(buf, 0, buf.Length);

@@ -15,10 +15,10 @@ namespace Rensalio.Mail.Pop3
             connection.Append(digest);
             connection.Append(POP3Helper.CrLf);
             connection.Flush();
-            ByteString str2 = connection.ReadLine();
-            if (str2.StartWith(POP3Helper.Minus))
+            ByteString response = connection.ReadLine();
+            if (response.StartWith(POP3Helper.Minus))
             {
-                throw new Rensalio.Mail.Common.MailException("Server return error response.", str2);
+                throw new Rensalio.Mail.Common.MailException("Server return error response.", response);
             }
         }
     }

@@ -13,32 +13,32 @@ namespace Rensalio.Mail.Pop3
             connection.Append(LIST);
             connection.Append(POP3Helper.CrLf);
             connection.Flush();
-            ByteString str = connection.ReadLine();
-            if (str.StartWith(POP3Helper.Minus))
+            ByteString line = connection.ReadLine();
+            if (line.StartWith(POP3Helper.Minus))
             {
-                throw new Rensalio.Mail.Common.MailException("Server return error response.", str);
+                throw new Rensalio.Mail.Common.MailException("Server return error response.", line);
             }
             Dictionary<int, int> dictionary = new Dictionary<int, int>();
             while (true)
             {
-                str = connection.ReadLine();
-                if (str.Contains(POP3Helper.Point) & (str.Length == 3))
+                line = connection.ReadLine();
+                if (line.Contains(POP3Helper.Point) & (line.Length == 3))
                 {
                     return dictionary;
                 }
-                int index = str.IndexOf(POP3Helper.Space);
-                int num2 = str.IndexOf(POP3Helper.CrLf);
+                int spaceIndex = line.IndexOf(POP3Helper.Space);
+                int crLfIndex = line.IndexOf(POP3Helper.CrLf);
                 try
                 {
-                    dictionary.Add(Convert.ToInt32((string) str.Substring(0, index)), Convert.ToInt32((string) str.Substring(index + 1, (num2 - index) - 1)));
+                    dictionary.Add(Convert.ToInt32((string) line.Substring(0, spaceIndex)), Convert.ToInt32((string) line.Substring(spaceIndex + 1, (crLfIndex - spaceIndex) - 1)));
                 }
                 catch (InvalidCastException)
                 {
-                    throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+                    throw new Rensalio.Mail.Common.MailException("Server return error response", line);
                 }
                 catch (FormatException)
                 {
-                    throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+                    throw new Rensalio.Mail.Common.MailException("Server return error response", line);
                 }
             }
         }
@@ -50,24 +50,24 @@ namespace Rensalio.Mail.Pop3
             connection.Append((ByteString) msgNumber.ToString());
             connection.Append(POP3Helper.CrLf);
             connection.Flush();
-            ByteString str = connection.ReadLine();
-            if (str.StartWith(POP3Helper.Minus))
+            ByteString line = connection.ReadLine();
+            if (line.StartWith(POP3Helper.Minus))
             {
-                throw new Rensalio.Mail.Common.MailException("Server return error response.", str);
+                throw new Rensalio.Mail.Common.MailException("Server return error response.", line);
             }
-            int index = str.IndexOf(POP3Helper.Space, 4);
-            int num2 = str.IndexOf(POP3Helper.CrLf);
+            int spaceIndex = line.IndexOf(POP3Helper.Space, 4);
+            int crLfIndex = line.IndexOf(POP3Helper.CrLf);
             try
             {
-                return Convert.ToInt32((string) str.Substring(index + 1, (num2 - index) - 1));
+                return Convert.ToInt32((string) line.Substring(spaceIndex + 1, (crLfIndex - spaceIndex) - 1));
             }
             catch (InvalidCastException)
             {
-                throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+                throw new Rensalio.Mail.Common.MailException("Server return error response", line);
             }
             catch (FormatException)
             {
-                throw new Rensalio.Mail.Common.MailException("Server return error response", str);
+                throw new Rensalio.Mail.Common.MailException("Server return error response", line);
             }
         }
     }

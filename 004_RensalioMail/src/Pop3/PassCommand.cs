@@ -12,7 +12,7 @@ namespace Rensalio.Mail.Pop3
     /// </summary>
     public class PassCommand : IMailCommand
     {
-        private static readonly ByteString USER = "PASS";
+        private static readonly ByteString PASS = "PASS";
 
         /// <summary>
         /// Default constructor.
@@ -21,7 +21,7 @@ namespace Rensalio.Mail.Pop3
         /// <param name="userPass">Specifies POP3 user password.</param>
         public PassCommand(Pop3Connection conn, ByteString userPass)
         {
-            conn.Append(USER);
+            conn.Append(PASS);
             conn.Append(POP3Helper.Space);
             // The password is written as given, without encoding, so the line is PASS, a space,
             // the password and CRLF.

@@ -160,9 +160,6 @@ namespace Rensalio.Mail.Pop3
 			internal set { _isSysTempSupported = value; }
 		}
 
-		/// <summary>
-		/// Reads isSysPermSupported, the one field without the underscore prefix.
-		/// </summary>
 		public bool IsSysPermSupported
 		{
 			get { return isSysPermSupported; }

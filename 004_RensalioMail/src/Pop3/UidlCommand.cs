@@ -40,7 +40,7 @@ namespace Rensalio.Mail.Pop3
 
             // Keyed by message number. A repeated number makes Dictionary.Add throw
             // ArgumentException, which is not caught here.
-            Dictionary<int, ByteString> _UIDs = new Dictionary<int, ByteString>();
+            Dictionary<int, ByteString> uids = new Dictionary<int, ByteString>();
             while (true)
             {
                 line = connection.ReadLine();
@@ -50,13 +50,13 @@ namespace Rensalio.Mail.Pop3
                     break;
                 }
 
-                int s = line.IndexOf(POP3Helper.Space);
-                int e = line.IndexOf(POP3Helper.CrLf);
+                int spaceIndex = line.IndexOf(POP3Helper.Space);
+                int crLfIndex = line.IndexOf(POP3Helper.CrLf);
                 try
                 {
-                    // Example "2 abc\r\n": s=1 and e=5, so the key is "2" and the value is 3 bytes
-                    // from index 2, "abc".
-                    _UIDs.Add(Convert.ToInt32((string)line.Substring(0, s)), line.Substring(s + 1, e - s - 1));
+                    // Example "2 abc\r\n": spaceIndex=1 and crLfIndex=5, so the key is "2" and the value
+                    // is 3 bytes from index 2, "abc".
+                    uids.Add(Convert.ToInt32((string)line.Substring(0, spaceIndex)), line.Substring(spaceIndex + 1, crLfIndex - spaceIndex - 1));
                 }
                 catch (InvalidCastException)
                 {
@@ -68,7 +68,7 @@ namespace Rensalio.Mail.Pop3
                 }
 
             }
-            return _UIDs;
+            return uids;
         }
 
         /// <summary>
@@ -97,8 +97,7 @@ namespace Rensalio.Mail.Pop3
             int indexOfStartLastWord = line.IndexOf(POP3Helper.Space, 4);
             int indexOfEndLastWord = line.IndexOf(POP3Helper.CrLf);
 
-            ByteString message = line.Substring(indexOfStartLastWord + 1, indexOfEndLastWord - indexOfStartLastWord - 1);
-            return message;
+            return line.Substring(indexOfStartLastWord + 1, indexOfEndLastWord - indexOfStartLastWord - 1);
         }
     }
 }

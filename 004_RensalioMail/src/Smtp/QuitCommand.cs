@@ -10,7 +10,7 @@ namespace Rensalio.Mail.Smtp
     public class QuitCommand : IMailCommand
     {
         /// <summary>
-        /// Unlike the POP3 commands, the CRLF is part of this constant.
+        /// The CRLF is part of this constant.
         /// </summary>
         private static readonly ByteString QUIT = (ByteString)"QUIT\r\n";
 

@@ -20,7 +20,7 @@ namespace Rensalio.Mail.Smtp
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _host = "";
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int _port = 0x19;
+        private int _port = 25;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private NetworkCredential _credential = new NetworkCredential();
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -28,7 +28,7 @@ namespace Rensalio.Mail.Smtp
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private SecuritySettings _securitySettings = new SecuritySettings();
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int _timeOut = 0x2710;
+        private int _timeOut = 10000;
 
         public Rensalio.Common.Log.ILogger SMTPLogger
         {
@@ -165,7 +165,7 @@ namespace Rensalio.Mail.Smtp
 
         public bool Send(MailMessage msg, List<string> recipients)
         {
-            bool flag = false;
+            bool sent = false;
             if (msg == null)
             {
                 throw new ArgumentNullException("msg");
@@ -176,30 +176,30 @@ namespace Rensalio.Mail.Smtp
             }
             try
             {
-                MailFromCommand command = new MailFromCommand();
-                command.Send(this._connection, (ByteString) msg.From[0].Address, false);
-                this._pipeline.AddCommand(command);
+                MailFromCommand mailFromCommand = new MailFromCommand();
+                mailFromCommand.Send(this._connection, (ByteString) msg.From[0].Address, false);
+                this._pipeline.AddCommand(mailFromCommand);
                 for (int i = 0; i < recipients.Count; i++)
                 {
-                    RcptToCommand command2 = new RcptToCommand();
-                    command2.Send(this._connection, (ByteString) recipients[i]);
-                    this._pipeline.AddCommand(command2);
+                    RcptToCommand rcptToCommand = new RcptToCommand();
+                    rcptToCommand.Send(this._connection, (ByteString) recipients[i]);
+                    this._pipeline.AddCommand(rcptToCommand);
                 }
-                Data1Command command3 = new Data1Command();
-                command3.Send(this._connection);
-                this._pipeline.AddCommand(command3);
-                Data2Command command4 = new Data2Command();
-                command4.Send(this._connection, msg.Generate(true));
-                this._pipeline.AddCommand(command4);
+                Data1Command data1Command = new Data1Command();
+                data1Command.Send(this._connection);
+                this._pipeline.AddCommand(data1Command);
+                Data2Command data2Command = new Data2Command();
+                data2Command.Send(this._connection, msg.Generate(true));
+                this._pipeline.AddCommand(data2Command);
                 this._pipeline.Flush();
-                flag = true;
+                sent = true;
             }
             catch (Rensalio.Mail.Common.MailException exception)
             {
-                flag = false;
+                sent = false;
                 this._logger.Write(new LogMes(Rensalio.Common.Log.LogMessageType.Error, Rensalio.Common.LogDetail.Fundamental, exception.Message));
             }
-            return flag;
+            return sent;
         }
 
         public void Close()
@@ -242,20 +242,20 @@ namespace Rensalio.Mail.Smtp
                 }
                 if (this._authType == AuthType.Auto)
                 {
-                    AuthType plain = AuthType.None;
+                    AuthType bestAuthType = AuthType.None;
                     if ((this._connection.SmtpServerInfo.AuthType & AuthType.CramMd5) == AuthType.CramMd5)
                     {
-                        plain = AuthType.CramMd5;
+                        bestAuthType = AuthType.CramMd5;
                     }
                     else if ((this._connection.SmtpServerInfo.AuthType & AuthType.Login) == AuthType.Login)
                     {
-                        plain = AuthType.Login;
+                        bestAuthType = AuthType.Login;
                     }
                     else if ((this._connection.SmtpServerInfo.AuthType & AuthType.Plain) == AuthType.Plain)
                     {
-                        plain = AuthType.Plain;
+                        bestAuthType = AuthType.Plain;
                     }
-                    this.Authenticate(plain);
+                    this.Authenticate(bestAuthType);
                 }
                 else
                 {
@@ -271,24 +271,24 @@ namespace Rensalio.Mail.Smtp
 
         private void Authenticate(AuthType authType)
         {
-            CramMd5AuthProvider provider;
-            LoginAuthProvider provider2;
-            PlainAuthProvider provider3;
+            CramMd5AuthProvider cramMd5Provider;
+            LoginAuthProvider loginProvider;
+            PlainAuthProvider plainProvider;
             switch (authType)
             {
                 case AuthType.CramMd5:
-                    provider = new CramMd5AuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
-                    provider.Authenticate(this._connection, this._credential);
+                    cramMd5Provider = new CramMd5AuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
+                    cramMd5Provider.Authenticate(this._connection, this._credential);
                     return;
 
                 case AuthType.Login:
-                    provider2 = new LoginAuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
-                    provider2.Authenticate(this._connection, this._credential);
+                    loginProvider = new LoginAuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
+                    loginProvider.Authenticate(this._connection, this._credential);
                     return;
 
                 case AuthType.Plain:
-                    provider3 = new PlainAuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
-                    provider3.Authenticate(this._connection, this._credential);
+                    plainProvider = new PlainAuthProvider(Mail.Pop3.POP3Helper.respAuth, SmtpResponseCode._334, SmtpResponseCode._235);
+                    plainProvider.Authenticate(this._connection, this._credential);
                     return;
             }
         }

@@ -118,14 +118,14 @@ namespace Rensalio.Mail.Smtp
 
         private void GetResponse() { 
 
-            ByteString argBuf = null;
+            ByteString response = null;
 
             while(true)
             {
-                argBuf = ReadLine();
+                response = ReadLine();
 
-                if (argBuf.StartWith((ByteString)"220")) { 
-                  if(argBuf[3] == ' '){
+                if (response.StartWith(SmtpResponseCode._220)) { 
+                  if(response[3] == ' '){
                     return;
                   }else{
                       continue;
@@ -135,11 +135,11 @@ namespace Rensalio.Mail.Smtp
                 }
             }
 
-            if(argBuf.StartWith((ByteString)"554")){
+            if(response.StartWith(SmtpResponseCode._554)){
                 Close();
             }
 
-            throw new MailException("Connection was closed, because server returns error.", argBuf);
+            throw new MailException("Connection was closed, because server returns error.", response);
 
         }
 

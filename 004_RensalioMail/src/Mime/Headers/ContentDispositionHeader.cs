@@ -98,8 +98,7 @@ namespace Rensalio.Mail.Mime.Headers
 			//filling
 			string strVal = _value.ToLower();
 			
-			Dictionary<string, string> dispositions = new Dictionary<string, string>();
-            dispositions = MimeUtils.ParseParametrs(strVal);
+			Dictionary<string, string> dispositions = MimeUtils.ParseParametrs(strVal);
 
 			if(dispositions.ContainsKey("filename"))
             {

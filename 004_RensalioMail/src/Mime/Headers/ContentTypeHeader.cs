@@ -149,8 +149,7 @@ namespace Rensalio.Mail.Mime.Headers
             else
                 _type = MimeMediaTypes.Unknown;
 
-            System.Collections.Generic.Dictionary<string, string> dict = new System.Collections.Generic.Dictionary<string, string>();
-            dict = MimeUtils.ParseParametrs(lowStr);
+            System.Collections.Generic.Dictionary<string, string> dict = MimeUtils.ParseParametrs(lowStr);
 
             if ((_type & MimeMediaTypes.Multipart) == MimeMediaTypes.Multipart)
             {

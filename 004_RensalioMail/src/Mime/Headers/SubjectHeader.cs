@@ -122,8 +122,8 @@ namespace Rensalio.Mail.Mime.Headers
 
             // The whole line is name, colon, space, encoded value and CRLF, converted with the
             // same encoding and written in a single call.
-            ByteString messageid = new ByteString(this._name + ": " + MimeUtils.EncodeHeaderField(_value, _enc) + "\r\n", _enc);
-            str.Write(messageid, 0, messageid.Length);
+            ByteString line = new ByteString(this._name + ": " + MimeUtils.EncodeHeaderField(_value, _enc) + "\r\n", _enc);
+            str.Write(line, 0, line.Length);
         }
 
         #region IMailHeaderCreator Members
