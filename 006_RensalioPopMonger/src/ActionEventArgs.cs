@@ -25,7 +25,7 @@ namespace Rensalio.PopMonger
         /// <param name="action">Action</param>
         public ActionEventArgs(IAction action)
         {
-            if (((Object)action == null))
+            if (action == null)
             {
                 throw new ArgumentNullException();
             }
@@ -38,7 +38,7 @@ namespace Rensalio.PopMonger
         /// <param name="task">Task</param>
         public ActionEventArgs(IAction action, CheckMailTask task)
         {
-            if (((Object)action == null) || ((Object)task == null))
+            if (action == null || task == null)
             {
                 throw new ArgumentNullException();
             }

@@ -474,11 +474,11 @@ namespace Rensalio.PopMonger
             task._taskType = _taskType;
             for (int i = 0; i < _actions.Count; i++)
             {
-                task._actions.Add((IAction)((ICloneable)_actions[i]).Clone());
+                task._actions.Add((IAction)_actions[i].Clone());
             }
             for (int i = 0; i < _filters.Count; i++)
             {
-                task._filters.Add((IFilter)((ICloneable)_filters[i]).Clone());
+                task._filters.Add((IFilter)_filters[i].Clone());
             }
             return task;
         }

@@ -38,8 +38,7 @@ namespace Rensalio.PopMonger
 
         public override IFilter Create()
         {
-            FilterHeader f = new FilterHeader();
-            return f;
+            return new FilterHeader();
         }
 
 

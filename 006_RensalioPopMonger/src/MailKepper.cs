@@ -75,16 +75,16 @@ namespace Rensalio.PopMonger
       //to store on next call. 
       _messageCollection = tempCollection; 
       
-      MessageInfoCollection _collection = new MessageInfoCollection();
+      MessageInfoCollection toReceive = new MessageInfoCollection();
 
-      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> _info in collection)
+      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> pair in collection)
       {
-        if (!Contain(_info.Value.Uidl, _messageCollection))
+        if (!Contain(pair.Value.Uidl, _messageCollection))
         {
-          _collection.Add(_info.Key, _info.Value);
+          toReceive.Add(pair.Key, pair.Value);
         }
       }
-      return _collection;
+      return toReceive;
       
     }
 
@@ -96,17 +96,17 @@ namespace Rensalio.PopMonger
     /// <returns></returns>
     public MessageInfoCollection GetCollectionForDelete()
     {
-      MessageInfoCollection _collection = new MessageInfoCollection();
+      MessageInfoCollection toDelete = new MessageInfoCollection();
 
-      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> _info in _storeCollection)
+      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> pair in _storeCollection)
       {
-        if (Delete(_info.Value.Uidl, _messageCollection))
+        if (Delete(pair.Value.Uidl, _messageCollection))
         {
-          _collection.Add(_info.Key, _info.Value);
+          toDelete.Add(pair.Key, pair.Value);
         }
       }
 
-      return _collection;
+      return toDelete;
     }
 
     bool Delete(string uidl, List<StoreFormat> list)
@@ -143,11 +143,11 @@ namespace Rensalio.PopMonger
         return false;
       }
 
-      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> _info in collection)
+      foreach (System.Collections.Generic.KeyValuePair<int, MessageInfo> pair in collection)
       {
-        if (_info.Value.Uidl == uidl)
+        if (pair.Value.Uidl == uidl)
         {
-          number = _info.Key;
+          number = pair.Key;
           return true;
         }
       }
@@ -206,8 +206,8 @@ namespace Rensalio.PopMonger
 
     string GetFullPath()
     {
-      string Path = PathHelper.PathToBaseDirectory();
-      string fullPath = System.IO.Path.Combine(Path, "Settings");
+      string baseDirectory = PathHelper.PathToBaseDirectory();
+      string fullPath = System.IO.Path.Combine(baseDirectory, "Settings");
       fullPath = System.IO.Path.Combine(fullPath, _fileName);
       return fullPath;
     }

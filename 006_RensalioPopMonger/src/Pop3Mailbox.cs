@@ -21,8 +21,7 @@ namespace Rensalio.PopMonger
         {
             public Mailbox Create(ISite site, MailboxInfo info)
             {
-                Pop3Mailbox mailbox = new Pop3Mailbox(site, info);
-                return mailbox;
+                return new Pop3Mailbox(site, info);
             }
         }//class Pop3MailboxCreator
 
@@ -241,8 +240,8 @@ namespace Rensalio.PopMonger
 				{
 					if (_mailboxInfo.DeleteMessagesOnServerAfter)
 					{
-						MessageInfoCollection messages2 = _mailKepper.GetCollectionForDelete();
-						foreach(KeyValuePair<int, MessageInfo> item in messages2)
+						MessageInfoCollection messagesForDelete = _mailKepper.GetCollectionForDelete();
+						foreach(KeyValuePair<int, MessageInfo> item in messagesForDelete)
 						{
 						   _pop3Client.DeleteMessage(item.Key);
 						}

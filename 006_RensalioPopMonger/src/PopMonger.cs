@@ -431,7 +431,7 @@ namespace Rensalio.PopMonger
             }
         }
 
-        //проверяет мейлбокс с указаным id
+        //проверяет указанный мейлбокс
         public void CheckMailbox(Mailbox mb)
         {
             foreach (Mailbox mailbox in MailboxService.Mailboxes)

@@ -129,9 +129,9 @@ namespace Rensalio.PopMonger
             if (string.IsNullOrEmpty(address))
 				throw new ScriptException("address");
 			
-			IAdvanceMailService _advancedMailSender = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
+			IAdvanceMailService advancedMailSender = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
 			
-			if (_advancedMailSender == null)
+			if (advancedMailSender == null)
 				throw new ScriptException("Sender Service not available");
 
 			// store mail data
@@ -139,12 +139,12 @@ namespace Rensalio.PopMonger
 			List<MailAddress> mailList = new List<MailAddress>();
 			mailList.Add(new MailAddress(address));
 
-			_advancedMailSender.SendMessage(_msg, _sendOptions, mailList);
+			advancedMailSender.SendMessage(_msg, _sendOptions, mailList);
 
-			lock (_advancedMailSender.CommandBrokerService.SyncStop)
+			lock (advancedMailSender.CommandBrokerService.SyncStop)
 			{
-				if (_advancedMailSender.CommandBrokerService.State != TaskState.Stopped)
-					System.Threading.Monitor.Wait(_advancedMailSender.CommandBrokerService.SyncStop);
+				if (advancedMailSender.CommandBrokerService.State != TaskState.Stopped)
+					System.Threading.Monitor.Wait(advancedMailSender.CommandBrokerService.SyncStop);
 			}
 		}
 
@@ -189,9 +189,9 @@ namespace Rensalio.PopMonger
 				|| string.IsNullOrEmpty(reply_text))
 				throw new ScriptException("params");
 
-			IAdvanceMailService _advancedMailSender = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
+			IAdvanceMailService advancedMailSender = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
 
-			if (_advancedMailSender == null)
+			if (advancedMailSender == null)
 				throw new ScriptException("Sender Service");
             
 			MailMessage replymsg = new MailMessage();
@@ -208,12 +208,12 @@ namespace Rensalio.PopMonger
 
 			replymsg.BodyText = reply_text;
 
-			_advancedMailSender.SendMessage(replymsg, _sendOptions, null);
+			advancedMailSender.SendMessage(replymsg, _sendOptions, null);
 
-			lock (_advancedMailSender.CommandBrokerService.SyncStop)
+			lock (advancedMailSender.CommandBrokerService.SyncStop)
 			{
-				if (_advancedMailSender.CommandBrokerService.State != TaskState.Stopped)
-					System.Threading.Monitor.Wait(_advancedMailSender.CommandBrokerService.SyncStop);
+				if (advancedMailSender.CommandBrokerService.State != TaskState.Stopped)
+					System.Threading.Monitor.Wait(advancedMailSender.CommandBrokerService.SyncStop);
 			}
 		}
 

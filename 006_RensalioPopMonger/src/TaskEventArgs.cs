@@ -10,7 +10,7 @@ namespace Rensalio.PopMonger
 	#region TaskEventArgs
 
 	/// <summary>
-	/// Represents <see cref="T:Rensalio.PopMonger.PopMongerEngine"/> events argument.
+	/// Represents <see cref="T:Rensalio.PopMonger.Mailboxes.MailboxService"/> events argument.
 	/// </summary>
 	[Serializable]
 	public class TaskEventArgs : EventArgs

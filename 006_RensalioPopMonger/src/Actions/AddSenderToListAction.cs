@@ -77,8 +77,7 @@ namespace Rensalio.PopMonger.Actions
 
         public override IAction Create()
         {
-            AddSenderToListAction newAction = new AddSenderToListAction();
-            return newAction;
+            return new AddSenderToListAction();
         }
 
         public override string Name
@@ -264,7 +263,7 @@ namespace Rensalio.PopMonger.Actions
 
         public override object Clone()
         {
-            AddSenderToListAction result = new AddSenderToListAction
+            return new AddSenderToListAction
                 {
                     _addExtraInfo = _addExtraInfo,
                     _allowDuplicates = _allowDuplicates,
@@ -274,7 +273,6 @@ namespace Rensalio.PopMonger.Actions
                     _skipRemainingAction = _skipRemainingAction, 
                     _xmlDoc = (XmlDocument)_xmlDoc.Clone()
                 };
-            return result;
         }
 
         public override string ToString()

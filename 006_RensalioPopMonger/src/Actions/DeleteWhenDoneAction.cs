@@ -23,8 +23,7 @@ namespace Rensalio.PopMonger.Actions
         }
         public override IAction Create()
         {
-            DeleteWhenDoneAction action = new DeleteWhenDoneAction();
-            return action;
+            return new DeleteWhenDoneAction();
         }
         public override string Name
         {

@@ -140,8 +140,7 @@ namespace Rensalio.PopMonger.Actions
 
         public override IAction Create()
         {
-            ExecuteScriptAction newAction = new ExecuteScriptAction();
-            return newAction;
+            return new ExecuteScriptAction();
         }
 
         public override string Name
@@ -438,7 +437,7 @@ namespace Rensalio.PopMonger.Actions
 
         public override object Clone()
         {
-            ExecuteScriptAction result = new ExecuteScriptAction
+            return new ExecuteScriptAction
                 {
                     _script_file = _script_file,
                     _parse_feedback = _parse_feedback,
@@ -454,7 +453,6 @@ namespace Rensalio.PopMonger.Actions
                     _searchInBodyTextOnly = _searchInBodyTextOnly,
                     _xmlDoc = (XmlDocument)_xmlDoc.Clone()
                 };
-            return result;
         }
 
         public override string ToString()

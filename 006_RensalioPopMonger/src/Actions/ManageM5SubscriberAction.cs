@@ -64,7 +64,7 @@ namespace Rensalio.PopMonger.Actions
             }
             set
             {
-                if (((object)value == null))
+                if (value == null)
                 {
                     throw new System.ArgumentNullException();
                 }
@@ -82,7 +82,7 @@ namespace Rensalio.PopMonger.Actions
             }
             set
             {
-                if (((object)value == null))
+                if (value == null)
                 {
                     throw new System.ArgumentNullException();
                 }
@@ -100,7 +100,7 @@ namespace Rensalio.PopMonger.Actions
             }
             set
             {
-                if (((object)value == null))
+                if (value == null)
                 {
                     throw new System.ArgumentNullException();
                 }
@@ -119,7 +119,7 @@ namespace Rensalio.PopMonger.Actions
             }
             set
             {
-                if ((object)value == null)
+                if (value == null)
                 {
                     throw new ArgumentNullException();
                 }
@@ -134,8 +134,7 @@ namespace Rensalio.PopMonger.Actions
         /// <returns></returns>
         public override IAction Create()
         {
-            ManageM5SubscriberAction action = new ManageM5SubscriberAction();
-            return action;
+            return new ManageM5SubscriberAction();
         }
         /// <summary>
         /// Gets or set ManageM5SubscriberAction action name
@@ -148,7 +147,7 @@ namespace Rensalio.PopMonger.Actions
             }
             set
             {
-                if (((object)value == null))
+                if (value == null)
                 {
                     throw new System.ArgumentNullException();
                 }
@@ -234,7 +233,7 @@ namespace Rensalio.PopMonger.Actions
         [WebPermission(SecurityAction.Demand)]
         public override bool Run(MailMessage msg)
         {
-            if (((object)msg == null))
+            if (msg == null)
             {
                 throw new ArgumentNullException(@"msg");
             }
@@ -349,7 +348,7 @@ namespace Rensalio.PopMonger.Actions
         /// <returns></returns>
         public override object Clone()
         {
-            ManageM5SubscriberAction action = new ManageM5SubscriberAction {
+            return new ManageM5SubscriberAction {
                 _subscribeServer = _subscribeServer,
                 _login = _login,
                 _pass = _pass,
@@ -359,7 +358,6 @@ namespace Rensalio.PopMonger.Actions
                 _skipRemainingAction = _skipRemainingAction,
                 _xmlDoc = (XmlDocument) _xmlDoc.Clone()
             };
-            return action;
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace Rensalio.PopMonger.Actions
         /// <returns></returns>
         public override IAction Create()
         {
-            MapAction action = new MapAction();
-            return action;
+            return new MapAction();
         }
         /// <summary>
         /// Gets or set MoveAction name
@@ -148,7 +147,7 @@ namespace Rensalio.PopMonger.Actions
             attribute.Value = SettingsHelper.action_map;
             actionElement.Attributes.Append(attribute);
             XmlElement element = _xmlDoc.CreateElement(SettingsHelper.l5_description);
-            element.InnerText = _name.ToString();
+            element.InnerText = _name;
             actionElement.AppendChild(element);
             element = _xmlDoc.CreateElement(SettingsHelper.l9_skip_remaining);
             element.InnerText = Convert.ToInt32(_skipRemainingAction).ToString();
@@ -176,19 +175,19 @@ namespace Rensalio.PopMonger.Actions
         [WebPermission(SecurityAction.Demand)]
         public override bool Run(MailMessage msg)
         {
-            if (((object)msg == null))
+            if (msg == null)
             {
                 throw new System.ArgumentNullException("msg");
             }
-            if (((object)msg.Uid == null))
+            if (msg.Uid == null)
             {
                 msg.Uid = new MessageUid();
             }
-            if (((object)msg.Uid.IMAP == null))
+            if (msg.Uid.IMAP == null)
             {
                 msg.Uid.IMAP = new IMAPUid();
             }
-            if (((object)msg.Uid.IMAP.Folders == null) || (msg.Uid.IMAP.Folders.Count == 0))
+            if ((msg.Uid.IMAP.Folders == null) || (msg.Uid.IMAP.Folders.Count == 0))
             {
                 msg.Uid.IMAP.Folders = new List<string>();
                 msg.Uid.IMAP.Folders.Add(_from);
@@ -214,7 +213,7 @@ namespace Rensalio.PopMonger.Actions
         /// <returns></returns>
         public override object Clone()
         {
-            MapAction action = new MapAction
+            return new MapAction
                                     {
                                         _site = _site,
                                         _from = _from,
@@ -223,7 +222,6 @@ namespace Rensalio.PopMonger.Actions
                                         _name = _name,
                                         _skipRemainingAction = _skipRemainingAction
                                     };
-            return action;
         }
 
         /// <summary>

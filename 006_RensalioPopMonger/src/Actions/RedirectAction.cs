@@ -50,8 +50,7 @@ namespace Rensalio.PopMonger.Actions
 
     public override IAction Create()
     {
-      RedirectAction result = new RedirectAction();
-      return result;
+      return new RedirectAction();
     }
 
     #region IAction members
@@ -169,8 +168,8 @@ namespace Rensalio.PopMonger.Actions
         return false;
       }
 
-      OutBound o = FindOutBound(_outBoundId);
-      if (o == null)
+      OutBound outBound = FindOutBound(_outBoundId);
+      if (outBound == null)
       {
         log.Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, "The message wasn't redirected. Mail server not found."));
         return false;
@@ -185,13 +184,13 @@ namespace Rensalio.PopMonger.Actions
       msg.BodyEncoding = Encoding.Default;
       msg.HeadersEncoding = Encoding.Default;
       SendOption sendOption = new SendOption();
-      sendOption.Port = o.Port;
-      sendOption.Server = o.Server;
-      sendOption.Credential = o.Credential;
-      sendOption.AuthType = o.AuthType;
-      sendOption.SecuritySettings = o.SecuritySettings;
+      sendOption.Port = outBound.Port;
+      sendOption.Server = outBound.Server;
+      sendOption.Credential = outBound.Credential;
+      sendOption.AuthType = outBound.AuthType;
+      sendOption.SecuritySettings = outBound.SecuritySettings;
       sendOption.LoggerService = LoggerService;
-      sendOption.SendOptionType = SettingsHelper.TypeConverter(o.Type);
+      sendOption.SendOptionType = SettingsHelper.TypeConverter(outBound.Type);
       ams.SendMessage(msg, sendOption, addressList);
       lock (ams.CommandBrokerService.SyncStop)
       {

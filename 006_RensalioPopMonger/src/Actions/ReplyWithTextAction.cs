@@ -138,8 +138,7 @@ namespace Rensalio.PopMonger.Actions
 
         public override IAction Create()
 		{
-			ReplyWithTextAction action = new ReplyWithTextAction();
-			return action;
+			return new ReplyWithTextAction();
 		}
 
 		public override string Name
@@ -260,7 +259,7 @@ namespace Rensalio.PopMonger.Actions
 
 			ILogger logger = LoggerService.GetLogger();
 
-			IAdvanceMailService _mailService = Site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
+			IAdvanceMailService mailService = Site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
 
             if (licenseService.GetRegisterType() != RegisterType.PM4Gold && licenseService.GetRegisterMailerType() == RegisterMailerType.M4Free)
             {
@@ -360,12 +359,12 @@ namespace Rensalio.PopMonger.Actions
             sendOptions.LoggerService = LoggerService;
             sendOptions.SendOptionType = SettingsHelper.TypeConverter(outBound.Type);
             
-            _mailService.SendMessage(replymsg, sendOptions, null);
+            mailService.SendMessage(replymsg, sendOptions, null);
 
-            lock (_mailService.CommandBrokerService.SyncStop)
+            lock (mailService.CommandBrokerService.SyncStop)
             {
-                if (_mailService.CommandBrokerService.State != TaskState.Stopped)
-                    System.Threading.Monitor.Wait(_mailService.CommandBrokerService.SyncStop);
+                if (mailService.CommandBrokerService.State != TaskState.Stopped)
+                    System.Threading.Monitor.Wait(mailService.CommandBrokerService.SyncStop);
             }
 
             return true;

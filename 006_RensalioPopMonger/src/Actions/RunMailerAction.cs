@@ -83,8 +83,7 @@ namespace Rensalio.PopMonger.Actions
     /// <returns>Action</returns>
     public override IAction Create()
     {
-      RunMailerAction action = new RunMailerAction();
-      return action;
+      return new RunMailerAction();
     }
 
 
@@ -160,21 +159,21 @@ namespace Rensalio.PopMonger.Actions
 
       root.Attributes.Append(attribute);
 
-      XmlElement Name = _xmlDoc.CreateElement(SettingsHelper.l5_description);
-      Name.InnerText = _name;
-      root.AppendChild(Name);
+      XmlElement element = _xmlDoc.CreateElement(SettingsHelper.l5_description);
+      element.InnerText = _name;
+      root.AppendChild(element);
 
       XmlElement propject = _xmlDoc.CreateElement(SettingsHelper.l9_mailer_commandline);
       propject.InnerText = _projectPath;
       root.AppendChild(propject);
 
-      Name = _xmlDoc.CreateElement(SettingsHelper.l9_skip_remaining);
-      Name.InnerText = Convert.ToInt32(_skipRemainingAction).ToString();
-      root.AppendChild(Name);
+      element = _xmlDoc.CreateElement(SettingsHelper.l9_skip_remaining);
+      element.InnerText = Convert.ToInt32(_skipRemainingAction).ToString();
+      root.AppendChild(element);
 
-      Name = _xmlDoc.CreateElement(SettingsHelper.l9_sid);
-      Name.InnerText = _sid;
-      root.AppendChild(Name);
+      element = _xmlDoc.CreateElement(SettingsHelper.l9_sid);
+      element.InnerText = _sid;
+      root.AppendChild(element);
 
       _xmlDoc.AppendChild(root);
 
@@ -333,7 +332,7 @@ namespace Rensalio.PopMonger.Actions
         destinationKey = destinationKey.CreateSubKey(PATHTOKEY, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
         RegistryKey sourceKey = Registry.Users;
-        sourceKey = sourceKey.CreateSubKey(SID + "\\" + @"Software\Rensalio Software\Mailer\4.0\General");
+        sourceKey = sourceKey.CreateSubKey(SID + "\\" + PATHTOKEY);
 
         RecurseCopyKey(sourceKey, destinationKey);
       }

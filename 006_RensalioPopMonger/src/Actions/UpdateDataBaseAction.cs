@@ -42,8 +42,7 @@ namespace Rensalio.PopMonger.Actions
         //-------------------------------------------------------------------
         public override IAction Create()
         {
-            UpdateDataBaseAction act = new UpdateDataBaseAction();
-            return act;
+            return new UpdateDataBaseAction();
         }
 
         //-------------------------------------------------------------------
@@ -344,7 +343,6 @@ namespace Rensalio.PopMonger.Actions
         {
             if (msg == null || field == null) return "";
             
-            string res;
             switch (field)
             {
                 case "Subject":
@@ -356,13 +354,11 @@ namespace Rensalio.PopMonger.Actions
                     if (msg.Headers.ContainsKey(search))
                         foreach (MailHeader header in msg.Headers[search])
                         {
-                            res = ClearString(header.Value);
-                            return res;
+                            return ClearString(header.Value);
                         }
                     break;
                 case "Body":
-                    res = msg.BodyText;
-                    return res;
+                    return msg.BodyText;
             }
 
             return "";

@@ -49,7 +49,7 @@ namespace Rensalio.PopMonger.Commands
 			{
 				if (!task.Enable)
 					continue;
-				(mailBoxLoggerService as MailBoxLoggerService).MailBoxID = task.Mailbox.MailboxInfo.MailboxId;
+				mailBoxLoggerService.MailBoxID = task.Mailbox.MailboxInfo.MailboxId;
 				ILogger logger = mailBoxLoggerService.GetLogger();
 
 				task.Site = _site;

@@ -16,8 +16,7 @@ namespace Rensalio.PopMonger.Filters
 
         public override IFilter Create()
         {
-            FilterBody filter = new FilterBody();
-            return filter;
+            return new FilterBody();
         }
 
         #region object constructor overload
@@ -42,13 +41,13 @@ namespace Rensalio.PopMonger.Filters
             _caseInsensitive = Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode("ignore_case").InnerText));
             _useCsvSepatator = Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode("csv").InnerText));            
             XmlNode strings = node.SelectSingleNode("strings");
-            XmlNodeList strings2 = strings.SelectNodes("string");
-            foreach (XmlNode s in strings2)
+            XmlNodeList stringNodes = strings.SelectNodes("string");
+            foreach (XmlNode s in stringNodes)
             {
               _searchStrings.Add(s.InnerText);
             }
-            int i = Convert.ToInt32(node.SelectSingleNode("match").InnerText);
-            switch (i) {
+            int match = Convert.ToInt32(node.SelectSingleNode("match").InnerText);
+            switch (match) {
               case 1:
                 _searchType = SearchType.Matches;  
                 break;
@@ -65,9 +64,9 @@ namespace Rensalio.PopMonger.Filters
         {
             _xmlDoc.RemoveAll();
             XmlElement fi = _xmlDoc.CreateElement(SettingsHelper.l8_filter);
-            XmlAttribute a = _xmlDoc.CreateAttribute("type");
-            a.Value = "body";
-            fi.Attributes.Append(a);
+            XmlAttribute attr = _xmlDoc.CreateAttribute("type");
+            attr.Value = "body";
+            fi.Attributes.Append(attr);
             XmlElement de = _xmlDoc.CreateElement(SettingsHelper.l7_description);
             de.InnerText = _filterName;
             fi.AppendChild(de);
@@ -97,8 +96,7 @@ namespace Rensalio.PopMonger.Filters
             if (msg == null)
                 throw new ArgumentNullException("msg");
 
-            bool status = FilterHelper.MatchString(msg.BodyText, _searchStrings, _searchType, _caseInsensitive);
-            return status;
+            return FilterHelper.MatchString(msg.BodyText, _searchStrings, _searchType, _caseInsensitive);
         }
         private string FromMathToString(SearchType type)
         {

@@ -21,12 +21,12 @@ namespace Rensalio.PopMonger.Filters
             {
                 sourse = sourse.ToLower();
                 for (int i = 0; i < block.SearchStrings.Count; i++)
-                    temp.Add(((string)block.SearchStrings[i]).ToLower());
+                    temp.Add(block.SearchStrings[i].ToLower());
             }
             else
             {
                 for (int i = 0; i < block.SearchStrings.Count; i++)
-                    temp.Add((block.SearchStrings[i]));
+                    temp.Add(block.SearchStrings[i]);
             }
 
 

@@ -114,8 +114,7 @@ namespace Rensalio.PopMonger.Filters
 
 		public IFilter Create()
 		{
-			IFilter filter = new PopMongerFilterComposite();
-			return filter;
+			return new PopMongerFilterComposite();
 		}
 
 		public string Name
@@ -322,14 +321,13 @@ namespace Rensalio.PopMonger.Filters
 		private SearchBlock LoadSearchBlock(XmlNode searchBlockNode)
 		{
 
-			SearchBlock block = new SearchBlock
+			return new SearchBlock
 				{
 					SearchArea = LoadSearchArea(searchBlockNode),
 					SearchType = LoadSearchType(searchBlockNode),
 					CustomHeader = LoadCustomHeader(searchBlockNode),
 					SearchStrings = LoadSearchStrings(searchBlockNode)
 				};
-			return block;
 		}
 
 		private SearchOperation LoadSearchOperation(XmlNode xmlNode)
@@ -671,7 +669,7 @@ namespace Rensalio.PopMonger.Filters
 
 		public object Clone()
 		{
-			PopMongerFilterComposite post = new PopMongerFilterComposite
+			PopMongerFilterComposite clone = new PopMongerFilterComposite
 				{
 					_site = _site,
 					_filterName = _filterName,
@@ -680,8 +678,8 @@ namespace Rensalio.PopMonger.Filters
 					_useCsvSepatator = _useCsvSepatator,
 					_xmlDoc = (XmlDocument)_xmlDoc.Clone(),
 				};
-			post._searchBlocks.AddRange(CopyBlocks(_searchBlocks));
-			return post;
+			clone._searchBlocks.AddRange(CopyBlocks(_searchBlocks));
+			return clone;
 		}
 
 		private BlockComposite CopyBlocks(BlockComposite source)

@@ -86,9 +86,9 @@ namespace Rensalio.PopMonger.MailBodys
         {
             _xmlDocument.RemoveAll();
             XmlElement node = _xmlDocument.CreateElement(SettingsHelper.l2_mailbodies);
-            foreach(MailBody i in collection)
+            foreach(MailBody body in collection)
             {
-                node.AppendChild(SaveMailBody(i));
+                node.AppendChild(SaveMailBody(body));
             }
             _xmlDocument.AppendChild(node);
         }
@@ -130,9 +130,9 @@ namespace Rensalio.PopMonger.MailBodys
             if (node == null)
                 throw new Exception();
             XmlNodeList nodeList = node.SelectNodes(SettingsHelper.l3_mailbody);
-            foreach (XmlNode node1 in nodeList)
+            foreach (XmlNode bodyNode in nodeList)
             {
-                this._mailBodies.Add(ParseMailBody(node1));
+                this._mailBodies.Add(ParseMailBody(bodyNode));
             }
         }
 

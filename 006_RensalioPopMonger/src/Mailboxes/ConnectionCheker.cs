@@ -126,7 +126,7 @@ namespace Rensalio.PopMonger.Mailboxes
       Pop3Client pop3Client = new Pop3Client();
       ILoggerService loggerService = GetLoggerService();
 
-      (pop3Client).ReceiveLogger = loggerService.GetLogger();
+      pop3Client.ReceiveLogger = loggerService.GetLogger();
       pop3Client.Host = _inbound.Server;
       pop3Client.Port = _inbound.Port;
       pop3Client.Credential = _info.Credential;
@@ -136,8 +136,8 @@ namespace Rensalio.PopMonger.Mailboxes
       
       try
       {
-        ((ReceiveClient)pop3Client).Connect();
-        ((ReceiveClient)pop3Client).Close();
+        pop3Client.Connect();
+        pop3Client.Close();
         
         res=  true;
       }
@@ -160,7 +160,7 @@ namespace Rensalio.PopMonger.Mailboxes
 
       IMAPClient imapClient = new IMAPClient();
       ILoggerService loggerService = GetLoggerService();
-      (imapClient).ReceiveLogger = loggerService.GetLogger();
+      imapClient.ReceiveLogger = loggerService.GetLogger();
 
       imapClient.Host = _inbound.Server;
       imapClient.Port = _inbound.Port;
@@ -175,8 +175,8 @@ namespace Rensalio.PopMonger.Mailboxes
       
       try
       {
-        ((ReceiveClient)imapClient).Connect();
-        ((ReceiveClient)imapClient).Close();
+        imapClient.Connect();
+        imapClient.Close();
         
         res=  true;
       }
@@ -206,7 +206,7 @@ namespace Rensalio.PopMonger.Mailboxes
 
       try
       {
-        ((ReceiveClient)mapiClient).Connect();
+        mapiClient.Connect();
         res =  true;
       }
       catch (MailException ex)
@@ -216,7 +216,7 @@ namespace Rensalio.PopMonger.Mailboxes
       }
       finally
       {
-        ((ReceiveClient)mapiClient).Close();
+        mapiClient.Close();
       }
       return res;
     }

@@ -22,8 +22,7 @@ namespace Rensalio.PopMonger.Mailboxes
 		{
 			public Mailbox Create(ISite site, MailboxInfo info)
 			{
-				IMAPMailbox mailbox = new IMAPMailbox(site, info);
-				return mailbox;
+				return new IMAPMailbox(site, info);
 			}
 		}//class IMAPMailboxCreator
 
@@ -247,8 +246,8 @@ namespace Rensalio.PopMonger.Mailboxes
 				{
 					if (_mailboxInfo.DeleteMessagesOnServerAfter)
 					{
-						MessageInfoCollection messages2 = _mailKepper.GetCollectionForDelete();
-						foreach(KeyValuePair<int, MessageInfo> item in messages2)
+						MessageInfoCollection messagesForDelete = _mailKepper.GetCollectionForDelete();
+						foreach(KeyValuePair<int, MessageInfo> item in messagesForDelete)
 						{
 						   _imapClient.DeleteMessage(item.Value.Uidl);
 						}

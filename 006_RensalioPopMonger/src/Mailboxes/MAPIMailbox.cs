@@ -257,10 +257,10 @@ namespace Rensalio.PopMonger.Mailboxes
 		#region ICloneable
 		public override object Clone()
 		{
-            MAPIMailbox obj = new MAPIMailbox(this._site, (MailboxInfo)this._mailboxInfo.Clone());
-			obj._doNotReceiveAlreadyRecived = this._doNotReceiveAlreadyRecived;
-			obj._state = this._state == TaskState.Started ? TaskState.Stopped : this._state;
-			return obj;
+            MAPIMailbox mailbox = new MAPIMailbox(this._site, (MailboxInfo)this._mailboxInfo.Clone());
+			mailbox._doNotReceiveAlreadyRecived = this._doNotReceiveAlreadyRecived;
+			mailbox._state = this._state == TaskState.Started ? TaskState.Stopped : this._state;
+			return mailbox;
 		}
 		#endregion
 
@@ -277,8 +277,7 @@ namespace Rensalio.PopMonger.Mailboxes
 		{
 			public Mailbox Create( ISite site, MailboxInfo info)
 			{
-                MAPIMailbox box = new MAPIMailbox(site, info);
-				return box;
+                return new MAPIMailbox(site, info);
 			}
 		}
     }

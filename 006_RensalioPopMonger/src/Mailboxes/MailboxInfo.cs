@@ -244,27 +244,27 @@ namespace Rensalio.PopMonger.Mailboxes
     /// </returns>
     public object Clone()
     {
-      MailboxInfo _info = new MailboxInfo();
+      MailboxInfo info = new MailboxInfo();
 
-      _info._mailboxId = System.Guid.NewGuid();
-      _info._name = "Duplicate " + _name;
-      _info._mailboxAddress = _mailboxAddress;
-      _info._active = _active;
-      _info._protocol = _protocol;
-      _info._inboundID = _inboundID;
-      _info._credential = _credential;
-      _info._checkTime = _checkTime;
-      _info._dayCountDelete = _dayCountDelete;
-      _info._deleteMessagesOnServerAfter = _deleteMessagesOnServerAfter;
-      _info._folder = _folder;
-      _info._lastCheckTime = _lastCheckTime;
-      _info._leaveMessagesOnServer = _leaveMessagesOnServer;
-      _info._resetTime = _resetTime;
-      _info._checkScheduleEnable = _checkScheduleEnable;
-      _info._checkMode = _checkMode;
+      info._mailboxId = System.Guid.NewGuid();
+      info._name = "Duplicate " + _name;
+      info._mailboxAddress = _mailboxAddress;
+      info._active = _active;
+      info._protocol = _protocol;
+      info._inboundID = _inboundID;
+      info._credential = _credential;
+      info._checkTime = _checkTime;
+      info._dayCountDelete = _dayCountDelete;
+      info._deleteMessagesOnServerAfter = _deleteMessagesOnServerAfter;
+      info._folder = _folder;
+      info._lastCheckTime = _lastCheckTime;
+      info._leaveMessagesOnServer = _leaveMessagesOnServer;
+      info._resetTime = _resetTime;
+      info._checkScheduleEnable = _checkScheduleEnable;
+      info._checkMode = _checkMode;
 
 
-      return _info;
+      return info;
     }
 
     #endregion

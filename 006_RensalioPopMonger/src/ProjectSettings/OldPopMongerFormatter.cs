@@ -111,14 +111,14 @@ namespace Rensalio.PopMonger.ProjectSettings
 
             if (bound.Port == 0)
                 bound.Port = typeTag.InnerText == "IMAP"
-                                 ? ((int) bound.SecuritySettings.SslProtocols == 0 ? 143 : 993)
-                                 : ((int) bound.SecuritySettings.SslProtocols == 0 ? 110 : 995);
+                                 ? (bound.SecuritySettings.SslProtocols == SslProtocols.None ? 143 : 993)
+                                 : (bound.SecuritySettings.SslProtocols == SslProtocols.None ? 110 : 995);
 
 
             XmlElement serverTag;
             string server;
             string folder;
-            int num;
+            int separatorIndex;
 
 
             switch (typeTag.InnerText)
@@ -139,8 +139,8 @@ namespace Rensalio.PopMonger.ProjectSettings
                     
                     server = SettingsHelper.StringConverter(server);
 
-                    num = server.IndexOf('#');
-                    if (num == -1)
+                    separatorIndex = server.IndexOf('#');
+                    if (separatorIndex == -1)
                     {
                         sServer = server;
                     }
@@ -357,21 +357,21 @@ namespace Rensalio.PopMonger.ProjectSettings
             if (node.SelectSingleNode(SettingsHelper.action_delete_when_done) != null &&
                 Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_delete_when_done).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_delete_when_done;
 
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l7_description);
-                actionTag2.InnerText = SettingsHelper.default_DeleteWhenDoneActionName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l7_description);
+                propertyTag.InnerText = SettingsHelper.default_DeleteWhenDoneActionName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
             #endregion
 
@@ -382,26 +382,26 @@ namespace Rensalio.PopMonger.ProjectSettings
             if (node.SelectSingleNode(SettingsHelper.action_add_to_list) != null &&
                 Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_add_to_list).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_add_to_list;
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
                 
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_sender_list)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_sender_list)));
                 
-                actionTag1.AppendChild(CopyNode(node.SelectSingleNode(SettingsHelper.l9_allow_duplicates)));
-                actionTag1.AppendChild(CopyNode(node.SelectSingleNode(SettingsHelper.l9_add_extrainfo)));
+                actionTag.AppendChild(CopyNode(node.SelectSingleNode(SettingsHelper.l9_allow_duplicates)));
+                actionTag.AppendChild(CopyNode(node.SelectSingleNode(SettingsHelper.l9_add_extrainfo)));
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
-                actionTag2.InnerText = SettingsHelper.default_AddSenderToListActionName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
+                propertyTag.InnerText = SettingsHelper.default_AddSenderToListActionName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
             #endregion
 
@@ -412,33 +412,33 @@ namespace Rensalio.PopMonger.ProjectSettings
             if (node.SelectSingleNode(SettingsHelper.action_redirect) != null &&
                 Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_redirect).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
 
 
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_redirect;
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
                
                 
                 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_mailserver_id);
-                actionTag2.InnerText = "";
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_mailserver_id);
+                propertyTag.InnerText = "";
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_redirect_list);
-                actionTag2.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_redirect_to)));
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_redirect_list);
+                propertyTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_redirect_to)));
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
-                actionTag2.InnerText = SettingsHelper.default_RedirectActionName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
+                propertyTag.InnerText = SettingsHelper.default_RedirectActionName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
 
             #endregion
@@ -450,24 +450,24 @@ namespace Rensalio.PopMonger.ProjectSettings
             if (node.SelectSingleNode(SettingsHelper.action_reply_with_text) != null &&
                 Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_reply_with_text).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_reply_with_text;
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_reply_text_file)));
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_from_address)));
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_subject)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_reply_text_file)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_from_address)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_subject)));
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
                 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
-                actionTag2.InnerText = SettingsHelper.default_ReplyWithTextActionName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
+                propertyTag.InnerText = SettingsHelper.default_ReplyWithTextActionName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
 
 
@@ -481,30 +481,30 @@ namespace Rensalio.PopMonger.ProjectSettings
             if (node.SelectSingleNode(SettingsHelper.action_execute_script) != null &&
                 Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_execute_script).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_execute_script;
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_script_file)));
-                actionTag1.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_parse_feedback), true));
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_delimeter_1)));
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_delimeter_2)));
-                actionTag1.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_expecting_fields), true));
-                actionTag1.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_forward_badformat), true));
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_bad_format_address)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_script_file)));
+                actionTag.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_parse_feedback), true));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_delimeter_1)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_delimeter_2)));
+                actionTag.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_expecting_fields), true));
+                actionTag.AppendChild(_xmlDocNew.ImportNode(node.SelectSingleNode(SettingsHelper.l9_forward_badformat), true));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_bad_format_address)));
 
 
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
-                actionTag2.InnerText = SettingsHelper.default_ExecuteScriptName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
+                propertyTag.InnerText = SettingsHelper.default_ExecuteScriptName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
             #endregion
 
@@ -512,40 +512,40 @@ namespace Rensalio.PopMonger.ProjectSettings
             #region Manage subscriber
 
             if (node.SelectSingleNode(SettingsHelper.action_manage_m5_subscriber) != null &&
-                Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode("manage_m5_subscriber").InnerText)))
+                Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.action_manage_m5_subscriber).InnerText)))
             {
-                XmlElement actionTag1 = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
+                XmlElement actionTag = _xmlDocNew.CreateElement(SettingsHelper.l8_action);
                 
                 XmlAttribute attr = _xmlDocNew.CreateAttribute(SettingsHelper.l7_type);
                 attr.Value = SettingsHelper.action_manage_m5_subscriber;
-                actionTag1.Attributes.Append(attr);
+                actionTag.Attributes.Append(attr);
 
 
-                XmlElement actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_m5_login);
-                string env;
+                XmlElement propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_m5_login);
+                string decrypted;
                 XmlNode m5name = node.SelectSingleNode(SettingsHelper.l9_m5_login);
-                env = m5name == null ? "" : Crypto.DecryptOldPassword(m5name.InnerText);
-                actionTag2.InnerText = env;
-                actionTag1.AppendChild(actionTag2);
+                decrypted = m5name == null ? "" : Crypto.DecryptOldPassword(m5name.InnerText);
+                propertyTag.InnerText = decrypted;
+                actionTag.AppendChild(propertyTag);
 
                 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_m5_password);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_m5_password);
                 XmlNode m5Password = node.SelectSingleNode(SettingsHelper.l9_m5_password);
-                env = m5Password == null ? "" : Crypto.DecryptOldPassword(m5Password.InnerText);
-                actionTag2.InnerText = env;
-                actionTag1.AppendChild(actionTag2);
+                decrypted = m5Password == null ? "" : Crypto.DecryptOldPassword(m5Password.InnerText);
+                propertyTag.InnerText = decrypted;
+                actionTag.AppendChild(propertyTag);
                 
-                actionTag1.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_m5_prefs)));
+                actionTag.AppendChild(CopyNodeWithUnescape(node.SelectSingleNode(SettingsHelper.l9_m5_prefs)));
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
-                actionTag2.InnerText = "0";
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l9_skip_remaining);
+                propertyTag.InnerText = "0";
+                actionTag.AppendChild(propertyTag);
 
-                actionTag2 = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
-                actionTag2.InnerText = SettingsHelper.default_ManageWithSubscriberActionName;
-                actionTag1.AppendChild(actionTag2);
+                propertyTag = _xmlDocNew.CreateElement(SettingsHelper.l5_description);
+                propertyTag.InnerText = SettingsHelper.default_ManageWithSubscriberActionName;
+                actionTag.AppendChild(propertyTag);
 
-                element.AppendChild(actionTag1);
+                element.AppendChild(actionTag);
             }
             #endregion
         }

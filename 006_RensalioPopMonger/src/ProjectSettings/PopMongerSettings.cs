@@ -302,22 +302,21 @@ namespace Rensalio.PopMonger.ProjectSettings
 		private Inbound ParseInbound(XmlNode node)
 		{
 			Inbound inBnd = new Inbound(true);
-			XmlNode node1 = node;
-			XmlNode node2 = node1.SelectSingleNode("id");
+			XmlNode child = node.SelectSingleNode("id");
 
-			inBnd.Id = node2 == null ? Guid.Empty : ApplicationSettingsHelper.CreateGuid(node1.SelectSingleNode("id").InnerText);
+			inBnd.Id = child == null ? Guid.Empty : ApplicationSettingsHelper.CreateGuid(node.SelectSingleNode("id").InnerText);
 
-			node2 = node1.SelectSingleNode("proxyid");
-			inBnd.ProxyId = node2 == null ? Guid.Empty : ApplicationSettingsHelper.CreateGuid(node1.SelectSingleNode("proxyid").InnerText);
+			child = node.SelectSingleNode("proxyid");
+			inBnd.ProxyId = child == null ? Guid.Empty : ApplicationSettingsHelper.CreateGuid(node.SelectSingleNode("proxyid").InnerText);
 
-			node2 = node1.SelectSingleNode("port");
-			inBnd.Port = node2 == null ? 110 : Convert.ToInt32(node2.InnerText);
+			child = node.SelectSingleNode("port");
+			inBnd.Port = child == null ? 110 : Convert.ToInt32(child.InnerText);
 
-			node2 = node1.SelectSingleNode("server");
-			inBnd.Server = node2 == null ? "" : node2.InnerText;
+			child = node.SelectSingleNode("server");
+			inBnd.Server = child == null ? "" : child.InnerText;
 
-			node2 = node1.SelectSingleNode("ssltype");
-			inBnd.SecuritySettings.SslProtocols = node2 == null ? System.Security.Authentication.SslProtocols.None : ApplicationSettingsHelper.ConvertSslType(node2.InnerText);
+			child = node.SelectSingleNode("ssltype");
+			inBnd.SecuritySettings.SslProtocols = child == null ? System.Security.Authentication.SslProtocols.None : ApplicationSettingsHelper.ConvertSslType(child.InnerText);
 
 			return inBnd;
 		}
@@ -325,7 +324,7 @@ namespace Rensalio.PopMonger.ProjectSettings
 		private MailboxInfo ParseMailbox(XmlNode node)
 		{
 			MailboxInfo mailboxinfo = new MailboxInfo();
-			mailboxinfo.MailboxId = node.SelectSingleNode(SettingsHelper.l5_id) == null ? System.Guid.NewGuid() : new Guid(node.SelectSingleNode("id").InnerText);
+			mailboxinfo.MailboxId = node.SelectSingleNode(SettingsHelper.l5_id) == null ? System.Guid.NewGuid() : new Guid(node.SelectSingleNode(SettingsHelper.l5_id).InnerText);
 			mailboxinfo.Active = Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.l5_active).InnerText));
 			mailboxinfo.ResetTime = Convert.ToBoolean(Convert.ToInt32(node.SelectSingleNode(SettingsHelper.l5_reset_time).InnerText));
 
@@ -371,9 +370,9 @@ namespace Rensalio.PopMonger.ProjectSettings
 			
 			XmlNode taskNode = node.SelectSingleNode(SettingsHelper.l5_tasks);
 			XmlNodeList taskNodes = taskNode.SelectNodes(SettingsHelper.l6_task);
-			foreach (XmlNode node1 in taskNodes)
+			foreach (XmlNode tNode in taskNodes)
 			{
-				mailboxinfo.Tasks.Add(ParseTask(node1));
+				mailboxinfo.Tasks.Add(ParseTask(tNode));
 			}
 			return mailboxinfo;
 		}

@@ -27,8 +27,7 @@ namespace Rensalio.PopMonger.ProjectSettings
         {
             try
             {
-                TaskWizardType tw = (TaskWizardType)Enum.Parse (typeof (TaskWizardType), str);
-                return tw;
+                return (TaskWizardType)Enum.Parse (typeof (TaskWizardType), str);
             }
             catch(ArgumentException)
             {
