@@ -138,8 +138,8 @@ namespace Rensalio.Scheduler
 
         private void LoadSettings()
         {
-            var projectSettings = _serviceProvider.GetService(typeof (IApplicationSettingService)) as ApplicationSettingService;
-            projectSettings.GetUserSettings();
+            var appSettingService = _serviceProvider.GetService(typeof (IApplicationSettingService)) as ApplicationSettingService;
+            appSettingService.GetUserSettings();
         }
 
         private void InitMonger()

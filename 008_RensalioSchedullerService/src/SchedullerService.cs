@@ -226,9 +226,9 @@ namespace Rensalio.SchedullerService
                 xguid.InnerText = projects[i].ProjectId.ToString();
                 xproject.AppendChild(xguid);
 
-                xguid = doc.CreateElement (SchedulerSettings.path);
-                xguid.InnerText = projects[i].ProjectFilePath;
-                xproject.AppendChild(xguid);
+                var xpath = doc.CreateElement (SchedulerSettings.path);
+                xpath.InnerText = projects[i].ProjectFilePath;
+                xproject.AppendChild(xpath);
 
                 XmlElement xtasks = doc.CreateElement(SchedulerSettings.tasks);
                 for (int j = 0; j < projects[i].Tasks.Length; j++)
@@ -248,8 +248,7 @@ namespace Rensalio.SchedullerService
         {
             string fileName = ConfigurationManager.AppSettings["filePath"];
             string appPath = PathHelper.PathToBaseDirectory();
-            string pathToProjSetFile = Path.Combine(appPath, fileName);
-            return pathToProjSetFile;
+            return Path.Combine(appPath, fileName);
         }
 
         private static void SetDefaultSavePath()

@@ -22,9 +22,9 @@ namespace Rensalio.Scripting
         }
         public override void Run()
         {
-            Object[] o = new Object[_objects.Values.Count];
-            _objects.Values.CopyTo(o, 0);
-            _proxy.Run(o);
+            Object[] parameters = new Object[_objects.Values.Count];
+            _objects.Values.CopyTo(parameters, 0);
+            _proxy.Run(parameters);
         }
         public override void Prepare(String scriptText)
         {
@@ -82,19 +82,19 @@ namespace Rensalio.Scripting
             codeNamespace.Types.Add(script);
 
             //add fields
-            CodeMemberField f = new CodeMemberField();
-            f.Name = "_parameters";
-            f.Attributes = MemberAttributes.Private;
-            Type t0 = typeof(object[]);
-            f.Type = new CodeTypeReference(t0);
+            CodeMemberField parametersField = new CodeMemberField();
+            parametersField.Name = "_parameters";
+            parametersField.Attributes = MemberAttributes.Private;
+            Type parametersType = typeof(object[]);
+            parametersField.Type = new CodeTypeReference(parametersType);
 
-            script.Members.Add(f);
+            script.Members.Add(parametersField);
             script.Members.AddRange(objectMembers);
 
             //add methods
             CodeMemberMethod entryPoint = new CodeMemberMethod();
             entryPoint.Name = "Run";
-            entryPoint.Parameters.Add(new CodeParameterDeclarationExpression(new CodeTypeReference(t0), "parameters"));
+            entryPoint.Parameters.Add(new CodeParameterDeclarationExpression(new CodeTypeReference(parametersType), "parameters"));
             entryPoint.Attributes = MemberAttributes.Public;
             entryPoint.ImplementationTypes.Add(scriptReference);
             entryPoint.ReturnType = new CodeTypeReference(typeof(void));
@@ -110,19 +110,19 @@ namespace Rensalio.Scripting
             StringBuilder userCode = new StringBuilder();
 
             ReadOnlyCollection<ScriptFrame> frames = ScriptFrame.GetFrameCollection(scriptText, BeginDelimeter, EndDelimeter);
-            foreach (ScriptFrame f1 in frames)
+            foreach (ScriptFrame frame in frames)
             {
-                if (f1.FrameType == ScriptFrameType.Script)
+                if (frame.FrameType == ScriptFrameType.Script)
                 {
                     //add script data as is
-                    userCode.Append(f1.Data);
+                    userCode.Append(frame.Data);
                 }
                 else
                 {
                     if (TextBlockFormatter != "")
                     {
                         //apply formatter for each line
-                        string[] parts = System.Text.RegularExpressions.Regex.Split(f1.Data, "\n");
+                        string[] parts = System.Text.RegularExpressions.Regex.Split(frame.Data, "\n");
                         foreach (string s in parts)
                             userCode.AppendFormat(TextBlockFormatter, s);
                     }
@@ -133,11 +133,11 @@ namespace Rensalio.Scripting
                 }
             }
 
-            CodeSnippetStatement t = new CodeSnippetStatement(userCode.ToString());
-            t.StartDirectives.Add(new CodeRegionDirective(CodeRegionMode.Start, "User code"));
-            t.EndDirectives.Add(new CodeRegionDirective(CodeRegionMode.End, "User code"));
+            CodeSnippetStatement userCodeStatement = new CodeSnippetStatement(userCode.ToString());
+            userCodeStatement.StartDirectives.Add(new CodeRegionDirective(CodeRegionMode.Start, "User code"));
+            userCodeStatement.EndDirectives.Add(new CodeRegionDirective(CodeRegionMode.End, "User code"));
 
-            entryPoint.Statements.Add(t);
+            entryPoint.Statements.Add(userCodeStatement);
             script.Members.Add(entryPoint);
 
             //generate source code
@@ -153,20 +153,18 @@ namespace Rensalio.Scripting
             CompilerParameters compilerParameters = new CompilerParameters(netAssemblies.ToArray());
             compilerParameters.GenerateExecutable = false;
             compilerParameters.GenerateInMemory = true;
-            CodeDomProvider codeProvider = myCodeProvider;
-            CompilerParameters parameters = compilerParameters;
 
-            CompilerResults results = codeProvider.CompileAssemblyFromSource(parameters, new string[] { assembly.ToString() });
+            CompilerResults results = myCodeProvider.CompileAssemblyFromSource(compilerParameters, new string[] { assembly.ToString() });
             if (results.Errors.HasErrors)
             {
                 List<CompileError> compileErrors = new List<CompileError>();
                 foreach (System.CodeDom.Compiler.CompilerError error in results.Errors)
                 {
-                    CompileError m = new CompileError(
+                    CompileError compileError = new CompileError(
                         error.Column, 
                         (error.Line - errorOffset), 
                         error.ErrorText);
-                    compileErrors.Add(m);
+                    compileErrors.Add(compileError);
                 }
                 throw new ScriptException("Compilation error.", compileErrors.ToArray());
             }

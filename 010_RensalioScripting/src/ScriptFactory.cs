@@ -58,9 +58,9 @@ namespace Rensalio.Scripting
         /// <returns>Returns the instance of the scriting engine</returns>
         public IScriptEngine GetEngine(string name)
         {
-            int th = Thread.CurrentThread.ManagedThreadId;
+            int threadId = Thread.CurrentThread.ManagedThreadId;
 
-            FactoryItem fi = new FactoryItem(th, name);
+            FactoryItem fi = new FactoryItem(threadId, name);
 
             lock (_engines)
             {

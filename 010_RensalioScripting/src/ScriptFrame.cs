@@ -46,7 +46,7 @@ namespace Rensalio.Scripting
         /// <returns>This function returns arrays that consists of frames</returns>
         public static ReadOnlyCollection<ScriptFrame> GetFrameCollection(string script, string beginDel, string endDel)
         {
-            uint i = 0, j = 0, sl = 0,nl = 0;
+            uint frameStart = 0, lineNumber = 0, frameStartLine = 0,lastNewLine = 0;
             List<ScriptFrame> result = new List<ScriptFrame>(); 
 
             int state = 0;
@@ -61,8 +61,8 @@ namespace Rensalio.Scripting
                         {
                             if (script[c] == '\n') // count a new line
                             {
-                                j++;
-                                nl = (uint)c;
+                                lineNumber++;
+                                lastNewLine = (uint)c;
                                 continue;
                             }
 
@@ -72,19 +72,19 @@ namespace Rensalio.Scripting
                             state = 1;
 
                             ScriptFrame scriptFrame;
-                            uint len = (uint)(c - i);
+                            uint len = (uint)(c - frameStart);
                             if (len > 0)
                             {
                                 scriptFrame = new ScriptFrame();
-                                scriptFrame.Data = script.Substring((int)i, (int)len);
+                                scriptFrame.Data = script.Substring((int)frameStart, (int)len);
                                 scriptFrame.FrameType = ftype;
-                                scriptFrame.StartLine = sl;
+                                scriptFrame.StartLine = frameStartLine;
                                 result.Add(scriptFrame);
                             }
 
-                            sl = j;
+                            frameStartLine = lineNumber;
                             c += beginDel.Length;
-                            i = (uint)c;
+                            frameStart = (uint)c;
                             ftype = ScriptFrameType.Script;
                             c--;
                         }break;
@@ -93,25 +93,25 @@ namespace Rensalio.Scripting
                         {
                             if ( script[c] == '\n') // count new line
                             {
-                                j++;
-                                nl = (uint)c;
+                                lineNumber++;
+                                lastNewLine = (uint)c;
                             }
 
                             else if (StartHere(script, c, beginDel) == true)  // invalid script
                                 throw new ScriptException("Unnexpexted delimiter: " + beginDel, 
-                                    (long)j,
-                                    c - nl,""); 
+                                    (long)lineNumber,
+                                    c - lastNewLine,""); 
 
                             else if (StartHere(script, c, endDel) == true)
                             {
 
-                                uint len = (uint)(c - i);
+                                uint len = (uint)(c - frameStart);
                                 if (len > 0)
                                 {
                                     ScriptFrame scriptFrame = new ScriptFrame();
-                                    scriptFrame.Data = script.Substring((int)i, (int)len);
+                                    scriptFrame.Data = script.Substring((int)frameStart, (int)len);
                                     scriptFrame.FrameType = ftype;
-                                    scriptFrame.StartLine = sl;
+                                    scriptFrame.StartLine = frameStartLine;
                                     result.Add(scriptFrame);
                                 }
 
@@ -121,9 +121,9 @@ namespace Rensalio.Scripting
 
                                 // skip current delimiter
 
-                                sl = j;
+                                frameStartLine = lineNumber;
                                 c += endDel.Length;                                
-                                i = (uint)c;
+                                frameStart = (uint)c;
                                 ftype = ScriptFrameType.Text;
                                 c--;
                             }                        
@@ -135,17 +135,17 @@ namespace Rensalio.Scripting
 			
 			if (state == 1) // invalid script
                 throw new ScriptException("Expected: " + endDel,
-                    (long)j,
-                    c - nl, "");
+                    (long)lineNumber,
+                    c - lastNewLine, "");
 
-            uint len2 = (uint)(c - i);
+            uint len2 = (uint)(c - frameStart);
 
             if (len2 > 0)
             {
                 ScriptFrame scriptFrame = new ScriptFrame();
-                scriptFrame.Data = script.Substring((int)i, (int)len2);
+                scriptFrame.Data = script.Substring((int)frameStart, (int)len2);
                 scriptFrame.FrameType = ftype;
-                scriptFrame.StartLine = sl;
+                scriptFrame.StartLine = frameStartLine;
                 result.Add(scriptFrame);
             }
             return new ReadOnlyCollection<ScriptFrame>(result);

@@ -256,15 +256,15 @@ namespace Rensalio.Scripting
 
         public void OnScriptError(object err)
         {
-            IActiveScriptError obj = err as IActiveScriptError;
+            IActiveScriptError scriptError = err as IActiveScriptError;
             System.Runtime.InteropServices.ComTypes.EXCEPINFO info;
-            obj.GetExceptionInfo(out info);
+            scriptError.GetExceptionInfo(out info);
 
             int ctxt;
             uint line;
             int charpos;
 
-            obj.GetSourcePosition(out ctxt, out line, out charpos);
+            scriptError.GetSourcePosition(out ctxt, out line, out charpos);
             _errDescription = info.bstrDescription;
             _errLine = line;
             _errCharPos = (uint)charpos;

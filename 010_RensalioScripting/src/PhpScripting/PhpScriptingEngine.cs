@@ -121,10 +121,8 @@ namespace Rensalio.Scripting.PhpScripting
 
         private static int DetectLines(string str)
         {
-            int result = 0;
-			string _str = str.Replace("\r\n","\n");            			
-			result = _str.Split('\n').Length + 1;			
-			return result;
+			string normalized = str.Replace("\r\n","\n");            			
+			return normalized.Split('\n').Length + 1;
             
         }
 
@@ -298,8 +296,7 @@ namespace Rensalio.Scripting.PhpScripting
         {
             try
             {
-                bool res = Convert.ToBoolean(Convert.ToInt32(str));
-                return res;
+                return Convert.ToBoolean(Convert.ToInt32(str));
             }
             catch (Exception) { }
 
@@ -308,8 +305,7 @@ namespace Rensalio.Scripting.PhpScripting
 
         private string QuotedString(string str)
         {
-            string res = "\"" + str + "\"";
-            return res;
+            return "\"" + str + "\"";
         }
 
         /// <summary>
@@ -361,7 +357,7 @@ namespace Rensalio.Scripting.PhpScripting
             return new EngineCreator(type);
         }
 
-        private string GetErrorMessage(string error,int initLong)
+        private string GetErrorMessage(string error,int scriptStartLine)
         {
             StringBuilder str = new StringBuilder();
             string boldValue = "";
@@ -392,9 +388,9 @@ namespace Rensalio.Scripting.PhpScripting
 
                 boldValue = r.Match(error).Value;
                 int lineNum = 0;
-                if (Int32.TryParse(RemoveBold(boldValue).ToString(), out lineNum))
+                if (Int32.TryParse(RemoveBold(boldValue), out lineNum))
                 {
-					lineNum -= initLong;
+					lineNum -= scriptStartLine;
                     str.Append(" on line " + lineNum);
                 }
                 else
