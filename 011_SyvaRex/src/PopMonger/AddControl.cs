@@ -50,16 +50,16 @@ namespace SyvaRex.PopMonger
             // The handler is copied to a local first, so a subscriber removing itself between the
             // null check and the call cannot cause a NullReferenceException. With no subscribers,
             // nothing is raised.
-            EventHandler h1 = AddCriteria;
-            if (h1 != null)
-                h1(this, EventArgs.Empty);
+            EventHandler handler = AddCriteria;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
         private void OnDeleteCriteria()
         {
 
-            EventHandler h1 = DeleteCriteria;
-            if (h1 != null)
-                h1(this, EventArgs.Empty);
+            EventHandler handler = DeleteCriteria;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         private void tlAddDelete_ButtonClick(object sender, EventArgs e)

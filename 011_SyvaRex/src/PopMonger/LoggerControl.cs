@@ -409,9 +409,7 @@ namespace SyvaRex.PopMonger
 
             btnView.Enabled = false;
 
-            List<LogMes> list = new List<LogMes>();
-
-            list = ((SyvaRexApplication)_serviceProvider).LogKeper.GetMailBoxLog(((Mailbox)dataSrc).MailboxInfo.MailboxId);
+            List<LogMes> list = ((SyvaRexApplication)_serviceProvider).LogKeper.GetMailBoxLog(((Mailbox)dataSrc).MailboxInfo.MailboxId);
 
             UpdateGrid(list);
 
@@ -547,13 +545,13 @@ namespace SyvaRex.PopMonger
             {
                 using (FileStream file = new FileStream(filename, FileMode.Create, FileAccess.Write))
                 {
-                    using (StreamWriter str = new StreamWriter(file))
+                    using (StreamWriter writer = new StreamWriter(file))
                     {
                         foreach (var mes in list)
                         {
                             if (CheckMessage(mes, type, detail))
                             {
-                                str.WriteLine(CreateMessage(mes));
+                                writer.WriteLine(CreateMessage(mes));
                             }
                         }
                     }

@@ -72,7 +72,7 @@ namespace SyvaRex.PopMonger
             info.OnlineHelp = Resources.UrlHelp.TasksSubscribeRequestsPage;
 
             _taskWizardWrapper = _wizard.CurrentObject as TaskWizardWraper;
-            _staState = new TaskWizardStateReplyWithText(this, _taskWizardWrapper);
+            _state = new TaskWizardStateReplyWithText(this, _taskWizardWrapper);
             
             SetMenuPage(info);
             UpdateContent(_taskWizardWrapper.Task);
@@ -147,8 +147,8 @@ namespace SyvaRex.PopMonger
                 return;
             }
 
-            ReplyWithTextAction cs = task.Actions[0] as ReplyWithTextAction;
-            _replyWithTextControl.UpdateContent(cs);
+            ReplyWithTextAction replyAction = task.Actions[0] as ReplyWithTextAction;
+            _replyWithTextControl.UpdateContent(replyAction);
         }
 
         public void Apply()
@@ -181,14 +181,14 @@ namespace SyvaRex.PopMonger
             AddAction(replyWithText);
 
             _active = true;
-            _staState.NextAction();
+            _state.NextAction();
             
             return true;
         }
 
         public bool BackAction()
         {
-            _staState.BackAction();
+            _state.BackAction();
             return !Change || UserApprove.UserAproveWizardExit(this);
         }
 
@@ -234,12 +234,12 @@ namespace SyvaRex.PopMonger
 
         public string Next
         {
-            get { return _staState.Next; }
+            get { return _state.Next; }
         }
 
         public string Back
         {
-            get { return _staState.Back; }
+            get { return _state.Back; }
         }
 
         public string WizardEntityName
@@ -279,7 +279,7 @@ namespace SyvaRex.PopMonger
         #region members
 
         private TaskWizardWraper _taskWizardWrapper;
-        private Wizards.TaskWizardState _staState;
+        private Wizards.TaskWizardState _state;
 
         #endregion
     }

@@ -733,16 +733,16 @@ namespace SyvaRex.PopMonger
             ShowLabelError();
         }
 
-        private bool IsRunning(string str, CheckMailTask task)
+        private bool IsRunning(string operation, CheckMailTask task)
         {
-            return IsRunning(str, task.Mailbox);
+            return IsRunning(operation, task.Mailbox);
         }
 
-        private bool IsRunning(string str, Mailbox mailbox)
+        private bool IsRunning(string operation, Mailbox mailbox)
         {         
             if (((_serviceProvider as SyvaRexApplication)).PopMongerUIManager.PopMonger.MailboxService.IsRunningMailBox(mailbox.MailboxInfo))
             {
-                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + str, "MailBox is running", MessageBoxButtons.OK,
+                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + operation, "MailBox is running", MessageBoxButtons.OK,
                                 MessageBoxIcon.Information);
                 return true;
             }         

@@ -597,12 +597,12 @@ namespace SyvaRex.PopMonger.Actions
             this._ExcelPane.tbBookPath.Text = action.ConnectionString;
             this._ExcelPane.DetectedSetRanges();
             this._ExcelPane.cbWorksheet.Text = Rensalio.PopMonger.Actions.UpdateDataBaseAction.GetSheet(action.TableName);
-            List<string> ea = Rensalio.PopMonger.Actions.UpdateDataBaseAction.SplitRange(Rensalio.PopMonger.Actions.UpdateDataBaseAction.GetRange(action.TableName));
-            if (ea.Count == 4)
+            List<string> range = Rensalio.PopMonger.Actions.UpdateDataBaseAction.SplitRange(Rensalio.PopMonger.Actions.UpdateDataBaseAction.GetRange(action.TableName));
+            if (range.Count == 4)
             {
-                this._ExcelPane.tbStartingColumn.Text = ea[0];
-                this._ExcelPane.tbRow.Text = ea[1];
-                this._ExcelPane.tbEndingColumn.Text = ea[2];
+                this._ExcelPane.tbStartingColumn.Text = range[0];
+                this._ExcelPane.tbRow.Text = range[1];
+                this._ExcelPane.tbEndingColumn.Text = range[2];
             }
         }
 

@@ -79,15 +79,15 @@ namespace SyvaRex.PopMonger.FilterControl
             tlSearchArea.Text = Pop3MongerHelper.DetectSearchArea(block.SearchArea);
             SetCustomHeaderVisibility();
             tlCustomHeader.Text = block.CustomHeader;
-            var tmp = new StringBuilder();
+            var searchText = new StringBuilder();
             if (block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesOneOf || block.SearchType == Rensalio.PopMonger.SearchType.WildcardsMatchesNoneOneOf ||
                 block.SearchType == Rensalio.PopMonger.SearchType.Matches)
                 tlSearch.Text = FilterStringCombiner.Restore(block.SearchStrings.ToArray());
             else
             {
                 for (int i = 0; i < block.SearchStrings.Count; i++)
-                    tmp.Append(block.SearchStrings[i]);
-                tlSearch.Text = tmp.ToString();
+                    searchText.Append(block.SearchStrings[i]);
+                tlSearch.Text = searchText.ToString();
             }
         }
 

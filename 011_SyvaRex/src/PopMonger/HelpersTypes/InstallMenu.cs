@@ -278,10 +278,10 @@ namespace SyvaRex.PopMonger.HelpersTypes
             }
 
             info.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
-            ActionWraper wraper2 = new ActionWraper();
-            wraper2.Task = task;
+            ActionWraper newActionWraper = new ActionWraper();
+            newActionWraper.Task = task;
             info.Commands.Add(
-               new CommandWraper("New...", States.Action, CommandType.Add, wraper2));
+               new CommandWraper("New...", States.Action, CommandType.Add, newActionWraper));
         }
         public static void InstallFiltersFirst(WizardPageInfo info, CheckMailTask task)
         {
@@ -296,10 +296,10 @@ namespace SyvaRex.PopMonger.HelpersTypes
             }
 
             info.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
-            FilterWraper wraper2 = new FilterWraper();
-            wraper2.Task = task;
+            FilterWraper newFilterWraper = new FilterWraper();
+            newFilterWraper.Task = task;
             info.Commands.Add(
-               new CommandWraper("New...", States.Filter, CommandType.Add, wraper2));
+               new CommandWraper("New...", States.Filter, CommandType.Add, newFilterWraper));
         }
 
         public static void InstallActions(WizardPageInfo info, CheckMailTask task)
@@ -319,10 +319,10 @@ namespace SyvaRex.PopMonger.HelpersTypes
             }
 
             child.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
-            ActionWraper wraper2 = new ActionWraper();
-            wraper2.Task = task;
+            ActionWraper newActionWraper = new ActionWraper();
+            newActionWraper.Task = task;
             child.Commands.Add(
-               new CommandWraper("New...", States.Action, CommandType.Add, wraper2));
+               new CommandWraper("New...", States.Action, CommandType.Add, newActionWraper));
 
             info.BackItems.Add(child);
         }
@@ -344,10 +344,10 @@ namespace SyvaRex.PopMonger.HelpersTypes
             }
 
             child.Commands.Add(new CommandWraper("-", "", CommandType.View, null));
-            FilterWraper wraper2 = new FilterWraper();
-            wraper2.Task = task;
+            FilterWraper newFilterWraper = new FilterWraper();
+            newFilterWraper.Task = task;
             child.Commands.Add(
-               new CommandWraper("New...", States.Filter, CommandType.Add, wraper2));
+               new CommandWraper("New...", States.Filter, CommandType.Add, newFilterWraper));
 
             info.BackItems.Add(child);
         }

@@ -95,9 +95,8 @@ namespace SyvaRex.PopMonger.HelpersTypes
         public TaskWizardWraper Copy()
         {
 
-            var copyObject = new TaskWizardWraper(_edit, _editedTask, _editedConfirmationTask) { MovType = _moveMovementType,
+            return new TaskWizardWraper(_edit, _editedTask, _editedConfirmationTask) { MovType = _moveMovementType,
                 FromPage = _fromPage, _task = _task, ConfirmationTask = _confirmationTask, GuiWizardTaskType = GuiWizardTaskType};
-            return copyObject;
         }
 
         public bool IsConfirmationStep()

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using Rensalio.PopMonger;
 using SyvaRex.Components;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.State;
@@ -24,7 +22,7 @@ namespace SyvaRex.PopMonger.Wizards
         {
             base.NextAction();
             if (!_wraper.IsForEdit)
-                ((List<IAction>)_wraper.ConfirmationTask.Actions).Clear();
+                _wraper.ConfirmationTask.Actions.Clear();
             _wraper.FromPage = States.TaskStepSelectFilterConfirmation;
             _wizard.Wizard.CurrentObject = _wraper;
             _wizard.Wizard.SetPage(States.TaskStepSelectActionExtended);

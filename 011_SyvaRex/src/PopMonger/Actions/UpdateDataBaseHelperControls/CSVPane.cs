@@ -54,9 +54,9 @@ namespace SyvaRex.PopMonger.Actions.UpdateDataBaseHelperControls
 		/// </summary>
 		private void OnFileSelected()
 		{
-			var h = FileSelected;
-			if (h != null)
-				h(this, EventArgs.Empty);
+			var handler = FileSelected;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -94,9 +94,9 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
         /// carry errors at once, and ClearError removes them all in one call before raising
         /// HideErrorEvent.
         /// </summary>
-        protected void ShowError(Control control, string str)
+        protected void ShowError(Control control, string message)
         {
-            errorProvider.SetError(control, str);
+            errorProvider.SetError(control, message);
             OnShowError();
         }
 

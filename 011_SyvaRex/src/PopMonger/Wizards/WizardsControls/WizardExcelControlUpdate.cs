@@ -467,9 +467,9 @@ namespace SyvaRex.PopMonger.Wizards.WizardsControls
             OnControlChange();
         }
 
-        private void SetToolStripElement(string str)
+        private void SetToolStripElement(string text)
         {
-            tlValue.Text = str;
+            tlValue.Text = text;
             if (tlValue.Text.Trim() == @"Literal")
             {
                 tsLiteral.Enabled = true;
