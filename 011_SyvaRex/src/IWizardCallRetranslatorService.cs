@@ -28,20 +28,20 @@ namespace SyvaRex
         /// Private multicast delegates behind the events; the explicit add and remove accessors
         /// combine handlers into these fields and remove them.
         /// </summary>
-        private WizardCallCreateMailEventHandler WizardCallCreateMailEventHandler;
+        private WizardCallCreateMailEventHandler _wizardCallCreateMail;
 
-        private WizardCallCreateOutboundServerEventHandler WizardCallCreateOutboundServerEventHandler;
+        private WizardCallCreateOutboundServerEventHandler _wizardCallCreateOutboundServer;
 
         public event WizardCallCreateMailEventHandler WizardCallCreateMailEvent
         {
-            add { WizardCallCreateMailEventHandler += value; }
-            remove { WizardCallCreateMailEventHandler -= value; }
+            add { _wizardCallCreateMail += value; }
+            remove { _wizardCallCreateMail -= value; }
         }
 
         public event WizardCallCreateOutboundServerEventHandler WizardCallCreateOutboundServerEvent
         {
-            add { WizardCallCreateOutboundServerEventHandler += value; }
-            remove { WizardCallCreateOutboundServerEventHandler -= value; }
+            add { _wizardCallCreateOutboundServer += value; }
+            remove { _wizardCallCreateOutboundServer -= value; }
         }
 
 
@@ -49,17 +49,17 @@ namespace SyvaRex
         {
             // With no subscribers the call does nothing; sender and e reach every handler
             // unchanged.
-            if (this.WizardCallCreateMailEventHandler != null)
+            if (this._wizardCallCreateMail != null)
             {
-                this.WizardCallCreateMailEventHandler(sender, e);
+                this._wizardCallCreateMail(sender, e);
             }
         }
 
         public void OnWizardCall(Object sender, WizardCallCreateOutboundServerEventArgs e)
         {
-            if (this.WizardCallCreateOutboundServerEventHandler != null)
+            if (this._wizardCallCreateOutboundServer != null)
             {
-                this.WizardCallCreateOutboundServerEventHandler(sender, e);
+                this._wizardCallCreateOutboundServer(sender, e);
             }
         }
     }

@@ -592,20 +592,20 @@ namespace SyvaRex
             _wizard.SetPage(States.SettingPageInbound);
         }
 
-        private void EditInbound(Inbound indound)
+        private void EditInbound(Inbound inbound)
         {
             IUIStateService stateService =
                 _serviceProvider.GetService(typeof(IUIStateService)) as IUIStateService;
 
-            stateService.CurrentState.DoEdit(indound);
+            stateService.CurrentState.DoEdit(inbound);
 
-            OnItemSelected(indound, string.Empty);
+            OnItemSelected(inbound, string.Empty);
         }
 
-        private void DeleteInbound(Inbound indound)
+        private void DeleteInbound(Inbound inbound)
         {
             SyvaRexApplication application = _serviceProvider as SyvaRexApplication;
-            application.ApplicationSettings.DeleteInBound(indound);
+            application.ApplicationSettings.DeleteInBound(inbound);
             ApplicationSettingService settingService =
                 _serviceProvider.GetService(typeof(IApplicationSettingService)) as ApplicationSettingService;
 

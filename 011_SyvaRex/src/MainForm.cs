@@ -109,14 +109,14 @@ namespace SyvaRex
             RibbonHelper.LoadResentDocuments(ribbonMain, _application.GetService(typeof (IUserSettingService)) as IUserSettingService);
         }
 
-        private void DeleteRecentDocument(string str)
+        private void DeleteRecentDocument(string path)
         {
-            RibbonHelper.DeleteResentDocumentPath(str, ribbonMain, _application.GetService(typeof(IUserSettingService)) as IUserSettingService);
+            RibbonHelper.DeleteResentDocumentPath(path, ribbonMain, _application.GetService(typeof(IUserSettingService)) as IUserSettingService);
         }
 
-        private void AddResentElement(string str)
+        private void AddResentElement(string path)
         {
-            RibbonHelper.AddResentDocumentPath(str, ribbonMain, _application.GetService(typeof (IUserSettingService)) as IUserSettingService);
+            RibbonHelper.AddResentDocumentPath(path, ribbonMain, _application.GetService(typeof (IUserSettingService)) as IUserSettingService);
         }
 
         private void LoadResendDocument(object sender, DocumentInformationEventArgs e)
@@ -177,7 +177,7 @@ namespace SyvaRex
 
         #region Events member (Event Handlery)
 
-        private void Application_ApplicationExit(object obj, EventArgs args)
+        private void Application_ApplicationExit(object sender, EventArgs e)
         {
             if (_isRestartMessageExit)
             {
@@ -199,7 +199,7 @@ namespace SyvaRex
         
         #region FormClosing event handler (обработчик события FormClosing)
 
-        private void MainForm_FormClosing(object obj, CancelEventArgs e)
+        private void MainForm_FormClosing(object sender, CancelEventArgs e)
         {
             if (_isRestartMessageExit)
             {
@@ -273,9 +273,9 @@ namespace SyvaRex
             GoToLogPanel();
         }
 
-        private void LogStringAndGoTOLogPanel(string str)
+        private void LogStringAndGoTOLogPanel(string message)
         {
-            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, str));
+            (_application.GetService(typeof(ILoggerService)) as ILoggerService).GetLogger().Write(new LogMes(LogMessageType.Error, LogDetail.Fundamental, message));
             GoToLogPanel();
         }
 
@@ -330,12 +330,12 @@ namespace SyvaRex
             SaveFileDialog sfd = sender as SaveFileDialog;
             if (sfd != null)
             {
-                bool targetFormatter = Path.GetExtension(sfd.FileName).ToUpper().Equals(".PM4");
+                bool hasProjectExtension = Path.GetExtension(sfd.FileName).ToUpper().Equals(".PM4");
                 if (File.Exists(sfd.FileName))
                 {
-                    if (targetFormatter || (File.Exists(sfd.FileName + ".PM4".ToLower()) && !targetFormatter))
+                    if (hasProjectExtension || (File.Exists(sfd.FileName + ".PM4".ToLower()) && !hasProjectExtension))
                     {
-                        string file = targetFormatter ? sfd.FileName : sfd.FileName + ".PM4".ToLower();
+                        string file = hasProjectExtension ? sfd.FileName : sfd.FileName + ".PM4".ToLower();
 
                         DialogResult dr = MessageBox.Show("File " + file + " exists. \nDo you want to rewrite it?",
                                                           "Confirmation1", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
@@ -625,9 +625,9 @@ namespace SyvaRex
             {
                 WindowState = FormWindowState.Normal;
             }
-            bool tmp = TopMost;
+            bool topMost = TopMost;
             TopMost = true;
-            TopMost = tmp;
+            TopMost = topMost;
         }
 
         private void Restart()
@@ -729,24 +729,24 @@ namespace SyvaRex
             return false;
         }
 
-        private void RibbonChangeTab(string str)
+        private void RibbonChangeTab(string state)
         {
-            leftSpine1.ClickLeftPanel(str);
-            _stateService.SetState(str);
+            leftSpine1.ClickLeftPanel(state);
+            _stateService.SetState(state);
 
         }
 
         
-        private bool UserAproveNextAction(string str)
+        private bool UserAproveNextAction(string message)
         {
             if(_stateService.CurrentState == null)
             {  return true;}
             if (_stateService.IsRestoreEnable)
             {
-                str = str.Replace("this", "wizard");
-                return Components.UserApprove.UserAproveNextAction(str);
+                message = message.Replace("this", "wizard");
+                return Components.UserApprove.UserAproveNextAction(message);
             }
-            return !_stateService.CurrentState.IsChanged() || Components.UserApprove.UserAproveNextAction(str + TextResource.NotSaveExText);
+            return !_stateService.CurrentState.IsChanged() || Components.UserApprove.UserAproveNextAction(message + TextResource.NotSaveExText);
 
         }
 

@@ -54,11 +54,11 @@ namespace SyvaRex
 
         #region AddFilter Methods
 
-        public static void AddFilterWithNoChangeState(IFilter action, CheckMailTask task, IMailboxService service)
+        public static void AddFilterWithNoChangeState(IFilter filter, CheckMailTask task, IMailboxService service)
         {
             Enum.TaskWizardType enumTaskWizardType = task.TaskType;
 
-            service.AddFilter(action, task);
+            service.AddFilter(filter, task);
 
             task.TaskType = enumTaskWizardType;
         }
@@ -81,11 +81,11 @@ namespace SyvaRex
 
         public static TaskWizardWraper GetTaskWizardWraper(Mailbox mbox)
         {
-            var lTaskWizardWraper = new TaskWizardWraper(false, null, null);
-            lTaskWizardWraper.Task = new CheckMailTask();
-            lTaskWizardWraper.Task.Name = "Task ...";
-            lTaskWizardWraper.Task.Mailbox = mbox;
-            return lTaskWizardWraper;
+            var taskWizardWraper = new TaskWizardWraper(false, null, null);
+            taskWizardWraper.Task = new CheckMailTask();
+            taskWizardWraper.Task.Name = "Task ...";
+            taskWizardWraper.Task.Mailbox = mbox;
+            return taskWizardWraper;
         }
 
         public static bool IsConfirmationStep(TaskWizardWraper taskWizardWraper)

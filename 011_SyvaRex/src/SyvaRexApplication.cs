@@ -135,14 +135,14 @@ namespace SyvaRex
         }
         #endregion
         
-        private void SplashMessage(string str)
+        private void SplashMessage(string message)
         {
-            SplashMessage(str, 500);
+            SplashMessage(message, 500);
         }
 
-        private void SplashMessage(string str, int milsec)
+        private void SplashMessage(string message, int milsec)
         {
-            SplashScreen.SplashScreen.SetStatus(str);
+            SplashScreen.SplashScreen.SetStatus(message);
 
             System.Threading.Thread.Sleep(milsec);
         }

@@ -132,9 +132,9 @@ namespace SyvaRex.Components
         /// <summary>
         /// sets error provider within error message and label (error) visible
         /// </summary>
-        protected void ShowError(Control control, string str)
+        protected void ShowError(Control control, string message)
         {
-            errorProvider.SetError(control, str);
+            errorProvider.SetError(control, message);
             ShowLabelError();
         }
 

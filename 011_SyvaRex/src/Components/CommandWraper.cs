@@ -12,12 +12,12 @@ namespace SyvaRex.Components
         private object _tag;
         private CommandType _type;
 
-        public CommandWraper(string displayName, string command, CommandType type, object obj)
+        public CommandWraper(string displayName, string command, CommandType type, object tag)
         {
             _displayName = displayName;
             _command = command;
             _type = type;
-            _tag = obj;
+            _tag = tag;
         }
 
         /// <summary>

@@ -90,18 +90,18 @@ namespace DemoApplication
         /// </summary>
         public static void DrawImage(Bitmap inB, Bitmap outB)
         {
-            int k = 0;
-            int kk = 0;
+            int rowFromBottom = 0;
+            int columnFromRight = 0;
             for (int j = inB.Height - 1; j >= 0; j--)
             {
-                k = inB.Height - j;
+                rowFromBottom = inB.Height - j;
                 for (int i = inB.Width - 1; i >= 0; i--)
                 {
-                    kk = inB.Width - i;
+                    columnFromRight = inB.Width - i;
                     Color color = inB.GetPixel(i, j);
                     if (color.ToArgb() != Color.Empty.ToArgb())
                     {
-                        outB.SetPixel(outB.Width - kk, outB.Height - k, color);
+                        outB.SetPixel(outB.Width - columnFromRight, outB.Height - rowFromBottom, color);
                     }
                 }
             }

@@ -166,8 +166,8 @@ namespace SyvaRex.OutBounds
 
         public void outBoundsMailsWizardPage_MailBodySelect(object sender, MailBodyEventArgs e)
         {
-            var nod = this.FindNode(e.MailBody);
-            mainTreeView.SelectedNode =  nod ?? mainTreeView.Nodes[MAILMESSAGES];
+            var node = this.FindNode(e.MailBody);
+            mainTreeView.SelectedNode =  node ?? mainTreeView.Nodes[MAILMESSAGES];
             mainTreeView.Focus();
         }
         #endregion
@@ -303,8 +303,7 @@ namespace SyvaRex.OutBounds
 
         WizardControl GetWizardControl()
         {
-            var wizard = (_serviceProvider as SyvaRexApplication).OutBoundsMailsUIManager.RightPane.Wizard;
-            return wizard;
+            return (_serviceProvider as SyvaRexApplication).OutBoundsMailsUIManager.RightPane.Wizard;
         }
         #endregion
      

@@ -136,7 +136,7 @@ namespace SyvaRex.OutBounds
             }
 
             CreateOutbound();
-            UpdateInboundInnerData();
+            UpdateOutboundInnerData();
             SaveOutboundData();
 
             OnWizardCallUpdate(_outBound);
@@ -154,7 +154,7 @@ namespace SyvaRex.OutBounds
             if (!_edit) { _outBound = new OutBound(); }
         }
 
-        private void UpdateInboundInnerData()
+        private void UpdateOutboundInnerData()
         {
             if (rbExpress.Checked)
             {
@@ -214,7 +214,7 @@ namespace SyvaRex.OutBounds
             }
 
             CreateOutbound();
-            UpdateInboundInnerData();
+            UpdateOutboundInnerData();
             SaveOutboundData();
             _active = true;
 

@@ -1,7 +1,6 @@
 namespace SyvaRex.OutBounds
 {
     using System;
-    using System.Collections;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
@@ -153,7 +152,7 @@ namespace SyvaRex.OutBounds
             else
             {
                 cellValues[0] = "SMTP Server";
-                cellValues[1] = ((Bound)e.OutBound).Server;
+                cellValues[1] = e.OutBound.Server;
                 cellValues[2] = (e.OutBound.AuthType == AuthType.None) ? "" : e.OutBound.Credential.UserName;
             }
             tempRow.CreateCells(this.dataGridViewMailServers, cellValues);
@@ -163,7 +162,7 @@ namespace SyvaRex.OutBounds
 
         public void OutBoundsChanged(object sender, OutBoundEventArgs e)
         {
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridViewMailServers.Rows)
+            foreach (DataGridViewRow row in this.dataGridViewMailServers.Rows)
             {
                 if (row.Tag.Equals(e.OutBound))
                 {
@@ -176,7 +175,7 @@ namespace SyvaRex.OutBounds
                     else
                     {
                         row.Cells["colType"].Value = "SMTP Server";
-                        row.Cells["colServer"].Value = ((Bound)e.OutBound).Server;
+                        row.Cells["colServer"].Value = e.OutBound.Server;
                         row.Cells["colAccount"].Value = (e.OutBound.AuthType == AuthType.None) ? "" : e.OutBound.Credential.UserName;
                     }
                     DataGridViewHelper.ReSorting(this.dataGridViewMailServers);
@@ -187,7 +186,7 @@ namespace SyvaRex.OutBounds
 
         public void OutBoundsDeleted(object sender, OutBoundEventArgs e)
         {
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridViewMailServers.Rows)
+            foreach (DataGridViewRow row in this.dataGridViewMailServers.Rows)
             {
                 if (row.Tag.Equals(e.OutBound))
                 {

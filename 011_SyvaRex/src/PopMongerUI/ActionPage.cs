@@ -1023,11 +1023,11 @@ namespace SyvaRex.PopMongerUI
             
         }
 
-        private bool IsRunning(string str, CheckMailTask task)
+        private bool IsRunning(string operation, CheckMailTask task)
         {
             if((_serviceProvider as SyvaRexApplication).PopMongerUIManager.PopMonger.MailboxService.IsRunningMailBox(_task))
             {
-                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + str + ".",
+                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + operation + ".",
                 "MailBox is running",
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Information);

@@ -352,12 +352,12 @@ namespace SyvaRex.PopMongerUI
             return edit ? IsRunning("changing filter", task) : IsRunning("add filter", task);
         }
 
-        private bool IsRunning(string str, CheckMailTask task)
+        private bool IsRunning(string operation, CheckMailTask task)
         {
             SyvaRexApplication app = _serviceProvider as SyvaRexApplication;
             if (app.PopMongerUIManager.PopMonger.MailboxService.IsRunningMailBox(_task))
             {
-                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + str + ".",
+                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + operation + ".",
                                 "MailBox is running",
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Information);

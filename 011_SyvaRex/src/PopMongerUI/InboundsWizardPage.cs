@@ -644,13 +644,13 @@ namespace SyvaRex.PopMongerUI
       ApplicationSettings appSettings = applicationSettingService.ApplicationSettings;
       for (int i = 0; i < appSettings.InBoundPool.Count; i++)
       {
-        if (((Bound)appSettings.InBoundPool[i]).Id == guid)
-          return ((Bound)appSettings.InBoundPool[i]).Server;
+        if (appSettings.InBoundPool[i].Id == guid)
+          return appSettings.InBoundPool[i].Server;
       }
       for (int i = 0; i < appSettings.ProjectInboundPool.Count; i++)
       {
-        if (((Bound)appSettings.ProjectInboundPool[i]).Id == guid)
-          return ((Bound)appSettings.ProjectInboundPool[i]).Server;
+        if (appSettings.ProjectInboundPool[i].Id == guid)
+          return appSettings.ProjectInboundPool[i].Server;
       }
 
       return "Not install";
@@ -699,9 +699,9 @@ namespace SyvaRex.PopMongerUI
     {
       foreach (DataGridViewRow row in this.dataGridViewMailBoxes.Rows)
       {
-        if ((row.Tag as Mailbox).MailboxInfo.InboundID == ((Bound)e.Inbound).Id)
+        if ((row.Tag as Mailbox).MailboxInfo.InboundID == e.Inbound.Id)
         {
-          row.Cells["colServer"].Value = ((Bound)e.Inbound).Server;          
+          row.Cells["colServer"].Value = e.Inbound.Server;          
         }
       }
     }
@@ -710,7 +710,7 @@ namespace SyvaRex.PopMongerUI
     {
       foreach (DataGridViewRow row in this.dataGridViewMailBoxes.Rows)
       {
-        if ((row.Tag as Mailbox).MailboxInfo.InboundID == ((Bound)e.Inbound).Id)
+        if ((row.Tag as Mailbox).MailboxInfo.InboundID == e.Inbound.Id)
         {
           row.Cells["colServer"].Value = "Not install";
         }
@@ -750,22 +750,22 @@ namespace SyvaRex.PopMongerUI
       }
     }
 
-    private void EditMailBox(string str)
+    private void EditMailBox(string buttonName)
     {
       if (!CurrentAvailable())
       {
-        MessageBox.Show("Please select a Mailbox to edit before clicking the " + str + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        MessageBox.Show("Please select a Mailbox to edit before clicking the " + buttonName + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         return;
       }
 
       EditMailBox(this.dataGridViewMailBoxes.CurrentRow.Tag as Mailbox);
     }
 
-    private void DeleteMailBox(string str)
+    private void DeleteMailBox(string buttonName)
     {
       if (!CurrentAvailable())
       {
-        MessageBox.Show("Please select a Mailbox to delete before clicking the " + str + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        MessageBox.Show("Please select a Mailbox to delete before clicking the " + buttonName + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         return;
       }
 
@@ -792,11 +792,11 @@ namespace SyvaRex.PopMongerUI
       DeleteMailBox(mailbox);
     }
 
-    private void DuplicaMailBox(string str)
+    private void DuplicaMailBox(string buttonName)
     {
       if (!CurrentAvailable())
       {
-        MessageBox.Show("Please select a Mailbox to duplicate before clicking the " + str + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        MessageBox.Show("Please select a Mailbox to duplicate before clicking the " + buttonName + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         return;
       }
 
@@ -1162,12 +1162,12 @@ namespace SyvaRex.PopMongerUI
 
     #endregion EVENTS
 
-    private bool IsRunning(string str, Mailbox mailbox)
+    private bool IsRunning(string operation, Mailbox mailbox)
     {
       SyvaRexApplication uiApplication = _serviceProvider as SyvaRexApplication;
       if (uiApplication.PopMongerUIManager.PopMonger.MailboxService.IsRunningMailBox(mailbox.MailboxInfo))
       {
-        MessageBox.Show("Mailbox is running now. Please stop mailbox before " + str, "MailBox is running", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        MessageBox.Show("Mailbox is running now. Please stop mailbox before " + operation, "MailBox is running", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         return true;
       }
       return false;

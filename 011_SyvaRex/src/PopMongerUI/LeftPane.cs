@@ -158,14 +158,14 @@ namespace SyvaRex.PopMongerUI
                 }
         }
 
-        private string ChangeKey(string str, bool enable)
+        private string ChangeKey(string key, bool enable)
         {
-            if (string.IsNullOrEmpty(str))
-                return str;
-            int i = str.LastIndexOf("_");
+            if (string.IsNullOrEmpty(key))
+                return key;
+            int i = key.LastIndexOf("_");
             if (i == -1)
-                return str;
-            String result = str.Remove(i, str.Length - i);
+                return key;
+            String result = key.Remove(i, key.Length - i);
             result += enable ? "_Enable" : "_Disable";
             return result;
         }
@@ -252,35 +252,35 @@ namespace SyvaRex.PopMongerUI
 
         public void TaskMoved(object sender, ObjectMovedEventArgs e)
         {
-            TreeNode node1 = FindNode(e.ObjectMoved);
-            TreeNode node2 = FindNode(e.ObjectToMove);
+            TreeNode movedNode = FindNode(e.ObjectMoved);
+            TreeNode targetNode = FindNode(e.ObjectToMove);
 
 
-            if (node1 == null || node2 == null) return;
+            if (movedNode == null || targetNode == null) return;
 
-            if (!ReferenceEquals(node1.Parent, node2.Parent)) return;
+            if (!ReferenceEquals(movedNode.Parent, targetNode.Parent)) return;
 
-            TreeNode parent = node1.Parent;
-            int pos = parent.Nodes.IndexOf(node2);
-            parent.Nodes.Remove(node1);
-            parent.Nodes.Insert(pos, node1);
+            TreeNode parent = movedNode.Parent;
+            int pos = parent.Nodes.IndexOf(targetNode);
+            parent.Nodes.Remove(movedNode);
+            parent.Nodes.Insert(pos, movedNode);
         }
 
         public void FilterMoved(object sender, FilterMovedEventArgs e)
         {
             if (e.TaskMoved.Equals(e.TaskMoveTo))
             {
-                TreeNode node1 = FindNode(e.FilterMoved);
-                TreeNode node2 = FindNode(e.FilterMoveTo);
+                TreeNode movedNode = FindNode(e.FilterMoved);
+                TreeNode targetNode = FindNode(e.FilterMoveTo);
 
-                if (node1 == null || node2 == null) return;
+                if (movedNode == null || targetNode == null) return;
 
-                if (!ReferenceEquals(node1.Parent, node2.Parent)) return;
+                if (!ReferenceEquals(movedNode.Parent, targetNode.Parent)) return;
 
-                TreeNode parent = node1.Parent;
-                int pos = parent.Nodes.IndexOf(node2);
-                parent.Nodes.Remove(node1);
-                parent.Nodes.Insert(pos, node1);
+                TreeNode parent = movedNode.Parent;
+                int pos = parent.Nodes.IndexOf(targetNode);
+                parent.Nodes.Remove(movedNode);
+                parent.Nodes.Insert(pos, movedNode);
             }
         }
 
@@ -288,17 +288,17 @@ namespace SyvaRex.PopMongerUI
         {
             if (e.TaskMoved.Equals(e.TaskMoveTo))
             {
-                TreeNode node1 = FindNode(e.ActionMoved);
-                TreeNode node2 = FindNode(e.ActionMoveTo);
+                TreeNode movedNode = FindNode(e.ActionMoved);
+                TreeNode targetNode = FindNode(e.ActionMoveTo);
 
-                if (node1 == null || node2 == null) return;
+                if (movedNode == null || targetNode == null) return;
 
-                if (!ReferenceEquals(node1.Parent, node2.Parent)) return;
+                if (!ReferenceEquals(movedNode.Parent, targetNode.Parent)) return;
 
-                TreeNode parent = node1.Parent;
-                int pos = parent.Nodes.IndexOf(node2);
-                parent.Nodes.Remove(node1);
-                parent.Nodes.Insert(pos, node1);
+                TreeNode parent = movedNode.Parent;
+                int pos = parent.Nodes.IndexOf(targetNode);
+                parent.Nodes.Remove(movedNode);
+                parent.Nodes.Insert(pos, movedNode);
             }
         }
 
@@ -446,17 +446,17 @@ namespace SyvaRex.PopMongerUI
             SelectItem(e.Item, e.Path);
         }
 
-        private void DrawImage(TreeNode NodeOver)
+        private void DrawImage(TreeNode nodeOver)
         {
-            if (NodeOver == null) return;
+            if (nodeOver == null) return;
             Graphics graphics = mainTreeView.CreateGraphics();
-            int x = NodeOver.Bounds.Right + 6;
+            int x = nodeOver.Bounds.Right + 6;
             var myPoints = new Point[] 
-            {new Point(x, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 + 4), 
-                new Point(x, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 + 4),
-                new Point(x - 4, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2), 
-                new Point(x - 4, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 - 1),
-                new Point(x, NodeOver.Bounds.Y + NodeOver.Bounds.Height / 2 - 5)};
+            {new Point(x, nodeOver.Bounds.Y + nodeOver.Bounds.Height / 2 + 4), 
+                new Point(x, nodeOver.Bounds.Y + nodeOver.Bounds.Height / 2 + 4),
+                new Point(x - 4, nodeOver.Bounds.Y + nodeOver.Bounds.Height / 2), 
+                new Point(x - 4, nodeOver.Bounds.Y + nodeOver.Bounds.Height / 2 - 1),
+                new Point(x, nodeOver.Bounds.Y + nodeOver.Bounds.Height / 2 - 5)};
             graphics.FillPolygon(Brushes.Black, myPoints);
             graphics.Dispose();
         }
@@ -535,11 +535,11 @@ namespace SyvaRex.PopMongerUI
 
         private bool IsCurrentItemSelected(TreeNode node)
         {
-            string result = (_serviceProvider as SyvaRexApplication).PopMongerUIManager.RightPane.WizardItem.WizardEntityName;
+            string currentEntityName = (_serviceProvider as SyvaRexApplication).PopMongerUIManager.RightPane.WizardItem.WizardEntityName;
 
-            string str = node.Text;
+            string nodeEntityName = node.Text;
             if (node.Tag is Mailbox)
-                str = (node.Tag as Mailbox).MailboxInfo.MailboxId.ToString();
+                nodeEntityName = (node.Tag as Mailbox).MailboxInfo.MailboxId.ToString();
 
             else if (node.Tag is CheckMailTask)
             {
@@ -548,23 +548,23 @@ namespace SyvaRex.PopMongerUI
                     tag = node.Parent.Tag;
                 var task = tag as CheckMailTask;
                 if (task != null)
-                    str = task.Name + task.Mailbox.MailboxInfo.MailboxId;
+                    nodeEntityName = task.Name + task.Mailbox.MailboxInfo.MailboxId;
             }
 
             else if ((node.Tag is IAction))
             {
                 var task = node.Parent.Parent.Tag as CheckMailTask;
                 if (task != null)
-                    str = (node.Tag as IAction).Name + task.Name + task.Mailbox.MailboxInfo.MailboxId;
+                    nodeEntityName = (node.Tag as IAction).Name + task.Name + task.Mailbox.MailboxInfo.MailboxId;
             }
 
             else if ((node.Tag is IFilter))
             {
                 var task = node.Parent.Parent.Tag as CheckMailTask;
                 if (task != null)
-                    str = (node.Tag as IFilter).Name + task.Name + task.Mailbox.MailboxInfo.MailboxId;
+                    nodeEntityName = (node.Tag as IFilter).Name + task.Name + task.Mailbox.MailboxInfo.MailboxId;
             }
-            return result == str;
+            return currentEntityName == nodeEntityName;
         }
 
         private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -682,11 +682,11 @@ namespace SyvaRex.PopMongerUI
             }
         }
 
-        private void MainTreeViewBeforeSelect(object sender2, TreeViewCancelEventArgs e2)
+        private void MainTreeViewBeforeSelect(object sender, TreeViewCancelEventArgs e)
         {
             if (_cancelSelect)
             {
-                e2.Cancel = true;
+                e.Cancel = true;
                 _cancelSelect = false;
             }
         }
@@ -811,8 +811,7 @@ namespace SyvaRex.PopMongerUI
 
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            WizardControl wcontrol;
-            wcontrol = GetWizardControl();
+            WizardControl wcontrol = GetWizardControl();
             TreeNode oldTreeNode = mainTreeView.SelectedNode;
             mainTreeView.SelectedNode = _selectedNodeForMenu;
             if (wcontrol == null || mainTreeView.SelectedNode == null) return;
@@ -1127,9 +1126,9 @@ namespace SyvaRex.PopMongerUI
                     var taskOld = _linkedObject as CheckMailTask;
                     var taskNew = nodeOver.Parent.Tag as CheckMailTask;
                     IFilter filterMoved = nodeMoved.Tag as IFilter;
-                    IFilter factionInBase =
+                    IFilter filterInBase =
                         taskNew.Filters.Find((IFilter filter) => { return filter.Name == filterMoved.Name; });
-                    if (factionInBase != null)
+                    if (filterInBase != null)
                     {
                         MessageBox.Show("Such task already contains action witn name " + filterMoved.Name, "Information",
                                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -1234,17 +1233,17 @@ namespace SyvaRex.PopMongerUI
                    UserApprove.UserAproveWizardExit(wcontrol.CurrentItem);
         }
 
-        private bool IsRunning(string str, CheckMailTask task)
+        private bool IsRunning(string message, CheckMailTask task)
         {
-            return IsRunning(str, task.Mailbox);
+            return IsRunning(message, task.Mailbox);
         }
 
-        private bool IsRunning(string str, Mailbox mailbox)
+        private bool IsRunning(string message, Mailbox mailbox)
         {
-            if (string.IsNullOrEmpty(str) || mailbox == null) return false;
+            if (string.IsNullOrEmpty(message) || mailbox == null) return false;
             if (GetMailboxService().IsRunningMailBox(mailbox.MailboxInfo))
             {
-                MessageBox.Show(str, "Mailbox is running", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(message, "Mailbox is running", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return true;
             }
             return false;
@@ -1278,31 +1277,31 @@ namespace SyvaRex.PopMongerUI
 
             var appSettingService =
                 _serviceProvider.GetService(typeof (IApplicationSettingService)) as ApplicationSettingService;
-            ApplicationSettings app = appSettingService.ApplicationSettings;
+            ApplicationSettings appSettings = appSettingService.ApplicationSettings;
 
             var result = DialogResult.Cancel;
-            if (app.WizadShowMessage)
+            if (appSettings.WizadShowMessage)
             {
                 var winBox = new CheckMessageBox();
                 result = winBox.ShowDialog();
                 switch (result)
                 {
                     case DialogResult.Yes:
-                        app.WizadEnable = true;
+                        appSettings.WizadEnable = true;
                         break;
                     case DialogResult.No:
-                        app.WizadEnable = false;
+                        appSettings.WizadEnable = false;
                         break;
                     case DialogResult.Cancel:
                         return;
                 }
-                app.WizadShowMessage = !winBox.checkBox.Checked;
+                appSettings.WizadShowMessage = !winBox.checkBox.Checked;
 
                 appSettingService.SetUserSettings();
             }
             else
             {
-                result = app.WizadEnable ? DialogResult.Yes : DialogResult.No;
+                result = appSettings.WizadEnable ? DialogResult.Yes : DialogResult.No;
             }
 
             switch (result)

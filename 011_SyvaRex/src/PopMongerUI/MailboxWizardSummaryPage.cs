@@ -18,6 +18,7 @@ using Rensalio.ProjectSettings;
 using SyvaRex.Attributes;
 using SyvaRex.Components;
 using SyvaRex.Components.HelperTypes;
+using SyvaRex.Helpers.StringHelpers;
 using SyvaRex.PopMonger;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.Resources;
@@ -194,7 +195,7 @@ namespace SyvaRex.PopMongerUI
             {
                 return false;
             }
-            _wizard.CurrentObject = _fromWizard ? (object)_mbInfo : null;
+            _wizard.CurrentObject = _fromWizard ? _mbInfo : null;
             return true;
         }
 
@@ -231,7 +232,7 @@ namespace SyvaRex.PopMongerUI
             textBoxFolder.Text = "INBOX";
             textBoxExchange.Clear();
             textBoxServer.Clear();
-            textBoxPort.Text = "110";
+            textBoxPort.Text = ConnectionStringHelper.DEFAULTPORTPOP3;
             comboBoxSslType.SelectedIndex = 0;
             cbAvailableAll.Checked = false;
             checkBoxLeave.Checked = false;

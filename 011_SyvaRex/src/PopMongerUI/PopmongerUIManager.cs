@@ -308,25 +308,25 @@ namespace SyvaRex.PopMongerUI
         public LeftPane LeftPane { get { return _leftPane; } }
         public RightPane RightPane { get { return _rightPane; } }
         public Rensalio.PopMonger.PopMonger PopMonger { get { return _popMonger; } }
-        private void _popMonger_OpenProject(object obj, EventArgs e)
+        private void _popMonger_OpenProject(object sender, EventArgs e)
         {
             // The title is a fixed prefix plus the file name that FileHelper.GetFileName takes
             // from the project path.
             SetTitleText("Rensalio PopMonger - " + Rensalio.Common.FileHelper.GetFileName(_popMonger.Setttings.ProjectPath));
         }
-        private void _popMonger_NewProject(object obj, EventArgs e)
+        private void _popMonger_NewProject(object sender, EventArgs e)
         {
             SetTitleText("Rensalio PopMonger - New Project");
         }
 
            //popmonger title control
 
-        private void SetTitleText(string str)
+        private void SetTitleText(string title)
         {
             // Form.ActiveForm is null when no form of the application is active, for example while
             // another program has focus, and the title is then left as it was. Otherwise whichever
             // form is active gets the text.
-            if (System.Windows.Forms.Form.ActiveForm != null) System.Windows.Forms.Form.ActiveForm.Text = str;
+            if (System.Windows.Forms.Form.ActiveForm != null) System.Windows.Forms.Form.ActiveForm.Text = title;
         }
 
 

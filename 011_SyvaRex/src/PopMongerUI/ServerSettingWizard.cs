@@ -15,6 +15,7 @@ using Rensalio.ProjectSettings.Bounds;
 
 using SyvaRex.Attributes;
 using SyvaRex.Components;
+using SyvaRex.Helpers.StringHelpers;
 using SyvaRex.PopMonger.HelpersTypes;
 using SyvaRex.PopMonger.MailControls;
 using SyvaRex.Resources;
@@ -368,7 +369,7 @@ namespace SyvaRex.PopMongerUI
             comboBoxMailBoxType.SelectedIndex = 0; 
             textBoxServer.Clear();
             textBoxPort.Clear();
-            textBoxPort.Text = "110";
+            textBoxPort.Text = ConnectionStringHelper.DEFAULTPORTPOP3;
             comboBoxSslType.SelectedIndex = 0;
             comboBoxSslType.Text = "None";
             checkBoxDoNotCheck.Checked = false;
@@ -520,9 +521,9 @@ namespace SyvaRex.PopMongerUI
 
         private Inbound FindInbound(Guid guid)
         {
-            ApplicationSettingService ss = _serviceProvider.GetService(
+            ApplicationSettingService settingService = _serviceProvider.GetService(
                 typeof(IApplicationSettingService)) as ApplicationSettingService;
-            ApplicationSettings appSettings = ss.ApplicationSettings;
+            ApplicationSettings appSettings = settingService.ApplicationSettings;
             return Rensalio.PopMonger.ProjectSettings.SettingsHelper.FindInbound(appSettings.InBoundPool, appSettings.ProjectInboundPool, guid);
         }
         #endregion

@@ -603,16 +603,16 @@ namespace SyvaRex.PopMongerUI
             executeSciptWizardControl1.Enabled = checkBoxExecuteScript.Checked;
         }
 
-        private bool IsRunning(string str, CheckMailTask task)
+        private bool IsRunning(string operation, CheckMailTask task)
         {
-            return IsRunning(str, task.Mailbox);
+            return IsRunning(operation, task.Mailbox);
         }
 
-        private bool IsRunning(string str, Mailbox mailbox)
+        private bool IsRunning(string operation, Mailbox mailbox)
         {
             if (((SyvaRexApplication)_serviceProvider).PopMongerUIManager.PopMonger.MailboxService.IsRunningMailBox(mailbox.MailboxInfo))
             {
-                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + str, "MailBox is running", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show("Mailbox is running now. Please stop mailbox before " + operation, "MailBox is running", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return true;
             }
             return false;
@@ -647,9 +647,9 @@ namespace SyvaRex.PopMongerUI
 
         public void ReActivate()
         {
-            EventHandler e = ReactivateEvent;
-            if (e != null)
-                e(this, EventArgs.Empty);
+            EventHandler handler = ReactivateEvent;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
 

@@ -350,14 +350,14 @@ using System.ComponentModel;
     protected void UpdateData(FilterCollection collection)
     {
       // A filter set of any other shape leaves the text boxes as they were.
-      if (CheckValidBlockCount(collection)) return;
+      if (IsBlockCountInvalid(collection)) return;
       var filter = collection[0] as PopMongerFilterComposite;
       tbBlock1.Text = FilterStringCombiner.Restore(filter.SearchBlocks[0].Block.SearchStrings.ToArray());
       tbBlock2.Text = FilterStringCombiner.Restore(filter.SearchBlocks[1].Block.SearchStrings.ToArray());
       tbBlock3.Text = FilterStringCombiner.Restore(filter.SearchBlocks[2].Block.SearchStrings.ToArray());
     }
 
-    protected  bool CheckValidBlockCount(FilterCollection collection)
+    protected  bool IsBlockCountInvalid(FilterCollection collection)
     {
       // Returns true when the collection is unusable: anything other than exactly one filter, or a
       // first filter that is not a composite with 3 blocks. For example, two filters give true, and

@@ -195,9 +195,7 @@ namespace SyvaRex.PopMongerUI
             SetDefaultButtonState(info);
 
             SetDefaultRibbon(info);
-            TaskWizardWraper wraper = _wizard.CurrentObject as TaskWizardWraper;
-
-            _wizWrapper = wraper;
+            _wizWrapper = _wizard.CurrentObject as TaskWizardWraper;
             info.Name = States.TaskStepSelectType;
             info.DisplayName = "Step 1";
             InstallMenu.InstallInbound(info, _serviceProvider);
@@ -586,11 +584,11 @@ namespace SyvaRex.PopMongerUI
 
         private void OnItemSelected(object task, string path)
         {
-            EventHandler<Components.HelperTypes.ItemEventArgs> eh = TaskSelect;
+            EventHandler<Components.HelperTypes.ItemEventArgs> handler = TaskSelect;
 
-            if (eh != null)
+            if (handler != null)
             {
-                eh(this, new Components.HelperTypes.ItemEventArgs(task, path));
+                handler(this, new Components.HelperTypes.ItemEventArgs(task, path));
             }
         }
         #endregion

@@ -721,9 +721,9 @@ namespace SyvaRex.PopMongerUI
             if (index == 0)
                 return;
 
-            IFilter previres = (IFilter)FilterList.Items[index - 1];
+            IFilter previous = (IFilter)FilterList.Items[index - 1];
 
-            GetMailboxService().MoveFilterTo(select, previres, _task, _task);
+            GetMailboxService().MoveFilterTo(select, previous, _task, _task);
             UpdateContent(_task);
 
             for (int i = 0; i < FilterList.Items.Count; i++)
@@ -780,9 +780,9 @@ namespace SyvaRex.PopMongerUI
             if (index == 0)
                 return;
 
-            IAction previres = (IAction)ActionList.Items[index - 1];
+            IAction previous = (IAction)ActionList.Items[index - 1];
 
-            GetMailboxService().MoveActionTo(select, previres, _task, _task);
+            GetMailboxService().MoveActionTo(select, previous, _task, _task);
             UpdateContent(_task);
 
             for (int i = 0; i < ActionList.Items.Count; i++)
@@ -949,11 +949,11 @@ namespace SyvaRex.PopMongerUI
             AddFilterFinal();
         }
 
-        private void EditFilter(string str)
+        private void EditFilter(string buttonName)
         {
             if (!(FilterList.SelectedItem is IFilter))
             {
-                MessageBox.Show("Please select a filter to edit before clicking the " + str + " button.", "Information",
+                MessageBox.Show("Please select a filter to edit before clicking the " + buttonName + " button.", "Information",
                                 MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
@@ -964,11 +964,11 @@ namespace SyvaRex.PopMongerUI
             EditFilterFinal(FilterList.SelectedItem as IFilter, _task);
         }
 
-        private void DeleteFilter(string str)
+        private void DeleteFilter(string buttonName)
         {
             if (!(FilterList.SelectedItem is IFilter))
             {
-                MessageBox.Show("Please select a filter to delete before clicking the " + str + " button.",
+                MessageBox.Show("Please select a filter to delete before clicking the " + buttonName + " button.",
                                 "Information",
                                 MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -997,11 +997,11 @@ namespace SyvaRex.PopMongerUI
             AddActionFinal();
         }
 
-        private void EditAction(string str)
+        private void EditAction(string buttonName)
         {
             if (!(ActionList.SelectedItem is IAction))
             {
-                MessageBox.Show("Please select a action to edit before clicking the " + str + " button.", "Information",
+                MessageBox.Show("Please select a action to edit before clicking the " + buttonName + " button.", "Information",
                                 MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
@@ -1012,11 +1012,11 @@ namespace SyvaRex.PopMongerUI
             EditActionFinal(ActionList.SelectedItem as IAction, _task);
         }
 
-        private void DeleteAction(string str)
+        private void DeleteAction(string buttonName)
         {
             if (!(ActionList.SelectedItem is IAction))
             {
-                MessageBox.Show("Please select a action to delete before clicking the " + str + " button.", "Information",
+                MessageBox.Show("Please select a action to delete before clicking the " + buttonName + " button.", "Information",
                                 MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
@@ -1036,9 +1036,9 @@ namespace SyvaRex.PopMongerUI
         // Filter
         private void AddFilterFinal()
         {
-            FilterWraper mw = new FilterWraper();
-            mw.Task = _task;
-            _wizard.CurrentObject = mw;
+            FilterWraper filterWraper = new FilterWraper();
+            filterWraper.Task = _task;
+            _wizard.CurrentObject = filterWraper;
             _wizard.SetPage(States.Filter);
         }
 
@@ -1091,12 +1091,12 @@ namespace SyvaRex.PopMongerUI
 
         #endregion
 
-        private void SetFilterChunk(bool flag)
+        private void SetFilterChunk(bool showFilters)
         {
-            filterChunk.Visible = flag;
-            filterChunk.Enabled = flag;
-            actionChunk.Visible = !flag;
-            actionChunk.Enabled = !flag;
+            filterChunk.Visible = showFilters;
+            filterChunk.Enabled = showFilters;
+            actionChunk.Visible = !showFilters;
+            actionChunk.Enabled = !showFilters;
         }
 
         private void OnItemSelected(object obj)
@@ -1105,10 +1105,10 @@ namespace SyvaRex.PopMongerUI
             if (handler != null) handler(this, new ItemEventArgs(obj));
         }
 
-        private void OnItemSelected(object obj, string str)
+        private void OnItemSelected(object obj, string path)
         {
             var handler = _itemSelect;
-            if (handler != null) handler(this, new ItemEventArgs(obj, str));
+            if (handler != null) handler(this, new ItemEventArgs(obj, path));
         }
 
         private void textBoxTaskName_TextChanged(object sender, EventArgs e)

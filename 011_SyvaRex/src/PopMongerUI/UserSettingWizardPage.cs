@@ -106,18 +106,18 @@ namespace SyvaRex.PopMongerUI
         }
 
 
-        private MailboxInfo UpdateMailbox(MailboxInfo _mbxInfo)
+        private MailboxInfo UpdateMailbox(MailboxInfo mbxInfo)
         {
-            _mbxInfo.Name = textBoxMailBoxName.Text.Trim();
-            _mbxInfo.MailBoxAddress = tbMailBoxAddress.Text.Trim();
+            mbxInfo.Name = textBoxMailBoxName.Text.Trim();
+            mbxInfo.MailBoxAddress = tbMailBoxAddress.Text.Trim();
 
             NetworkCredential netWorkCred = new NetworkCredential();
             netWorkCred.UserName = textBoxUserName.Text.Trim();
             netWorkCred.Password = textBoxPassword.Text;
 
-            _mbxInfo.Credential = netWorkCred;
+            mbxInfo.Credential = netWorkCred;
 
-            return _mbxInfo;
+            return mbxInfo;
         }
 
 

@@ -145,11 +145,10 @@ namespace SyvaRex.Reports
         /// </summary>
         private void GUIDeleter(object obj)
         {
-            TreeNode Node;
-            Node = FindNode(obj);
-            if (Node != null)
+            TreeNode node = FindNode(obj);
+            if (node != null)
             {
-                Node.Remove();
+                node.Remove();
             }
         }
 
@@ -182,9 +181,9 @@ namespace SyvaRex.Reports
 
             TreeNode result = null;
 
-            foreach (TreeNode node1 in node.Nodes)
+            foreach (TreeNode childNode in node.Nodes)
             {
-                TreeNode tnode = FindInNode(node1, obj);
+                TreeNode tnode = FindInNode(childNode, obj);
                 if (tnode != null)
                 {
                     result = tnode;

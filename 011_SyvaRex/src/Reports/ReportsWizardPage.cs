@@ -158,10 +158,10 @@ namespace SyvaRex.Reports
                 AddParamertToFlow(_reportMailBox.Parameters[i]);
             }
         }
-        private void Update(string str)
+        private void Update(string reportType)
         {
             // Any other report type leaves the page unchanged.
-            switch (str)
+            switch (reportType)
             {
                 case "Inbound - Summary":
                     {
@@ -196,24 +196,24 @@ namespace SyvaRex.Reports
                 return;
             }
 
-            object tempObject;
+            object reportData;
             // The order of the arguments is what ShowReport receives: from, to, project id, and
             // the mailbox id only when a real Mailbox is selected. The "All mailboxes" text sends
             // three arguments.
             if ((_reportMailBox.Parameters[5].Parametr as ComboBox).SelectedItem is Mailbox)
             {
-                tempObject = 
+                reportData = 
                 _reportMailBox.ShowReport(new object[] { fromDateTemp, toDate, projectId, ((_reportMailBox.Parameters[5].Parametr as ComboBox).SelectedItem as Mailbox).MailboxInfo.MailboxId });
             }
             else
             {
-                tempObject =
+                reportData =
                 _reportMailBox.ShowReport(new object[] { fromDateTemp, toDate, projectId });
             }
 
             // The column settings that follow depend on the returned data having columns named
             // Mailbox, Date, Deleted and Received.
-            dataGridViewSummary.DataSource = tempObject;
+            dataGridViewSummary.DataSource = reportData;
             dataGridViewSummary.Columns["Mailbox"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             dataGridViewSummary.Columns["Mailbox"].Width = 150;
             dataGridViewSummary.Columns["Date"].Width = 150;
@@ -317,9 +317,9 @@ namespace SyvaRex.Reports
         }
 
         #endregion
-        private void ShowError(Control control, string str)
+        private void ShowError(Control control, string message)
         {
-            errorProvider.SetError(control, str);
+            errorProvider.SetError(control, message);
 
             // The shared wizard error label is shown alongside the error icon and hidden again by
             // ClearErrors.

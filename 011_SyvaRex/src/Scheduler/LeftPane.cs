@@ -217,8 +217,8 @@ namespace SyvaRex.Scheduler
             if (mainTreeView.SelectedNode.Parent == null)
             {
 
-                WizardControl wer = GetWizardControl();
-                wer.SetPage(States.Scheduler);
+                WizardControl wizard = GetWizardControl();
+                wizard.SetPage(States.Scheduler);
                 return;
             }
             if (mainTreeView.SelectedNode.Tag is SchedulerTask)

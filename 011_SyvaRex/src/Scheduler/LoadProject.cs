@@ -109,8 +109,8 @@ namespace SyvaRex.Scheduler
                 return;
             if (String.IsNullOrEmpty(manager.PopMonger.Setttings.ProjectPath))
                 {
-                DialogResult r = MessageBox.Show("Current project wasn't saved. Do you want to save it now and load project for edit schedule task?", "Question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                switch (r)
+                DialogResult answer = MessageBox.Show("Current project wasn't saved. Do you want to save it now and load project for edit schedule task?", "Question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                switch (answer)
                     {
                     case DialogResult.Yes: manager.PopMonger.Save(); break;
                     case DialogResult.Cancel: return;
@@ -118,8 +118,8 @@ namespace SyvaRex.Scheduler
                 }
             else if (manager.PopMonger.IsProjectChange())
                 {
-                DialogResult r = MessageBox.Show("Current project was changed. Do you want to save changes now and load project for edit schedule task?", "Question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                switch (r)
+                DialogResult answer = MessageBox.Show("Current project was changed. Do you want to save changes now and load project for edit schedule task?", "Question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                switch (answer)
                     {
                     case DialogResult.Yes: manager.PopMonger.Save(); break;
                     case DialogResult.Cancel: return;

@@ -502,8 +502,7 @@ namespace SyvaRex.Scheduler
 
         private void cBMailBoxes_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            object item = cBMailBoxes.SelectedItem;
-            Mailbox mailbox = item as Mailbox;
+            Mailbox mailbox = cBMailBoxes.SelectedItem as Mailbox;
             if (mailbox == null)
             {
                 return;
@@ -517,10 +516,10 @@ namespace SyvaRex.Scheduler
             textBoxCheckTime.Text = info.CheckTime.ToString();
         }
 
-        private void ShowError(Control control, string str)
+        private void ShowError(Control control, string message)
         {
             _wizard.ErrorMessageLabel.Visible = true;
-            errorProvider.SetError(control, str);
+            errorProvider.SetError(control, message);
         }
 
         private void ClearError()
@@ -676,7 +675,7 @@ namespace SyvaRex.Scheduler
         }
         #endregion
 
-       private void UpdateRibbon(string str)
+       private void UpdateRibbon(string path)
        {
             IUIStateService iuiService = 
                 _serviceProvider.GetService(typeof(IUIStateService)) as IUIStateService;
@@ -684,7 +683,7 @@ namespace SyvaRex.Scheduler
             IUserSettingService userSettings = 
                 (IUserSettingService)_serviceProvider.GetService(typeof(IUserSettingService));
 
-            RibbonHelper.AddResentDocumentPath(str, iuiService.Ribbon, userSettings);
+            RibbonHelper.AddResentDocumentPath(path, iuiService.Ribbon, userSettings);
             RibbonHelper.LoadResentDocuments(iuiService.Ribbon, userSettings);
        }
 

@@ -1029,8 +1029,8 @@ namespace SyvaRex.Scheduler
 		/// </summary>
 		private void cbProject_SelectionChangeCommitted(object sender, EventArgs e)
 		{
-			object obj = cbProject.SelectedItem;
-			if (obj == null)
+			object selectedItem = cbProject.SelectedItem;
+			if (selectedItem == null)
 				return;
 
 			if (cbProject.SelectedItem.ToString() == States.All)
@@ -1039,10 +1039,10 @@ namespace SyvaRex.Scheduler
 				return;
 			}
 
-			if (!(obj is ProjectWraper))
+			if (!(selectedItem is ProjectWraper))
 				return;
 
-			SelectItems((obj as ProjectWraper).ProjectId);
+			SelectItems((selectedItem as ProjectWraper).ProjectId);
 		}
 
 		/// <summary>
@@ -1191,14 +1191,14 @@ namespace SyvaRex.Scheduler
 		private Guid GetSchedulerProjectID()
 		{
 			Guid schedulerProjectID = Guid.Empty;
-			object obj = cbProject.SelectedItem;
-			if (obj == null)
+			object selectedItem = cbProject.SelectedItem;
+			if (selectedItem == null)
 				return schedulerProjectID;
 
 			if (cbProject.SelectedItem.ToString() == States.All)
 				return schedulerProjectID;
 
-			ProjectWraper project = obj as ProjectWraper;
+			ProjectWraper project = selectedItem as ProjectWraper;
 			if (project == null)
 				return schedulerProjectID;
 
@@ -1455,24 +1455,24 @@ namespace SyvaRex.Scheduler
 			AddNewScheduleTask();
 		}
 
-		private void EditScheduleTaskPredFinal(string str)
+		private void EditScheduleTaskPredFinal(string buttonName)
 		{
 			if (!IsSchedulerTask())
 			{
 				MessageBox.Show("Please select a sheduler task to edit before clicking the '"
-						+ str + "' button.",
+						+ buttonName + "' button.",
 						"Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			EditSceduleTask(dataGridViewTasks.CurrentRow.Tag as SchedulerTask);
 		}
 
-		private void DeleteScheduleTaskPredFinal(string str)
+		private void DeleteScheduleTaskPredFinal(string buttonName)
 		{
 			if (!IsSchedulerTask())
 			{
 				MessageBox.Show("Please select a sheduler task to delete before clicking the '"
-					+ str + "' button.",
+					+ buttonName + "' button.",
 					"Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}

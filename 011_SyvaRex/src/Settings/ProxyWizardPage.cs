@@ -261,8 +261,8 @@ namespace SyvaRex.Settings
         private void DeleteProxy(Rensalio.ProjectSettings.Proxy proxy)
         {
             // Call to an action
-            var services = this._serviceProvider as SyvaRexApplication;
-            services.ApplicationSettings.DeleteProxy( proxy);
+            var application = this._serviceProvider as SyvaRexApplication;
+            application.ApplicationSettings.DeleteProxy( proxy);
                 
             // Synchronize settings model.
             var appService = _serviceProvider.GetService(typeof(IApplicationSettingService)) as ApplicationSettingService;

@@ -16,7 +16,7 @@ namespace SyvaRex.Settings
     public class SettingsWizardPage : BaseUserControl, IWizardItem, IObjectEditor
     {
         public event EventHandler<ItemEventArgs> ItemSelected;
-        private delegate void ShowErrorHandler(Label lab, string str);
+        private delegate void ShowErrorHandler(Label label, string message);
 
         public SettingsWizardPage(IServiceProvider provider)
         {

@@ -50,10 +50,10 @@ namespace SyvaRex.State
         {
             // Lookup uses the exact runtime type, so an editor registered for a base type is not
             // found for a subclass; a null obj throws before the lookup.
-            Type tp = obj.GetType();
-            if (!_objectEditors.ContainsKey(tp))
+            Type type = obj.GetType();
+            if (!_objectEditors.ContainsKey(type))
                 throw new Exception("There is no editor for such type.");
-            _objectEditors[tp].Show(obj);
+            _objectEditors[type].Show(obj);
         }
 
         #region IStateObject Members

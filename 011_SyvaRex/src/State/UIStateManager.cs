@@ -153,10 +153,10 @@ namespace SyvaRex.State
     {
       // Copying the delegate first avoids a null call if the last handler unsubscribes between the
       // check and the invocation.
-      EventHandler<StateEventArgs> temp = StateChanged;
-      if (temp != null)
+      EventHandler<StateEventArgs> handler = StateChanged;
+      if (handler != null)
       {
-        temp(this, new StateEventArgs());
+        handler(this, new StateEventArgs());
       }
     }
 

@@ -5,10 +5,10 @@ namespace SyvaRex.Components.HelperTypes
         private string _name;
         private object _tag;
 
-        public StackItemWraper(string name, object obj)
+        public StackItemWraper(string name, object tag)
         {
             _name = name;
-            _tag = obj;
+            _tag = tag;
         }
 
         public string PageName

@@ -571,11 +571,11 @@ namespace MailerUI.Pages
 			}	
 		}
 
-		private void OnWizardCallUpdate(MailBody mailboBody)
+		private void OnWizardCallUpdate(MailBody mailBody)
 		{
 			WizardCallCreateMailEventHandler handler = this.WizardCallUpdateEvent;
 			if (handler != null)
-				handler(this, new WizardCallCreateMailEventArgs(mailboBody));
+				handler(this, new WizardCallCreateMailEventArgs(mailBody));
 
 		}
 

@@ -264,7 +264,7 @@ namespace SyvaRex.OutBounds.HelperTypes
 			// rbntNewOutBoundServer
 			//
 			this.rbntNewOutBoundServer.Guid = new Guid("ac8ecb88-917b-45d6-8904-3166807d6c7c");
-			this.rbntNewOutBoundServer.Image = (Image)Images.AddMail;
+			this.rbntNewOutBoundServer.Image = Images.AddMail;
 			this.rbntNewOutBoundServer.Text = "Add Mail";
 			this.rbntNewOutBoundServer.TextContentRelation = TextContentRelation.ElementBeforeContent;
 			this.rbntNewOutBoundServer.ToolTip = new SuperToolTip("Create a new outbound mail");
@@ -274,7 +274,7 @@ namespace SyvaRex.OutBounds.HelperTypes
 			// rbntEditOutBoundServer
 			//
 			this.rbntEditOutBoundServer.Guid = new Guid("4a1819f2-7fe9-4335-b770-af0b7e28b9d1");
-			this.rbntEditOutBoundServer.Image = (Image)Images.EditEmail;
+			this.rbntEditOutBoundServer.Image = Images.EditEmail;
 			this.rbntEditOutBoundServer.Text = "Edit Mail";
 			this.rbntEditOutBoundServer.TextContentRelation = TextContentRelation.ElementBeforeContent;
 			this.rbntEditOutBoundServer.ToolTip = new SuperToolTip("Edit the outbound mail");
@@ -284,7 +284,7 @@ namespace SyvaRex.OutBounds.HelperTypes
 			// rbntDeleteOutBoundServer
 			//
 			this.rbntDeleteOutBoundServer.Guid = new Guid("d027c25c-2636-411a-acda-3cf857bef312");
-			this.rbntDeleteOutBoundServer.Image = (Image)Images.RemoveEmail;
+			this.rbntDeleteOutBoundServer.Image = Images.RemoveEmail;
 			this.rbntDeleteOutBoundServer.Text = "Delete Mail";
 			this.rbntDeleteOutBoundServer.TextContentRelation = TextContentRelation.ElementBeforeContent;
 			this.rbntDeleteOutBoundServer.ToolTip = new SuperToolTip("Delete the outbound mail");
@@ -450,21 +450,21 @@ namespace SyvaRex.OutBounds.HelperTypes
 
 		#region HelperMethods
 
-		private void EditMail(string str)
+		private void EditMail(string buttonName)
 		{
 			if (!CurrentAvailable())
 			{
-				MessageBox.Show("Please select a Mail to edit before clicking the " + str + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show("Please select a Mail to edit before clicking the " + buttonName + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 			EditMail(dataGridViewOutBoundMail.CurrentRow.Tag as MailBody);
 		}
 
-		private void DeleteMail(string str)
+		private void DeleteMail(string buttonName)
 		{
 			if (!CurrentAvailable())
 			{
-				MessageBox.Show("Please select a Mail to delete before clicking the " + str + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show("Please select a Mail to delete before clicking the " + buttonName + " button.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 
@@ -510,9 +510,9 @@ namespace SyvaRex.OutBounds.HelperTypes
 
 		private void OnMailBodySelected(MailBody body)
 		{
-			var h = MailBodySelect;
-			if (h != null)
-				h(this, new MailBodyEventArgs(body));
+			var handler = MailBodySelect;
+			if (handler != null)
+				handler(this, new MailBodyEventArgs(body));
 		}
 
 		private void editMailToolStripMenuItem_Click(object sender, EventArgs e)

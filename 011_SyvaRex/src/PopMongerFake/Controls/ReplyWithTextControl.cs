@@ -9,7 +9,6 @@ using Rensalio.Common.LicenceManager;
 using Rensalio.PopMonger.Actions;
 using Rensalio.PopMonger.MailBodys.HelperClass;
 using Rensalio.ProjectSettings;
-using Rensalio.ProjectSettings.Bounds;
 using SyvaRex;
 using SyvaRex.PopMonger;
 using SyvaRex.PopMonger.Actions;
@@ -409,7 +408,7 @@ namespace PopMongerFake.Controls
                 action.MailBodyID = (cbOutboundsMail.SelectedItem as MailBody).BodyID;
             }
 
-            action.OutBoundId = ((Bound) (comboBoxMailServer.SelectedItem as OutBound)).Id;
+            action.OutBoundId = (comboBoxMailServer.SelectedItem as OutBound).Id;
             action.FromAddress = textBoxFrom.Text.Trim();
             action.Subject = textBoxSubject.Text.Trim();
         }
@@ -458,7 +457,7 @@ namespace PopMongerFake.Controls
             {
                 if (comboBoxMailServer.Items[i] is OutBound)
                 {
-                    if (((Bound) ((OutBound) (comboBoxMailServer.Items[i]))).Id == guid)
+                    if (((OutBound)comboBoxMailServer.Items[i]).Id == guid)
                     {
                         comboBoxMailServer.SelectedIndex = i;
                         return;
@@ -477,11 +476,11 @@ namespace PopMongerFake.Controls
             _waitCall = true;
             OnErrorSkip();
             comboBoxMailServer.SelectedIndex = -1; 
-            var us = _serviceProvider.GetService(typeof (IUIStateService)) as IUIStateService;
-            us.SaveState();
+            var stateService = _serviceProvider.GetService(typeof (IUIStateService)) as IUIStateService;
+            stateService.SaveState();
             var app = _serviceProvider as SyvaRexApplication;
             app.StateChanger.Change(States.Settings);
-            us.CurrentState.DoEdit(new FromInboundCreateOuboundStub());
+            stateService.CurrentState.DoEdit(new FromInboundCreateOuboundStub());
         }
 
         private void WizardCallToMail()
@@ -489,11 +488,11 @@ namespace PopMongerFake.Controls
             _waitCall = true;
             OnErrorSkip();
             cbOutboundsMail.SelectedIndex = -1;
-            var us = _serviceProvider.GetService(typeof(IUIStateService)) as IUIStateService;
-            us.SaveState();
+            var stateService = _serviceProvider.GetService(typeof(IUIStateService)) as IUIStateService;
+            stateService.SaveState();
             var app = _serviceProvider as SyvaRexApplication;
             app.StateChanger.Change(States.Outbound);
-           us.CurrentState.DoEdit(new SyvaRex.OutBounds.HelperTypes.FromInboundCreateMailStub());
+           stateService.CurrentState.DoEdit(new SyvaRex.OutBounds.HelperTypes.FromInboundCreateMailStub());
         }
 
         public void OnWizardCallCreateMailEventCatch(object sender, WizardCallCreateMailEventArgs e)
@@ -521,7 +520,7 @@ namespace PopMongerFake.Controls
                     _waitCall = false;
                     OnErrorSkip();
                     LoadServers();
-                    SetServers((((Bound) e.OutBound).Id));
+                    SetServers(e.OutBound.Id);
                 }
             }
         }
@@ -543,28 +542,28 @@ namespace PopMongerFake.Controls
 
         private void OnWizardCallReceiveServer()
         {
-            EventHandler ev = WizardCallReceiveServerEvent;
-            if (ev != null)
+            EventHandler handler = WizardCallReceiveServerEvent;
+            if (handler != null)
             {
-                ev(this, new EventArgs());
+                handler(this, new EventArgs());
             }
         }
 
         private void OnWizardCallReceiveMail()
         {
-            EventHandler ev = WizardCallReceiveMailEvent;
-            if (ev != null)
+            EventHandler handler = WizardCallReceiveMailEvent;
+            if (handler != null)
             {
-                ev(this, new EventArgs());
+                handler(this, new EventArgs());
             }
         }
 
         private void OnWizardCallReactivate()
         {
-            EventHandler ev = WizardCallReactivateEvent;
-            if (ev != null)
+            EventHandler handler = WizardCallReactivateEvent;
+            if (handler != null)
             {
-                ev(this, new EventArgs());
+                handler(this, new EventArgs());
             }
         }
 
@@ -572,7 +571,7 @@ namespace PopMongerFake.Controls
         {
             if (comboBoxMailServer.SelectedItem is OutBound)
             {
-                Guid selected = ((Bound) ((OutBound) comboBoxMailServer.SelectedItem)).Id;
+                Guid selected = ((OutBound)comboBoxMailServer.SelectedItem).Id;
                 LoadServers();
                 SetServers(selected);
             }

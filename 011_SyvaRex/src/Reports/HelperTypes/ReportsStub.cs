@@ -19,9 +19,9 @@ namespace SyvaRex.Reports.HelperTypes
         public ReportsStub()
         {
         }
-        public ReportsStub(string str)
+        public ReportsStub(string reportType)
         {
-            _reportType = str;
+            _reportType = reportType;
         }
     }
     /// <summary>
