@@ -100,27 +100,28 @@ namespace Rensalio.Data
                 {
                     _dataTable.Columns[schemaColumn.NameOriginal].ColumnName = schemaColumn.Name;
                     if (_dataTable.Columns[schemaColumn.Name].DataType != schemaColumn.FieldType)
-                    {
-                        DataTable converted = _dataTable.Clone();
-                        converted.Columns[schemaColumn.Name].DataType = schemaColumn.FieldType;
-                        foreach (DataRow row in _dataTable.Rows)
-                            converted.ImportRow(row);
-                        _dataTable = converted;
-                    }
+                        ChangeColumnType(schemaColumn.Name, schemaColumn.FieldType);
                 }
                 else if (schemaColumn.FieldType != schemaColumn.FieldTypeOriginal)
                 {
-                    DataTable converted = _dataTable.Clone();
-                    converted.Columns[schemaColumn.NameOriginal].DataType = schemaColumn.FieldType;
-                    foreach (DataRow row in _dataTable.Rows)
-                        converted.ImportRow(row);
-                    _dataTable = converted;
+                    ChangeColumnType(schemaColumn.NameOriginal, schemaColumn.FieldType);
                 }
             }
 
             _dataSchema.UpdateSchema();
         }
 
+        /// <summary>
+        /// A column holding data can't change its type: the rows go into a copy of the table with the new type.
+        /// </summary>
+        private void ChangeColumnType(string columnName, Type type)
+        {
+            DataTable converted = _dataTable.Clone();
+            converted.Columns[columnName].DataType = type;
+            foreach (DataRow row in _dataTable.Rows)
+                converted.ImportRow(row);
+            _dataTable = converted;
+        }
 
         public DataTable Table
         {

@@ -551,8 +551,6 @@ namespace Rensalio.Common.Log
             CheckMailboxLogName(info.MailBoxName, info.MailboxId);
         }
 
-        private object _updateLocker = new object();
-        private object _checkLocker = new object();
         public void CheckMailboxLogName(string name, Guid id)
         {
             lock (_connection)
