@@ -126,7 +126,6 @@ namespace Rensalio.Mail
                 if (_securitySettings.SslProtocols == SslProtocols.Tls)
                     _client.StartTls();
 
-
                 _client.Authenticate(
                     _credential.UserName,
                     _credential.Password);

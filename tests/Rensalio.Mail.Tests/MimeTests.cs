@@ -83,7 +83,6 @@ namespace Rensalio.Mail.Tests
 
         [Fact]
         public void QuotedPrintablePartKeepsItsText()
-
         {
             MimePart part = new MimePart();
             ContentTransferEncodingHeader encoding = new ContentTransferEncodingHeader();

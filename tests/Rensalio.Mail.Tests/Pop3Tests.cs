@@ -108,7 +108,6 @@ namespace Rensalio.Mail.Tests
         [InlineData(SslProtocols.Ssl3)]
         [InlineData(SslProtocols.Tls12)]
         public void ReceivesOverStlsAndSsl(SslProtocols protocols)
-
         {
             string user = TestMailServer.NewMailbox("pops");
             TestMailServer.Deliver(user, Plain);

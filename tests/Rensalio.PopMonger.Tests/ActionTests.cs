@@ -76,7 +76,6 @@ namespace Rensalio.PopMonger.Tests
             Assert.Equal(4, lines.Length);
             Assert.Equal("new,old@example.com", lines[1].Replace("\"", ""));
             Assert.Equal("subscribed,kim@example.com", lines[3].Replace("\"", ""));
-
         }
 
         [Fact]

@@ -77,7 +77,6 @@ namespace Rensalio.PopMonger.Tests
 
         [Fact]
         public void MapiMailboxIsCheckedOverWebDav()
-
         {
             using (ExchangeWebDavServer server = new ExchangeWebDavServer(Build.TempFile("exchange"), TestMailServer.Password))
             {

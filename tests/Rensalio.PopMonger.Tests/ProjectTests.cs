@@ -147,6 +147,5 @@ namespace Rensalio.PopMonger.Tests
             Assert.Equal(Rensalio.Scheduler.CheckMode.Daily, copy.CheckMode);
             Assert.True(copy.CheckScheduleEnable);
         }
-
     }
 }

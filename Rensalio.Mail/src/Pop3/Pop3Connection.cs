@@ -63,7 +63,6 @@ namespace Rensalio.Mail.Pop3
 			}
 			//Send STLS command to start secure connection
 			else if (_securitySettings.SslProtocols == System.Security.Authentication.SslProtocols.Tls)
-
 			{
 				ReadTimeStampWithTimeot();
 				try

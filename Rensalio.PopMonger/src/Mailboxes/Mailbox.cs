@@ -505,8 +505,7 @@ namespace Rensalio.PopMonger.Mailboxes
                             OnMailBoxStatusChanged(this, TaskState.Stopped);
                             return;
                         }
-                        this.RetryConnect(
-settings, this.ReceiveClient, CompleteConnect);
+                        this.RetryConnect(settings, this.ReceiveClient, CompleteConnect);
 
                     }
                 }

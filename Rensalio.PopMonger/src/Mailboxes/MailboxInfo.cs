@@ -263,7 +263,6 @@ namespace Rensalio.PopMonger.Mailboxes
       info._checkScheduleEnable = _checkScheduleEnable;
       info._checkMode = _checkMode;
 
-
       return info;
     }
 

@@ -419,7 +419,6 @@ namespace SyvaRex.Scheduler
                 }
             }
 
-
             SchedulerControlPoint controlPoint=new SchedulerControlPoint();
 
             try

@@ -1225,7 +1225,6 @@ namespace SyvaRex.Scheduler
 					p.WaitForExit();
 					return p.ExitCode == 0;
 				}
-
 			}
 			catch (System.ComponentModel.Win32Exception )
 			{

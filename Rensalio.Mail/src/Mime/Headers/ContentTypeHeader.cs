@@ -150,7 +150,6 @@ namespace Rensalio.Mail.Mime.Headers
                 _type = MimeMediaTypes.Unknown;
 
             System.Collections.Generic.Dictionary<string, string> dict = MimeUtils.ParseParametrs(lowStr);
-
             if ((_type & MimeMediaTypes.Multipart) == MimeMediaTypes.Multipart)
             {
 

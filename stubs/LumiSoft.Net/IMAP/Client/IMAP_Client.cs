@@ -72,7 +72,6 @@ namespace LumiSoft.Net.IMAP.Client
             }
         }
 
-
         /// <summary>
         /// Logs in with the user name and password (the LOGIN command, as the old library did).
         /// </summary>

@@ -163,7 +163,6 @@ namespace SyvaRex.PopMonger.FilterControl.HelperTypes {
             filterPanel.BorderStyle = BorderStyle.Fixed3D;
             filterPanel.Controls.Clear();
 
-
             var panel = CreateFilterLayoutPanel();
 
             filterPanel.Controls.Add( panel );
