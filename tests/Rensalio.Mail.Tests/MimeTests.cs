@@ -55,6 +55,7 @@ namespace Rensalio.Mail.Tests
             Assert.Equal("<p>Grüße, html</p>", others[0].DataText.TrimEnd('\r', '\n'));
             Assert.Single(msg.Attachment);
             Assert.Equal(Attachment, msg.Attachment[0].Data);
+            Assert.Equal(MimeMediaTypes.Application, msg.Attachment[0].ContentType.MediaType);
         }
 
         [Fact]
@@ -96,6 +97,21 @@ namespace Rensalio.Mail.Tests
 
             Assert.Equal("Grüße = 100 €", part.DataText);
             Assert.DoesNotContain("ü", Encoding.UTF8.GetString(part.RawData));
+
+            // With no Content-Type the part is text/plain.
+            MimePart untyped = new MimePart();
+            ContentTransferEncodingHeader untypedEncoding = new ContentTransferEncodingHeader();
+            untypedEncoding.TransferEncod = TransferEncoding.QuotedPrintable;
+            untyped.AddHeader(untypedEncoding);
+            untyped.Data = Encoding.ASCII.GetBytes("a = b\r\n");
+            Assert.Equal("a = b\r\n", Encoding.ASCII.GetString(untyped.Data));
+        }
+
+        [Fact]
+        public void EncodedWordsWithAnUnknownCharsetOrAQuestionMarkReadBack()
+        {
+            Assert.Equal("=?x-unknown?Q?abc?= ok", MimeUtils.DecodeHeaderField("=?x-unknown?Q?abc?= ok"));
+            Assert.Equal("Grüße? a_b", MimeUtils.DecodeHeaderField(MimeUtils.QuotedPrintableEncodeHeader("Grüße? a_b", Encoding.UTF8)));
         }
     }
 }

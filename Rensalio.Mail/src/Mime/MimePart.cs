@@ -402,8 +402,8 @@ namespace Rensalio.Mail.Mime
                         return MimeUtils.Base64DecodeData(_data);
 
                     case TransferEncoding.QuotedPrintable:
-                        // If it's text.
-                        if ((this.ContentType.MediaType & MimeMediaTypes.Text) == MimeMediaTypes.Text)
+                        // If it's text; a part with no Content-Type is text/plain.
+                        if (this.ContentType == null || (this.ContentType.MediaType & MimeMediaTypes.Text) == MimeMediaTypes.Text)
                         {
                             // Text media types pass true to the decoder and all others pass false,
                             // so identical bytes can decode differently depending on Content-Type.

@@ -576,7 +576,12 @@ namespace Rensalio.Mail.Mime
 						// Only exactly three parts count as a valid word; more parts, as when the
 						// encoded text itself contains a '?', or fewer parts after the last "?="
 						// fall to the corrupted branch.
-						Encoding enc = Encoding.GetEncoding((string)parts[0]);
+						Encoding enc = null;
+						try{
+							enc = Encoding.GetEncoding((string)parts[0]);
+						}
+						catch(ArgumentException){
+						}
 						// Not supported encoding, skip it
 						if(enc == null){
                             retVal.Append((string)text.Substring(qMarkBegin,(qMarkEnd - qMarkBegin) + 2));
@@ -752,9 +757,9 @@ namespace Rensalio.Mail.Mime
 		{
 			if(!IsAscii(str)){
                 // Same shape with Q; the quoted-printable bytes are ASCII, so reading them back
-                // with enc gives the escaped text.
+                // with enc gives the escaped text. '?' and '_' are escaped too, as Q text needs.
                 string retVal = "=?" + enc.HeaderName + "?Q?";
-				retVal += enc.GetString(QuotedPrintableEncodeData(enc.GetBytes(str)));
+				retVal += enc.GetString(QuotedPrintableEncodeData(enc.GetBytes(str))).Replace("?", "=3F").Replace("_", "=5F");
 				retVal += "?=";
 
 				return retVal;

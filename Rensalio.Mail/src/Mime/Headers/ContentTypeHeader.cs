@@ -200,6 +200,9 @@ namespace Rensalio.Mail.Mime.Headers
                 return "text/xml";
             if (type == MimeMediaTypes.Text_rtf)
                 return "text/rtf";
+            // Other media types are written as they were read.
+            if ((type & MimeMediaTypes.Text) == 0 && _value.Length > 0)
+                return _value.Split(';')[0].Trim();
 
             return "text/plain";
         }
