@@ -268,7 +268,18 @@ namespace Rensalio.Mail
 				{
 					IPEndPoint ep = new IPEndPoint(ipAddress, this._port);
 					this._tempSocket = new Socket(ep.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-					this._tempSocket.Connect(ep);
+					try
+					{
+						this._tempSocket.Connect(ep);
+					}
+					catch (SocketException)
+					{
+						// Try the host's next address; the last one's error is reported.
+						this._tempSocket.Close();
+						if (ipAddress == ips.AddressList[ips.AddressList.Length - 1])
+							throw;
+						continue;
+					}
 
 					if (this._tempSocket.Connected)
 					{

@@ -44,10 +44,11 @@ namespace Rensalio.Mail.Tests
         public void ListsGetsTwoAndDeletesOne()
         {
             string inbox = _server.FolderPath("bob", "Inbox");
-            foreach (string name in new string[] { "a", "b", "c" })
+            // d is a copy of a, with a's message id
+            foreach (string name in new string[] { "a", "b", "c", "d" })
             {
                 File.WriteAllText(Path.Combine(inbox, name + ".eml"),
-                    "From: x@localhost\r\nTo: bob@localhost\r\nSubject: mail " + name + "\r\nMessage-ID: <" + name + "@localhost>\r\n\r\nBody " + name + "\r\n");
+                    "From: x@localhost\r\nTo: bob@localhost\r\nSubject: mail " + name + "\r\nMessage-ID: <" + (name == "d" ? "a" : name) + "@localhost>\r\n\r\nBody " + name + "\r\n");
             }
 
             MAPIClientWebDav client = NewClient("secret");
@@ -77,7 +78,7 @@ namespace Rensalio.Mail.Tests
             }
 
             Assert.False(File.Exists(Path.Combine(inbox, "a.eml")));
-            Assert.Equal(2, Directory.GetFiles(inbox).Length);
+            Assert.Equal(3, Directory.GetFiles(inbox).Length);
         }
 
         [Fact]

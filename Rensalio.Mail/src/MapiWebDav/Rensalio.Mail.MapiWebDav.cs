@@ -249,7 +249,7 @@ namespace Rensalio.Mail.MapiWebDav
                 var msgID = prop.SelectSingleNode("e:message-id", mgr);
                 var href = prop.SelectSingleNode("a:href", mgr);
 
-                if (msgID != null && href != null)
+                if (msgID != null && href != null && !_uidlPathCollections.ContainsKey(msgID.InnerText))
                 {
                     _uidlPathCollections.Add(msgID.InnerText, href.InnerText);
                     infos.Add(i, new MessageInfo(msgID.InnerText));
@@ -269,6 +269,7 @@ namespace Rensalio.Mail.MapiWebDav
             _request.Credentials = cache;
             _request.Method = "DELETE";
             _response = _request.GetResponse();
+            _response.Close();
         }
     }
 }
