@@ -71,7 +71,9 @@ namespace Rensalio.Data.Tests
                 }
             }
             sheet.GetRow(1).CreateCell(3).SetCellValue("outside the range");
-            book.CreateSheet("Other").CreateRow(0).CreateCell(0).SetCellValue(7);
+            IRow other = book.CreateSheet("Other").CreateRow(0);
+            other.CreateCell(0).SetCellValue(7);
+            other.CreateCell(1).SetCellValue(7);
             using (FileStream stream = File.Create(path))
             {
                 book.Write(stream);
@@ -184,6 +186,24 @@ namespace Rensalio.Data.Tests
                 Assert.Equal("outside the range", sheet.GetRow(1).GetCell(3).StringCellValue);
                 Assert.Equal("c@example.com", sheet.GetRow(3).GetCell(0).StringCellValue);
                 Assert.Equal("Cid", sheet.GetRow(3).GetCell(1).StringCellValue);
+            }
+        }
+
+        [Fact]
+        public void Excel_WithoutAHeaderRowTheFirstRowIsData()
+        {
+            IM5DataMaper mapper = new M5DataManager().DataMaperFactory.Create(Xml("excelserver", "connectionString", MakeWorkbook(),
+                "firstRowHeader", "false", "readonly", "true", "worksheet", "Other", "range", "$A$1:$B$1"));
+            mapper.Open();
+            try
+            {
+                mapper.Load();
+                Assert.Equal("Field 2", mapper.Table.Columns[1].ColumnName);
+                Assert.Equal("7", mapper.Table.Rows[0][1]);
+            }
+            finally
+            {
+                mapper.Close();
             }
         }
 

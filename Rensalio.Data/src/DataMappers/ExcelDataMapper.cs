@@ -299,6 +299,11 @@ namespace Rensalio.Data.DataMappers
             {
                 Microsoft.Office.Interop.Excel.Range firstRow = (Microsoft.Office.Interop.Excel.Range)(_excelRange[1, columnCounter + 1]);
                 string title = (firstRow.get_Value(System.Type.Missing) == null) ? (string)firstRow.Text : firstRow.get_Value(Type.Missing).ToString();
+                // Without a header row the first row is data, and the columns are named as in CSV files.
+                if (!_connectionData.UseFirstRowAsHeader)
+                {
+                    title = "Field " + (columnCounter + 1);
+                }
                 if (!string.IsNullOrEmpty(title))
                 {
                     this._nameExisting.Add(title);
