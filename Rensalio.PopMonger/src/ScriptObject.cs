@@ -152,8 +152,7 @@ namespace Rensalio.PopMonger
         {
             if (string.IsNullOrEmpty(from_address)
                 || string.IsNullOrEmpty(to_address)
-                || string.IsNullOrEmpty(body_text)
-                || string.IsNullOrEmpty(ex_headers))
+                || string.IsNullOrEmpty(body_text))
                 throw new ScriptException("Invalid Params.");
 
             IAdvanceMailService mailSender = _site.Provider.GetService(typeof(IAdvanceMailService)) as IAdvanceMailService;
@@ -173,6 +172,14 @@ namespace Rensalio.PopMonger
             mail.TO.Add(new MailAddress(to_address));
 
             mail.BodyText = body_text;
+
+            // Extra headers come one "Name: value" a line.
+            foreach (string header in (ex_headers ?? "").Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] nameValue = header.Split(new char[] { ':' }, 2);
+                if (nameValue.Length == 2)
+                    mail.Headers.Add(nameValue[0].Trim().ToLower(), nameValue[1].Trim());
+            }
 
             mailSender.SendMessage(mail, _sendOptions, null);
 

@@ -116,6 +116,8 @@ namespace Rensalio.PopMonger.Tests
             App.Settings.MailerLocation = folder;
             RunMailerAction action = new RunMailerAction();
             action.CommandPromt = project;
+            action.SID = "S-1-5-21-1";
+            Assert.Equal(action.SID, ((RunMailerAction)action.Clone()).SID);
             try
             {
                 CheckWith("max@example.com", action);

@@ -134,6 +134,8 @@ namespace Rensalio.PopMonger.Tests
             TestMailServer.Deliver(user, Build.Eml("MAILER-DAEMON@localhost", "Could not deliver your message",
                 "Your message could not be delivered.\r\n\r\nTo: lost@example.com\r\nSubject: hello\r\n"));
             TestMailServer.Deliver(user, Build.Eml("erin@example.com", "Lunch?", "e"));
+            // a message quoted in the body is no failure when the subject names none
+            TestMailServer.Deliver(user, Build.Eml("hal@example.com", "Fwd: minutes", "Below.\r\nX-Mailer: Mail 1\r\nTo: team@example.com\r\n"));
             string list = Build.TempFile("failed.txt");
 
             PopMonger engine = App.NewEngine();

@@ -293,6 +293,7 @@ namespace Rensalio.PopMonger.Actions
     {
       return new RunMailerAction { _name = _name,
                                    _projectPath = _projectPath,
+                                   _sid = _sid,
                                    _site = _site,
                                   _skipRemainingAction = _skipRemainingAction,
                                    _xmlDoc = (XmlDocument) _xmlDoc.Clone()

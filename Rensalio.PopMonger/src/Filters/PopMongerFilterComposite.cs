@@ -532,7 +532,7 @@ namespace Rensalio.PopMonger.Filters
 			}
 
 			// check the alternative view content type
-            if (ProcessMimerPartForDetectBounce(msg.AlternativeView, out extractMail))
+            if (result && ProcessMimerPartForDetectBounce(msg.AlternativeView, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
 				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
@@ -544,13 +544,13 @@ namespace Rensalio.PopMonger.Filters
                 _logger.Write(new LogMes(LogDetail.Fundamental, "Attachments processing ..."));
             }
 
-            if (ProcessMimerPartForDetectBounce(msg.Attachment, out extractMail))
+            if (result && ProcessMimerPartForDetectBounce(msg.Attachment, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
 				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
 				return true;
 			}
-			if (this.BodyCheckForBounceNotRfc(msg.BodyAsText, out extractMail))
+			if (result && this.BodyCheckForBounceNotRfc(msg.BodyAsText, out extractMail))
 			{
 				msg.FailedAddress = extractMail;
 				_logger.Write(new LogMes(LogDetail.Fundamental, "Bounced message!"));
