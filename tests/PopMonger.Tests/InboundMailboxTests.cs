@@ -17,7 +17,7 @@ namespace PopMonger.Tests
     [Collection("MainForm")]
     public class InboundMailboxTests
     {
-        internal static Mailbox AddMailboxWithWizard(InboundUi ui, string name, string user, int port)
+        internal static Mailbox AddMailboxWithWizard(InboundUi ui, string name, string user, int port, string sslType = "None")
         {
             InboundUi.Click(ui.Page<InboundsWizardPage>(), "btnAdd");
             UserSettingWizardPage account = ui.Page<UserSettingWizardPage>();
@@ -31,6 +31,7 @@ namespace PopMonger.Tests
             InboundUi.Tick(server, "rbAddNew", true);
             InboundUi.Type(server, "textBoxServer", "127.0.0.1");
             InboundUi.Type(server, "textBoxPort", port.ToString());
+            InboundUi.Get<ComboBox>(server, "comboBoxSslType").SelectedItem = sslType;
             ui.Next();
             Assert.Same(ui.Page<MailboxWizardSummaryPage>(), ui.Wizard.CurrentItem);
             ui.Apply();
@@ -42,7 +43,7 @@ namespace PopMonger.Tests
         {
             InboundUi.Run(delegate(UiRunner runner, InboundUi ui)
             {
-                Mailbox mailbox = AddMailboxWithWizard(ui, "Work", "work", 10110);
+                Mailbox mailbox = AddMailboxWithWizard(ui, "Work", "work", 10110, "TLS");
 
                 Assert.Single(ui.Engine.MailboxService.Mailboxes);
                 Assert.Equal("Work", mailbox.MailboxInfo.Name);
@@ -51,6 +52,7 @@ namespace PopMonger.Tests
                 Inbound inbound = ui.Application.ApplicationSettings.ProjectInboundPool.Single(i => i.Id == mailbox.MailboxInfo.InboundID);
                 Assert.Equal("127.0.0.1", inbound.Server);
                 Assert.Equal(10110, inbound.Port);
+                Assert.Equal(System.Security.Authentication.SslProtocols.Tls, inbound.SecuritySettings.SslProtocols);
 
                 // The unregistered program refuses a second mailbox, new or duplicated.
                 InboundsWizardPage list = ui.Page<InboundsWizardPage>();

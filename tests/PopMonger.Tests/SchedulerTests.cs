@@ -145,6 +145,18 @@ namespace PopMonger.Tests
                     });
                     Assert.Equal(TimeSpan.FromMinutes(9), RemoteTask(projectId, info.MailboxId).Interval);
 
+                    // Editing it from a new project: when saving that project is cancelled, it stays open.
+                    popMonger.CreateNewProject();
+                    Guid newProjectId = popMonger.Setttings.ProjectID;
+                    SectionUi.WaitFor(delegate { return TaskRow(grid, info.MailboxId) != null; });
+                    grid.CurrentCell = TaskRow(grid, info.MailboxId).Cells[1];
+                    runner.DialogOwners.Add(taskPage);
+                    runner.EnqueueFileName(null);
+                    SectionUi.Click(page, "bntEdit");
+                    Assert.Equal(newProjectId, popMonger.Setttings.ProjectID);
+                    Assert.Same(page, wizard.CurrentItem);
+                    popMonger.Open(project);
+
                     // The task's log: a message the mailbox logged, viewed and cleared.
                     MailBoxLoggerService mailboxLog = new MailBoxLoggerService((ILoggerService)ui.Application.GetService(typeof(ILoggerService)));
                     mailboxLog.MailBoxID = info.MailboxId;

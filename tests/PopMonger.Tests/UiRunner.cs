@@ -14,6 +14,7 @@ namespace PopMonger.Tests
     internal sealed class UiRunner
     {
         private readonly Queue<string> _fileNames = new Queue<string>();
+        private readonly List<object> _dialogOwners = new List<object>();
         private readonly List<string> _messages = new List<string>();
         private DialogResult _messageAnswer = DialogResult.OK;
 
@@ -35,11 +36,19 @@ namespace PopMonger.Tests
         }
 
         /// <summary>
-        /// The name typed into the next file dialog.
+        /// The name typed into the next file dialog (null cancels it).
         /// </summary>
         public void EnqueueFileName(string path)
         {
             _fileNames.Enqueue(path);
+        }
+
+        /// <summary>
+        /// Pages, besides the open forms, whose file dialogs are answered.
+        /// </summary>
+        public List<object> DialogOwners
+        {
+            get { return _dialogOwners; }
         }
 
         public static void Run(Action<UiRunner> body)
@@ -108,8 +117,9 @@ namespace PopMonger.Tests
                 Button ok = GetField(dialog, "openSaveButton") as Button;
                 if (name != null && ok != null && ok.Visible && _fileNames.Count > 0)
                 {
-                    name.Text = _fileNames.Dequeue();
-                    ok.PerformClick();
+                    string fileName = _fileNames.Dequeue();
+                    name.Text = fileName;
+                    ((Button)GetField(dialog, fileName == null ? "cancelButton" : "openSaveButton")).PerformClick();
                 }
             }
         }
@@ -123,12 +133,14 @@ namespace PopMonger.Tests
         }
 
         /// <summary>
-        /// File dialogs held by the open forms' fields (the dialog's own window is not a Form of
-        /// OpenForms).
+        /// File dialogs held by the fields of the open forms and the dialog owners (the dialog's own
+        /// window is not a Form of OpenForms).
         /// </summary>
-        private static IEnumerable<FileDialog> OpenFileDialogs()
+        private IEnumerable<FileDialog> OpenFileDialogs()
         {
-            foreach (Form form in new List<Form>(EnumerateForms()))
+            List<object> owners = new List<object>(EnumerateForms());
+            owners.AddRange(_dialogOwners);
+            foreach (object form in owners)
             {
                 foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 {

@@ -704,7 +704,8 @@ namespace SyvaRex.PopMongerUI
             this.comboBoxSslType.Items.AddRange(new object[] {
             "None",
             "SSL2",
-            "SSL3"});
+            "SSL3",
+            "TLS"});
             this.comboBoxSslType.Location = new System.Drawing.Point(124, 54);
             this.comboBoxSslType.Name = "comboBoxSslType";
             this.comboBoxSslType.Size = new System.Drawing.Size(251, 21);

@@ -89,6 +89,10 @@ namespace SyvaRex.Scheduler
                                                         popMongerUIManager.PopMonger.SaveAs(projPath);
                                                         UpdateRibbon(projPath);
                                                     }
+                                                    else
+                                                    {
+                                                        return;
+                                                    }
                                                  }
                                             }
                                             catch(UnauthorizedAccessException ex)
