@@ -145,11 +145,24 @@ namespace PopMonger.Tests
                     });
                     Assert.Equal(TimeSpan.FromMinutes(9), RemoteTask(projectId, info.MailboxId).Interval);
 
+                    // The list shows what the service held when the page opened, which may have been
+                    // while it was reading the saved project again: choosing "All" lists it afresh.
+                    ComboBox projects = SectionUi.Field<ComboBox>(page, "cbProject");
+                    Func<DataGridViewRow> listedRow = delegate
+                    {
+                        SectionUi.WaitFor(delegate
+                        {
+                            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
+                                .Invoke(projects, new object[] { EventArgs.Empty });
+                            return TaskRow(grid, info.MailboxId) != null;
+                        });
+                        return TaskRow(grid, info.MailboxId);
+                    };
+
                     // Editing it from a new project: when saving that project is cancelled, it stays open.
                     popMonger.CreateNewProject();
                     Guid newProjectId = popMonger.Setttings.ProjectID;
-                    SectionUi.WaitFor(delegate { return TaskRow(grid, info.MailboxId) != null; });
-                    grid.CurrentCell = TaskRow(grid, info.MailboxId).Cells[1];
+                    grid.CurrentCell = listedRow().Cells[1];
                     runner.DialogOwners.Add(taskPage);
                     runner.EnqueueFileName(null);
                     SectionUi.Click(page, "bntEdit");
@@ -161,16 +174,7 @@ namespace PopMonger.Tests
                     MailBoxLoggerService mailboxLog = new MailBoxLoggerService((ILoggerService)ui.Application.GetService(typeof(ILoggerService)));
                     mailboxLog.MailBoxID = info.MailboxId;
                     mailboxLog.GetLogger().Write(new LogMes(LogMessageType.Error, "scheduled check failed"));
-                    // The list shows what the service held when the page opened, which may have been
-                    // while it was reading the saved project again: choosing "All" lists it afresh.
-                    ComboBox projects = SectionUi.Field<ComboBox>(page, "cbProject");
-                    SectionUi.WaitFor(delegate
-                    {
-                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
-                            .Invoke(projects, new object[] { EventArgs.Empty });
-                        return TaskRow(grid, info.MailboxId) != null;
-                    });
-                    row = TaskRow(grid, info.MailboxId);
+                    row = listedRow();
                     grid.CurrentCell = row.Cells["colLog"];
                     typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
                         .Invoke(grid, new object[] { new DataGridViewCellEventArgs(row.Cells["colLog"].ColumnIndex, row.Index) });
